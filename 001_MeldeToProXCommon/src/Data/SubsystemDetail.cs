@@ -1,0 +1,17 @@
+using System;
+
+namespace MeldeTo.ProX.Common.Data
+{
+	[Serializable]
+	public enum SubsystemDetail
+	{
+		/// <summary>
+		/// Any is 0 and acts as the default, matching every detail kind.
+		/// </summary>
+		Any = 0,
+		Added = 1,
+		Removed = 2,
+		Changed = 3,
+		Other = 4
+	}
+}

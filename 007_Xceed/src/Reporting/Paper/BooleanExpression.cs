@@ -1,0 +1,25 @@
+using System;
+using Xceed.Reporting.Paper.Render;
+
+namespace Xceed.Reporting.Paper
+{
+  /// <summary>
+  /// Typed base for true/false results. Subclasses implement only EvaluateBooleanCore.
+  /// </summary>
+  internal abstract class BooleanExpression : TypedExpression
+  {
+    [ExpressionEvaluationMethod]
+    public bool EvaluateBoolean( ElementRenderer elementRenderer, Environment environment )
+    {
+      bool result = this.EvaluateBooleanCore( elementRenderer, environment );
+      return result;
+    }
+
+    protected abstract bool EvaluateBooleanCore( ElementRenderer elementRenderer, Environment environment );
+
+    protected BooleanExpression()
+      : base()
+    {
+    }
+  }
+}
