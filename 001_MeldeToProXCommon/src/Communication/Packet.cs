@@ -227,8 +227,8 @@ namespace MeldeTo.ProX.Common.Communication {
 		}
 
 		public Query GetQuery() {
-			if(_cmd != 'q' && _cmd != 'y')
-				throw new ArgumentException("Packet must be a 'q' or 'y' packet: " + ToString());
+			if(_cmd != 'q' && _cmd != 'y' && _cmd != 'Y')
+				throw new ArgumentException("Packet must be a 'q', 'y' or 'Y' packet: " + ToString());
 			byte[] query = QuickCompression.Decompress(_data, CompressionMethod.Deflated);
 			MemoryStream str = new MemoryStream(query);
 			BinaryFormatter bf = new BinaryFormatter();

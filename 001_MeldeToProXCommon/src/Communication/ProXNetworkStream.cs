@@ -19,7 +19,7 @@ namespace MeldeTo.ProX.Common.Communication
 	public class ProXNetworkStream : IDisposable
 	{
 		public static readonly bool LogTraffic = false;
-		private static readonly byte[] _cypher = Encoding.UTF8.GetBytes("CYPHER_KEY_PLACEHOLDER");
+		internal static readonly byte[] _cypher = Encoding.UTF8.GetBytes("CYPHER_KEY_PLACEHOLDER");
 
 		private object _semaphore = new object();
 		protected NetworkStream ae = null;

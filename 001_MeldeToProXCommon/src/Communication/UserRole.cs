@@ -13,6 +13,10 @@ namespace MeldeTo.ProX.Common.Communication
         RegularUser = 1,
         DepartmentManager = 2,
         SuperUser = 3,
-        Customer = 4
+        Customer = 4,
+        CustomerAdmin = 5,
+        SYSTEM_ADMIN = SuperUser,
+        ACCOUNT_ADMIN = DepartmentManager,
+        Administrator = DepartmentManager
     }
 }

@@ -12,6 +12,7 @@ namespace MeldeTo.ProX.Common.Data
         Weekly = 1,
         Monthly = 2,
         Yearly = 3,
-        Hourly = 4
+        Hourly = 4,
+        DAILY = Daily
     }
 }

@@ -11,6 +11,12 @@ namespace MeldeTo.ProX.Common.Data
         NotRequired,
         Required,
         PossiblyRequired,
-        NoInformation
+        NoInformation,
+        Never = NotRequired,
+        NEVER = NotRequired,
+        RequestOrNot = PossiblyRequired,
+        CAN_REQUEST = PossiblyRequired,
+        Always = Required,
+        REQUIRE = Required
 	}
 }

@@ -12,6 +12,10 @@ namespace MeldeTo.ProX.Common.Data
 		Low = 1,
 		Moderate = 2,
 		Important = 3,
-		Critical = 4
+		Critical = 4,
+		LOW = Low,
+		MODERATE = Moderate,
+		IMPORTANT = Important,
+		CRITICAL = Critical
 	}
 }

@@ -12,6 +12,12 @@ namespace MeldeTo.ProX.Common.Data
 		NotReviewed = 1,
 		Approved = 2,
 		Declined = 3,
-        Ignored = 4
+        Ignored = 4,
+		All = NotSpecified,
+		NOT_REVIEWED = NotReviewed,
+		PENDING_VALIDATION = NotReviewed,
+		APPROVED = Approved,
+		DECLINED = Declined,
+		IGNORED = Ignored
 	}
 }

@@ -11,5 +11,7 @@ namespace MeldeTo.ProX.Common.Data
 		Descriptive = 0,
 		Numeric = 1,
 		Trended = 2,
+		Hardware = 3,
+		Graphable = Trended,
 	}
 }

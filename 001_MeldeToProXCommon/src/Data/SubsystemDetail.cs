@@ -12,6 +12,7 @@ namespace MeldeTo.ProX.Common.Data
 		Added = 1,
 		Removed = 2,
 		Changed = 3,
-		Other = 4
+		Other = 4,
+		SUMMARY = Any
 	}
 }

@@ -7,8 +7,8 @@ namespace MeldeTo.ProX.Common.Data
     /// <summary>
     /// Explicit values rather than declaration order are what get stored and exchanged, so
     /// reordering members is harmless but renumbering one breaks existing data. Values run from 65
-    /// to 118 with gaps (81, 89 to 96, 106, 107 and 113 are unused), so a new member needs a number
-    /// not already taken.
+    /// to 118 with one gap (92 is unused), so a new member needs a number not already taken. The
+    /// upper-case names are other spellings of existing values.
     /// </summary>
     [global::System.Serializable()]
     public enum SubsystemType 
@@ -102,6 +102,43 @@ namespace MeldeTo.ProX.Common.Data
 	    IOWrite = 87,
 	    /// <summary>Subsystem.Any</summary>
 	    Any = 88,
+	    Hardware = 81,
+	    ApplicationAdded = 89,
+	    ApplicationRemoved = 90,
+	    EnvironmentPositive = 91,
+	    EnvironmentNegative = 93,
+	    Logon = 94,
+	    Logoff = 95,
+	    GroupPolicy = 96,
+	    ST_BAR3IMPACTPROC = 106,
+	    ST_BAR4IMPACTUSER = 107,
+	    Patch = 113,
+	    HANDLE = Handle,
+	    HandleUsage = Handle,
+	    THREAD = Thread,
+	    ThreadUsage = Thread,
+	    DISK = Disk,
+	    SNMP = Snmp,
+	    ICMP = Icmp,
+	    ICA = Ica,
+	    URL = Url,
+	    MEMORY = Memory,
+	    Processor = CPU,
+	    TERMINAL_SESSIONS = Sessions,
+	    LAN_LATENCY = LANPing,
+	    PING = WAN,
+	    CALLS_PER_SEC = ContextSwitches,
+	    DISK_TIME_PERCENT = DiskTimePercent,
+	    IOPS_READ = IORead,
+	    IOPS_WRITE = IOWrite,
+	    PAGE_FAULTS = PageFault,
+	    RUNNING_PROCESSES = ProcessesCount,
+	    Service = MonitoredService,
+	    ListeningPort = Port,
+	    LogEntryHandler = Log,
+	    AlarmEventLog = Log,
+	    SYSTEM_WIDE = Any,
+	    ST_ALARMS = Any,
         /// <summary>
         /// Upper bound of the reserved range; every subsystem value stays below it, so do not add
         /// members at or above 1000.

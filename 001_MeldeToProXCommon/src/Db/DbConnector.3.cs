@@ -7,7 +7,6 @@ using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Data.Extension;
 using MeldeTo.ProX.Common.Db.Alarm;
 using MeldeTo.ProX.Common.Db.Client;
-using MeldeTo.ProX.Common.Db.Metadata;
 using MeldeTo.Util;
 using MeldeTo.Util.SyslogClient;
 

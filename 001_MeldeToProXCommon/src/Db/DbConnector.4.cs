@@ -9,9 +9,7 @@ using MeldeTo.ProX.Common.Communication;
 using MeldeTo.ProX.Common.Db.Alarm;
 using MeldeTo.ProX.Common.Db.Client;
 using MeldeTo.ProX.Common.Db.ConfigurationGroup;
-using MeldeTo.ProX.Common.Db.SystemMeasurement;
 using MeldeTo.ProX.Common.Db.Template;
-using MeldeTo.ProX.Common.Locale;
 using MeldeTo.Util;
 
 

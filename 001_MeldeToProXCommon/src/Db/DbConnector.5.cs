@@ -77,7 +77,7 @@ namespace MeldeTo.ProX.Common.Db {
                         // With no template for the gateway yet, nothing can be pending, so the
                         // update is reported as available.
                         if (cfg != null)
-                           status = cfg.UpdateRequests.Contains(gridData[i][0])?Common.Data.AgentUpdateStatus.UpdateRequestPending:Common.Data.AgentUpdateStatus.UpdateAvailable;
+                           status = cfg.UpdateRequests.Contains(gridData[i][0])?Common.Data.AgentUpdateStatus.UpdatePending:Common.Data.AgentUpdateStatus.UpdateAvailable;
                         else
                            status = Common.Data.AgentUpdateStatus.UpdateAvailable; //is considered available
                      }

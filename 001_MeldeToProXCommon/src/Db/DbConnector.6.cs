@@ -23,7 +23,7 @@ namespace MeldeTo.ProX.Common.Db
         // Returns agent clients that registered as Server and run on a Win32 operating system
         public System.Collections.ArrayList GetPossibleMasterAgents()
         {
-            string[][] ret = GetGridData(ClientIdColumn, ClientAgentTypeColumn, ClientOsColumn);
+            string[][] ret = GetGridData(new string[] {ClientIdColumn, ClientAgentTypeColumn, ClientOsColumn});
             ArrayList masterClients = new ArrayList(ret.GetLength(0));
             for (int i = 0; i < ret.GetLength(0); i++)
                 if (ret[i][1].Contains("Server") && ret[i][2].StartsWith("Win32_"))
@@ -33,7 +33,7 @@ namespace MeldeTo.ProX.Common.Db
 
         public System.Collections.ArrayList GetClientsForGroup(string groupId)
         {
-            string[][] ret = GetGridData(ClientIdColumn, ConfigurationGroupColumn);
+            string[][] ret = GetGridData(new string[] {ClientIdColumn, ConfigurationGroupColumn});
             ArrayList clients = new ArrayList(ret.GetLength(0));
             for (int i = 0; i < ret.GetLength(0); i++)
                 if (ret[i][1].Equals(groupId, StringComparison.CurrentCultureIgnoreCase))

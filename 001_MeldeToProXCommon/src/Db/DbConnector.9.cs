@@ -2,7 +2,6 @@ using System;
 
 using MeldeTo.Util.SyslogClient;
 using MeldeTo.ProX.Common.Db.Alarm;
-using MeldeTo.ProX.Common.Db.ResolvedAlarm;
 using MeldeTo.ProX.Common.Communication;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.Util;

@@ -25,6 +25,7 @@ namespace MeldeTo.ProX.Common.Db
         System.Data.DataSet ExecuteQuery(string query, string dataSource, string table);
         System.Data.DataSet ExecuteQuery(string query, string dataSource, StorageTransaction transaction);
         System.Data.DataSet ExecuteQuery(string query, string dataSource, StorageTransaction transaction, string table);
+        System.Data.DataSet ExecuteQuery(string query, string dataSource, StorageTransaction transaction, string table, System.Collections.Hashtable parameters);
         System.Data.DataSet ExecuteReportingQuery(string query, string dataSource, StorageTransaction transaction, string table);
 
         StorageTransaction BeginTransaction();

@@ -3,8 +3,6 @@ using System.Data;
 using System.Collections;
 using System.Threading;
 using MeldeTo.ProX.Common.Db.Alarm;
-using MeldeTo.ProX.Common.Db.AlarmHistory;
-using MeldeTo.ProX.Common.Db.ResolvedAlarm;
 using MeldeTo.Util;
 using MeldeTo.ProX.Common.Data;
 

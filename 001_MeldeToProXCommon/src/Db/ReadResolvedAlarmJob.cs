@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Collections;
 using MeldeTo.ProX.Common.Db.Alarm;
-using MeldeTo.ProX.Common.Db.AlarmHistory;
-using MeldeTo.ProX.Common.Db.ResolvedAlarm;
 using MeldeTo.Util;
 using MeldeTo.ProX.Common.Data;
 

@@ -5,7 +5,6 @@ using System.Threading;
 
 using MeldeTo.Util.SyslogClient;
 using MeldeTo.ProX.Common.Db.Alarm;
-using MeldeTo.ProX.Common.Db.ResolvedAlarm;
 using MeldeTo.ProX.Common.Communication;
 using MeldeTo.Util;
 using MeldeTo.ProX.Common.Data;
@@ -120,7 +119,7 @@ namespace MeldeTo.ProX.Common.Db
 			}
 		}
 
-		public void ClearAlarm(string clientId, string department, string timeStamp, SubsystemType[] type) {
+		public void ClearAlarm(string clientId, string department, string timeStamp, params SubsystemType[] type) {
 			DateTime d = DateTime.Now;
 			// Sends both the local time and the server time, converted by the DbConnector.
 			DateTime g = _conn.LocalToServerTime(d);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using MeldeTo.Util;
@@ -209,7 +210,7 @@ namespace MeldeTo.ProX.Common.Db
 		/// Execute query in transaction and
 		/// return result in a DataSet
 		/// </summary>
-		public override DataSet ExecuteQuery( string query, string dataSource, StorageTransaction trans, string tableName ) 
+		public override DataSet ExecuteQuery( string query, string dataSource, StorageTransaction trans, string tableName, Hashtable parameters ) 
 		{
             SqlTransaction tr = (SqlTransaction) trans.GetTransactionObject( dataSource );
 
@@ -218,6 +219,9 @@ namespace MeldeTo.ProX.Common.Db
             cmd.CommandType = CommandType.Text;
             cmd.CommandText = query;
             cmd.Transaction = tr;
+            if( parameters != null )
+                foreach( DictionaryEntry p in parameters )
+                    cmd.Parameters.AddWithValue( (string) p.Key, p.Value == null ? DBNull.Value : p.Value );
 
             SqlDataAdapter dataAdapter = new SqlDataAdapter( cmd );
             // Upsert with AcceptChangesDuringFill means that rows already loaded by a failed

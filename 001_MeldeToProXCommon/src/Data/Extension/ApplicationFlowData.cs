@@ -3,7 +3,7 @@ using System.Data;
 using System.Collections;
 using MeldeTo.Util;
 
-namespace MeldeTo.ProX.Common.Data.Extension
+namespace MeldeTo.ProX.Common.Data
 {
     [Serializable]
     public sealed class ApplicationFlowData

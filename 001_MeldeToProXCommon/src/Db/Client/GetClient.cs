@@ -4,7 +4,6 @@ using System.Text;
 
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db.Department;
-using MeldeTo.ProX.Common.Db.Global;
 using MeldeTo.ProX.Common.License;
 using MeldeTo.Util;
 

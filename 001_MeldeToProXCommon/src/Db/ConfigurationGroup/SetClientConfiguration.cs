@@ -5,6 +5,8 @@ using System.Text;
 
 namespace MeldeTo.ProX.Common.Db.ConfigurationGroup
 {
+	using Util = MeldeTo.Util;
+
 	/// <summary>
 	/// This query will:
 	/// 1) delete client configuration

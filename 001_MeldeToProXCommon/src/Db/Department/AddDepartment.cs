@@ -8,7 +8,6 @@ using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Data.Extension;
 using MeldeTo.ProX.Common.Db.Department;
 using MeldeTo.ProX.Common.Db.Meta;
-using MeldeTo.ProX.Common.Db.RC;
 using MeldeTo.ProX.Common.Db.Task;
 using MeldeTo.ProX.Common.Db.Template;
 using MeldeTo.ProX.Common.Db.Client;

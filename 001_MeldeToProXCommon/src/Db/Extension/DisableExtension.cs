@@ -2,7 +2,6 @@ using System.Data;
 using System.Text;
 
 using MeldeTo.ProX.Common.Data.Extension;
-using MeldeTo.ProX.Common.Data.Environment;
 using MeldeTo.ProX.Common.Db.Department;
 using MeldeTo.Util;
 

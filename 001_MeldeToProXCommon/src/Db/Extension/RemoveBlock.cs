@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Text;
 
 using MeldeTo.Util;
-using MeldeTo.ProX.Common.Data.Design;
 using MeldeTo.ProX.Common.Data.Extension;
 
 namespace MeldeTo.ProX.Common.Db.Extension{

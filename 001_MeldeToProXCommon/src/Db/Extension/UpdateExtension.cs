@@ -4,6 +4,8 @@ using System.Text;
 
 namespace MeldeTo.ProX.Common.Db.Extension
 {
+	using Util = MeldeTo.Util;
+
 	public class UpdateExtension : Query
 	{
 		public MeldeTo.ProX.Common.Data.Extension.ExtensionData ExtensionData {

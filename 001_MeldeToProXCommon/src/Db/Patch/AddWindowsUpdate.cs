@@ -6,6 +6,8 @@ using System.Text;
 
 namespace MeldeTo.ProX.Common.Db.Patch
 {
+	using Util = MeldeTo.Util;
+
 	public class AddWindowsUpdate : Query
 	{
 		public Data.WindowsUpdateData WindowsUpdate {

@@ -5,8 +5,6 @@ using System.Text;
 
 using MeldeTo.Util;
 using MeldeTo.ProX.Common.Data;
-using MeldeTo.ProX.Common.Data.Xml.Report;
-using MeldeTo.ProX.Report;
 
 namespace MeldeTo.ProX.Common.Db.Report {
 	internal class GetReportDelivery : Query {

@@ -4,8 +4,6 @@ using System.Text;
 
 using MeldeTo.Util;
 using MeldeTo.ProX.Common.Data;
-using MeldeTo.ProX.Common.Data.Xml.Report;
-using MeldeTo.ProX.Report;
 
 namespace MeldeTo.ProX.Common.Db.Report {
 	internal class GetReportDeliveryNames : Query {

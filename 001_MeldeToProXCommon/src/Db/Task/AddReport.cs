@@ -4,6 +4,8 @@ using System.Text;
 
 namespace MeldeTo.ProX.Common.Db.Task
 {
+	using Util = MeldeTo.Util;
+
 	public class AddReport : Query
 	{
 		public Data.ReportData ReportData {

@@ -31,10 +31,10 @@ namespace MeldeTo.ProX.Common.Db.Task
         {
             // If the schedule exists, use that schedule id; if not, create a new schedule id.
             int scheduleId = ScheduleData.ScheduleId;
-            // -1 marks a schedule not yet stored; a new id is drawn from the pxc_schedule counter
+            // -1 marks a schedule not yet stored; a new id is drawn from the pxo_schedule counter
             // in the configuration source.
             if (scheduleId == -1)
-                scheduleId = transaction.DataStorage.IdFactory.GetIndex(DataSources.Configuration, "pxc_schedule");
+                scheduleId = transaction.DataStorage.IdFactory.GetIndex(DataSources.Configuration, "pxo_schedule");
             // If schedule does exist, remove the old schedule
             else
             {

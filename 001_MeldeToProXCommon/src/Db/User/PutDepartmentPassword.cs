@@ -2,7 +2,6 @@ using System.Data;
 using System.Text;
 
 using MeldeTo.ProX.Common.Data;
-using MeldeTo.ProX.Common.Data.QueueMessage;
 using MeldeTo.ProX.Common.License;
 using MeldeTo.Util;
 

@@ -60,6 +60,7 @@ namespace Xceed.Grid.Reporting
   {
     Standard = 1,
     Fine = 2,
+    Medium = Fine,
     SuperFine = 3
   }
   #endregion

@@ -99,7 +99,7 @@ namespace Xceed.Grid.Reporting
           break;
       }
       // Any value type other than Page is shown as a row count.
-      if( args.ValueType == ProgressionValueType.Page )
+      if( args.ValueType == ProgressionValueType.PageNumber )
         progressInfo += "page ";
       else
         progressInfo += "row ";

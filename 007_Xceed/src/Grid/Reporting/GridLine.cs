@@ -6,11 +6,7 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 
 using Xceed.Reporting.Paper;
-using Xceed.Reporting.Paper.Layout;
 using Xceed.Reporting.Paper.Render;
-using Xceed.Reporting.Paper.Data;
-using Xceed.Reporting.Paper.Collections;
-using Xceed.Reporting.Paper.Expressions;
 
 using Xceed.Grid;
 using Xceed.Grid.Collections;

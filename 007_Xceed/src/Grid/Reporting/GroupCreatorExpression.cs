@@ -2,7 +2,6 @@ using System;
 
 using Xceed.Reporting.Paper;
 using Xceed.Reporting.Paper.Render;
-using Xceed.Reporting.Paper.Expressions;
 
 using Xceed.Grid.Collections;
 

@@ -2,6 +2,7 @@ using System;
 using Xceed.Grid.Collections;
 using Xceed.Reporting.Paper;
 using Xceed.Reporting.Paper.Render;
+using Environment = Xceed.Reporting.Paper.Render.Environment;
 
 namespace Xceed.Grid.Reporting
 {

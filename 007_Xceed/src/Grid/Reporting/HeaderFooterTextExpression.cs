@@ -4,6 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xceed.Reporting.Paper;
 using Xceed.Reporting.Paper.Render;
+using Environment = Xceed.Reporting.Paper.Render.Environment;
 
 namespace Xceed.Grid.Reporting
 {

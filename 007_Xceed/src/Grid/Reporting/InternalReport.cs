@@ -8,7 +8,7 @@ namespace Xceed.Grid.Reporting
 	/// data row index before each render.
 	/// </summary>
 	[DefaultRenderer(typeof(InternalReportRenderer))]
-	internal class InternalReport : Report
+	internal class InternalReport : Xceed.Reporting.Paper.Report
 	{
 		private PropertyManager m_properties;
 

@@ -1195,7 +1195,7 @@ namespace Xceed.Grid.Reporting
             (Xceed.Grid.DetailGrid)gridGroup :
             ( (Xceed.Grid.GridElement)gridGroup ).ParentGrid );
 
-         ContentListExpression newGroupCreator = new GroupCreatorExpression( indexer, gridGroups, this, nextGroupPropertyManager );
+         ElementCollectionExpression newGroupCreator = new GroupCreatorExpression( indexer, gridGroups, this, nextGroupPropertyManager );
          topGroup.ElementsExpression = newGroupCreator;
 
          GroupVisibleExp visibilityExpression = new GroupVisibleExp( indexer, gridGroups, nextGroupPropertyManager );

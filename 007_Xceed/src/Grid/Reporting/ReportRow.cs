@@ -1,7 +1,6 @@
 using System;
 using Xceed.Grid;
 using Xceed.Reporting.Paper;
-using Xceed.Reporting.Paper.Layout;
 using Xceed.Reporting.Paper.Render;
 
 namespace Xceed.Grid.Reporting

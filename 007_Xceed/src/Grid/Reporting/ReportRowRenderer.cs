@@ -1,6 +1,5 @@
 using System;
 using Xceed.Reporting.Paper;
-using Xceed.Reporting.Paper.Layout;
 using Xceed.Reporting.Paper.Render;
 
 namespace Xceed.Grid.Reporting

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using Xceed.Grid;
-using Xceed.Reporting.Paper.Formatting;
-using Xceed.Reporting.Paper.Generation;
 using ComponentModel = System.ComponentModel ; 
 
 namespace Xceed.Grid.Reporting

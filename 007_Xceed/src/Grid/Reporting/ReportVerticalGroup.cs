@@ -1,6 +1,4 @@
 using Xceed.Reporting.Paper;
-using Xceed.Reporting.Paper.Generation;
-using Xceed.Reporting.Paper.Layout;
 using Xceed.Reporting.Paper.Render;
 
 namespace Xceed.Grid.Reporting

@@ -1,7 +1,5 @@
 using Xceed.Reporting.Paper;
-using Xceed.Reporting.Paper.Layout;
 using Xceed.Reporting.Paper.Render;
-using Xceed.Reporting.Paper.Generation;
 
 namespace Xceed.Grid.Reporting
 {

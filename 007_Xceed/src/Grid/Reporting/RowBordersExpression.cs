@@ -5,6 +5,7 @@ using Xceed.Grid;
 using Xceed.Reporting.Paper;
 using Xceed.Reporting.Paper.Render;
 using Environment = Xceed.Reporting.Paper.Render.Environment;
+using Image = System.Drawing.Image;
 
 namespace Xceed.Grid.Reporting
 {

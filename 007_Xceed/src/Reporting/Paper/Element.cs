@@ -5,10 +5,7 @@ using System.Runtime.CompilerServices;
 
 using Xceed.Utils.Collections;
 
-using Xceed.Reporting.Paper.Collections;
 using Xceed.Reporting.Paper.Render;
-using Xceed.Reporting.Paper.Serialization;
-using Xceed.Reporting.Paper.Serialization.Collections;
 
 using Environment = Xceed.Reporting.Paper.Render.Environment;
 

@@ -37,7 +37,14 @@ namespace Xceed.Reporting.Paper
     /// Once is an alias of OnSetup, so the two values compare equal.
     /// </summary>
     Once = OnSetup,
-    EveryPage = 4
+    EveryPage = 4,
+    /// <summary>
+    /// The renderers' names for "fall back to the element's own schedule".
+    /// </summary>
+    None = DontCare,
+    Default = DontCare,
+    Inherit = DontCare,
+    PropertyDefined = DontCare
   }
   #endregion
 

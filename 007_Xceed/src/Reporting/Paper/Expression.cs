@@ -2,6 +2,7 @@ using System;
 using System.Data;
 
 using Xceed.Reporting.Paper.Render;
+using Environment = Xceed.Reporting.Paper.Render.Environment;
 
 namespace Xceed.Reporting.Paper
 {

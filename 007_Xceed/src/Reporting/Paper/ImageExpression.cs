@@ -9,12 +9,12 @@ namespace Xceed.Reporting.Paper
   /// </summary>
   internal abstract class ImageExpression : TypedExpression
   {
-    protected abstract Image EvaluateImageCore( Render.ElementRenderer elementRenderer, Render.Environment environment );
+    protected abstract System.Drawing.Image EvaluateImageCore( Render.ElementRenderer elementRenderer, Render.Environment environment );
 
     [ExpressionEvaluationMethod()]
-    public Image EvaluateImage( Render.ElementRenderer elementRenderer, Render.Environment environment )
+    public System.Drawing.Image EvaluateImage( Render.ElementRenderer elementRenderer, Render.Environment environment )
     {
-      Image image = this.EvaluateImageCore( elementRenderer, environment );
+      System.Drawing.Image image = this.EvaluateImageCore( elementRenderer, environment );
 
       return image;
     }

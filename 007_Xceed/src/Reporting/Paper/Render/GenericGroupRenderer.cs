@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Xceed.Reporting.Paper.Engine;
 using Xceed.Utils.Collections;
-using Xceed.Utils.Diagnostics;
 namespace Xceed.Reporting.Paper.Render
 {
 #pragma warning disable 1591
@@ -356,6 +354,19 @@ namespace Xceed.Reporting.Paper.Render
 				return this.LayoutableInternal;
 			}
 		}
+
+		/// <summary>
+		/// The engine that hears the group's layout events, shared by every group.
+		/// </summary>
+		protected Engine Engine
+		{
+			get
+			{
+				return GenericGroupRenderer.SharedEngine;
+			}
+		}
+
+		private static readonly Engine SharedEngine = new Engine();
 
 		/// <summary>
 		/// Private object keys cannot collide with any other entry in the property table.

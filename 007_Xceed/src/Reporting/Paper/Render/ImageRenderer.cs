@@ -308,14 +308,14 @@ namespace Xceed.Reporting.Paper.Render
 		}
 
 		/// <summary>
-		/// Maps an area sizing setting to a length: None adds nothing, Infinite lets the area grow
+		/// Maps an area sizing setting to a length: Zero adds nothing, Infinite lets the area grow
 		/// without bound, and any other value uses the picture's own length.
 		/// </summary>
 		protected double ConvertImageAreaSizingToNumericValue( ImageAreaSizing imageAreaSizing, double imageSize )
 		{
 			double numericValue;
 
-			if( imageAreaSizing == ImageAreaSizing.None )
+			if( imageAreaSizing == ImageAreaSizing.Zero )
 			{
 				numericValue = 0.0;
 			}

@@ -1,7 +1,6 @@
 using System;
-using MeldeTo.ObbeVex.Common.Db.Update;
 
-namespace MeldeTo.ObbeVex.Common.Data
+namespace MeldeTo.ProX.Common.Data
 {
 	/// <summary>
 	/// AgentUpdateData contains the data needed to run Agent Update.

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Text;
 using MeldeTo.Util;
 
-namespace MeldeTo.ObbeVex.Common.Db.Department
+namespace MeldeTo.ProX.Common.Db.Department
 {
 	/// <summary>
 	/// Gets one or all departments from the database.

@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Data;
+using System.Text;
+
+namespace MeldeTo.ProX.Common.Db
+{
+	/// <summary>
+	/// Helpers of queries that bind their values as named parameters.
+	/// </summary>
+	internal sealed class QueryArgs
+	{
+		private QueryArgs()
+		{
+		}
+
+		/// <summary>
+		/// Returns "(@name0, @name1, ...)" and puts each value into args under its marker. The
+		/// list must not be empty, because "()" is not valid SQL.
+		/// </summary>
+		public static string InList(Hashtable args, string name, IList values)
+		{
+			StringBuilder sb = new StringBuilder("(");
+			for (int i = 0; i < values.Count; i++)
+			{
+				if (i > 0) sb.Append(", ");
+				string marker = "@" + name + i;
+				sb.Append(marker);
+				args[marker] = values[i];
+			}
+			return sb.Append(")").ToString();
+		}
+
+		/// <summary>
+		/// Adds to ds the rows of one shard (table prefix_index) that match where, as table name,
+		/// and their text pieces (prefix_param_index: id, ppos, pvalue) in order, as name_param.
+		/// </summary>
+		public static void ReadShard(StorageTransaction transaction, string dataSource, string prefix, int index, string idColumn,
+			string where, Hashtable args, DataSet ds, string name)
+		{
+			string table = prefix + "_" + index + " " + where;
+			ds.Merge(transaction.DataStorage.ExecuteQuery("SELECT * FROM " + table, dataSource, transaction, name, args));
+			ds.Merge(transaction.DataStorage.ExecuteQuery("SELECT " + idColumn + ", ppos, pvalue FROM " + prefix + "_param_" + index +
+				" WHERE " + idColumn + " IN (SELECT " + idColumn + " FROM " + table + ") ORDER BY " + idColumn + ", ppos",
+				dataSource, transaction, name + "_param", args));
+		}
+
+		/// <summary>
+		/// Relates the tables read by ReadShard; with no shard read, an empty table name is
+		/// returned instead.
+		/// </summary>
+		public static DataSet Relate(DataSet ds, string name, string idColumn, string relation)
+		{
+			if (ds.Tables[name] == null) return Query.CreateDataSet(name);
+			ds.Relations.Add(relation, ds.Tables[name].Columns[idColumn], ds.Tables[name + "_param"].Columns[idColumn], false);
+			return ds;
+		}
+	}
+}
