@@ -2,8 +2,10 @@ using System;
 using System.Data;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using MeldeTo.ProX.Common.Communication;
 using MeldeTo.ProX.Common.Data;
+using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.Common.Db.User;
 using Xunit;
 
@@ -112,20 +114,48 @@ namespace Tests.Common
 		}
 
 		[Fact]
-		public void QueryIsRebuiltFromItsPacketWithItsParameters()
+		public void QueryTravelsToTheServerWithItsParametersAndItsDataSetComesBack()
 		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			string commands = "";
+			Thread server = new Thread(delegate()
+			{
+				ProXNetworkStream stream = new ProXNetworkStream(listener.AcceptSocket());
+				try
+				{
+					for (int i = 0; i < 3; i++)
+					{
+						Packet packet = stream.Read();
+						RemoveUser received = (RemoveUser) packet.GetQuery();
+						commands += packet.Command;
+						stream.Write(new Packet(Query.CreateDataSet("user", "userid", received.UserId + "@" + received.DepartmentId)));
+					}
+				}
+				finally
+				{
+					stream.Dispose();
+				}
+			});
+			server.Start();
+
 			RemoveUser query = new RemoveUser();
 			query.UserId = "anna";
 			query.DepartmentId = "north";
-
-			Packet[] packets = new Packet[] { new Packet(query), new Packet(query, true), new Packet(query, false, true) };
-			Assert.Equal("qyY", "" + packets[0].Command + packets[1].Command + packets[2].Command);
-			foreach (Packet packet in packets)
+			RemoteDataStorage db = new RemoteDataStorage("127.0.0.1", ((IPEndPoint) listener.LocalEndpoint).Port);
+			try
 			{
-				RemoveUser back = Assert.IsType<RemoveUser>(packet.GetQuery());
-				Assert.Equal("anna", back.UserId);
-				Assert.Equal("north", back.DepartmentId);
+				Assert.Equal("anna@north", db.ExecuteQuery(query).Tables["user"].Rows[0][0]);
+				Assert.Equal("anna@north", db.ExecuteCommand(query).Tables["user"].Rows[0][0]);
+				Assert.Equal("anna@north", db.ExecuteReportingQuery(query).Tables["user"].Rows[0][0]);
 			}
+			finally
+			{
+				db.Dispose();
+				server.Join();
+				listener.Stop();
+			}
+			Assert.Equal("qyY", commands);
 		}
 	}
 }

@@ -31,6 +31,22 @@ namespace MeldeTo.ProX.Common.Db
 		}
 
 		/// <summary>
+		/// Returns the WHERE clause (or "") matching each of columns whose parameter, named like
+		/// the column, was set on the query, and binds those values.
+		/// </summary>
+		public static string Where(Query query, Hashtable args, params string[] columns)
+		{
+			ArrayList conditions = new ArrayList();
+			foreach (string column in columns)
+			{
+				if (!query.HasParameter(column)) continue;
+				conditions.Add("(" + column + "=@" + column + ")");
+				args["@" + column] = query.GetParameter(column);
+			}
+			return Query.GetWhereClause(conditions);
+		}
+
+		/// <summary>
 		/// Adds to ds the rows of one shard (table prefix_index) that match where, as table name,
 		/// and their text pieces (prefix_param_index: id, ppos, pvalue) in order, as name_param.
 		/// </summary>
@@ -51,8 +67,24 @@ namespace MeldeTo.ProX.Common.Db
 		public static DataSet Relate(DataSet ds, string name, string idColumn, string relation)
 		{
 			if (ds.Tables[name] == null) return Query.CreateDataSet(name);
-			ds.Relations.Add(relation, ds.Tables[name].Columns[idColumn], ds.Tables[name + "_param"].Columns[idColumn], false);
+			Relate(ds, relation, name, name + "_param", idColumn);
 			return ds;
+		}
+
+		/// <summary>
+		/// Adds relation from parent to child over the given key columns, without constraints, so
+		/// rows without a partner do not make it fail.
+		/// </summary>
+		public static void Relate(DataSet ds, string relation, string parent, string child, params string[] columns)
+		{
+			DataColumn[] parentColumns = new DataColumn[columns.Length];
+			DataColumn[] childColumns = new DataColumn[columns.Length];
+			for (int i = 0; i < columns.Length; i++)
+			{
+				parentColumns[i] = ds.Tables[parent].Columns[columns[i]];
+				childColumns[i] = ds.Tables[child].Columns[columns[i]];
+			}
+			ds.Relations.Add(relation, parentColumns, childColumns, false);
 		}
 	}
 }

@@ -116,6 +116,11 @@ namespace Xceed.Grid
 		/// <summary>A report style is defined once it has been asked for.</summary>
 		public bool IsReportStyleDefined
 		{
+			get { return this.ReportStyleDefined; }
+		}
+
+		internal virtual bool ReportStyleDefined
+		{
 			get { return _reportStyle != null; }
 		}
 
@@ -250,18 +255,18 @@ namespace Xceed.Grid
 			get { return null; }
 		}
 
-		/// <summary>True when the element's back colour is its own rather than its parent's.</summary>
-		internal bool HasOwnBackColor
+		/// <summary>True when the element's colour or font was set on it.</summary>
+		internal bool HasExplicitBackColor
 		{
-			get { return !_backColor.IsEmpty || !this.IsBackColorAmbient; }
+			get { return !_backColor.IsEmpty; }
 		}
 
-		internal bool HasOwnForeColor
+		internal bool HasExplicitForeColor
 		{
 			get { return !_foreColor.IsEmpty; }
 		}
 
-		internal bool HasOwnFont
+		internal bool HasExplicitFont
 		{
 			get { return _font != null; }
 		}

@@ -138,12 +138,11 @@ namespace MeldeTo.ProX.Common.Db.Alarm
 				Read(transaction, code, data);
 			}
 
-			DataColumn parentColumn = data.Tables["alarm"].Columns["alarmid"];
-			data.Relations.Add("AlarmParam", parentColumn, data.Tables["alarm_param"].Columns["alarmid"], false);
-			data.Relations.Add("AlarmTime", parentColumn, data.Tables["alarm_time"].Columns["alarmid"], false);
+			QueryArgs.Relate(data, "AlarmParam", "alarm", "alarm_param", "alarmid");
+			QueryArgs.Relate(data, "AlarmTime", "alarm", "alarm_time", "alarmid");
 			if (AddDiagnostics)
 			{
-				data.Relations.Add("AlarmDiag", parentColumn, data.Tables["diagnostic"].Columns["alarmid"], false);
+				QueryArgs.Relate(data, "AlarmDiag", "alarm", "diagnostic", "alarmid");
 			}
 			return data;
 		}

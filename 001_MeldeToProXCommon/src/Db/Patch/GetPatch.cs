@@ -18,13 +18,8 @@ namespace MeldeTo.ProX.Common.Db.Patch
 		public override DataSet Execute(StorageTransaction transaction)
 		{
 			Hashtable args = new Hashtable();
-			string sql = "SELECT * FROM pxc_last_patch";
-			if (HasParameter("componentid"))
-			{
-				sql += " WHERE componentid=@componentid";
-				args["@componentid"] = ComponentId;
-			}
-			return transaction.DataStorage.ExecuteQuery(sql, DataSources.Configuration, transaction, "patch", args);
+			return transaction.DataStorage.ExecuteQuery("SELECT * FROM pxc_last_patch " + QueryArgs.Where(this, args, "componentid"),
+				DataSources.Configuration, transaction, "patch", args);
 		}
 	}
 }

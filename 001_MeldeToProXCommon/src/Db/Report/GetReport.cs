@@ -35,7 +35,7 @@ namespace MeldeTo.ProX.Common.Db.Report
 				DataSources.Configuration, transaction, "report", args);
 			ds.Merge(transaction.DataStorage.ExecuteQuery("SELECT * FROM pxc_report_params WHERE reportid IN (" + reports + ")",
 				DataSources.Configuration, transaction, "report_param", args));
-			ds.Relations.Add("ReportParam", ds.Tables["report"].Columns["reportid"], ds.Tables["report_param"].Columns["reportid"], false);
+			QueryArgs.Relate(ds, "ReportParam", "report", "report_param", "reportid");
 			return ds;
 		}
 	}

@@ -24,29 +24,14 @@ namespace MeldeTo.ProX.Common.Db.Task
 		public override DataSet Execute(StorageTransaction transaction)
 		{
 			Hashtable args = new Hashtable();
-			ArrayList conditions = new ArrayList();
-			if (HasParameter("departmentid"))
-			{
-				conditions.Add("(departmentid=@departmentid)");
-				args["@departmentid"] = DepartmentId;
-			}
-			if (HasParameter("taskid"))
-			{
-				conditions.Add("(taskid=@taskid)");
-				args["@taskid"] = TaskId;
-			}
-			string where = GetWhereClause(conditions);
+			string where = QueryArgs.Where(this, args, "departmentid", "taskid");
 
 			DataSet ds = transaction.DataStorage.ExecuteQuery("SELECT * FROM pxo_task " + where,
 				DataSources.Local, transaction, "task", args);
 			ds.Merge(transaction.DataStorage.ExecuteQuery("SELECT * FROM pxo_task_def_param " + where,
 				DataSources.Local, transaction, "task_param", args));
 
-			DataTable task = ds.Tables["task"];
-			DataTable param = ds.Tables["task_param"];
-			ds.Relations.Add("TaskParam",
-				new DataColumn[] { task.Columns["taskid"], task.Columns["departmentid"] },
-				new DataColumn[] { param.Columns["taskid"], param.Columns["departmentid"] }, false);
+			QueryArgs.Relate(ds, "TaskParam", "task", "task_param", "taskid", "departmentid");
 			return ds;
 		}
 	}

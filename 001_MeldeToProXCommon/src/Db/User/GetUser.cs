@@ -24,29 +24,14 @@ namespace MeldeTo.ProX.Common.Db.User
 		public override DataSet Execute(StorageTransaction transaction)
 		{
 			Hashtable args = new Hashtable();
-			ArrayList conditions = new ArrayList();
-			if (HasParameter("userid"))
-			{
-				conditions.Add("(userid=@userid)");
-				args["@userid"] = UserId;
-			}
-			if (HasParameter("departmentid"))
-			{
-				conditions.Add("(departmentid=@departmentid)");
-				args["@departmentid"] = DepartmentId;
-			}
-			string where = GetWhereClause(conditions);
+			string where = QueryArgs.Where(this, args, "userid", "departmentid");
 
 			DataSet ds = transaction.DataStorage.ExecuteQuery("SELECT * FROM pxc_user " + where,
 				DataSources.Configuration, transaction, "user", args);
 			ds.Merge(transaction.DataStorage.ExecuteQuery("SELECT * FROM pxc_user_param " + where,
 				DataSources.Configuration, transaction, "user_param", args));
 
-			DataTable user = ds.Tables["user"];
-			DataTable param = ds.Tables["user_param"];
-			ds.Relations.Add("UserParam",
-				new DataColumn[] { user.Columns["userid"], user.Columns["departmentid"] },
-				new DataColumn[] { param.Columns["userid"], param.Columns["departmentid"] }, false);
+			QueryArgs.Relate(ds, "UserParam", "user", "user_param", "userid", "departmentid");
 			return ds;
 		}
 	}

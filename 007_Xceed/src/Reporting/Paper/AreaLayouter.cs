@@ -34,7 +34,7 @@ namespace Xceed.Reporting.Paper
 			if( groupArea != null && groupAreaResults != null && groupArea.Layoutables != null )
 			{
 				SizeLimits childConstraints = AreaLayouter.GetChildrenConstraints( groupArea, constraints );
-				content = new SizeLimits( 0, 0, double.PositiveInfinity, double.PositiveInfinity, 0, 0 );
+				content = new SizeLimits( 0, 0 );
 				groupAreaResults.KeepTogether = groupArea.KeepTogether;
 
 				parentList.Insert( 0, layoutable );
@@ -58,7 +58,6 @@ namespace Xceed.Reporting.Paper
 				parentList.RemoveAt( 0 );
 
 				groupAreaResults.Layoutables = groupArea.Layoutables;
-				content.ValidateIntegrity();
 			}
 
 			return this.CompleteSizeLimits( context, layoutable, areaSizeLimits, content, constraints, parentList, out neededSpace );
@@ -296,15 +295,15 @@ namespace Xceed.Reporting.Paper
 		}
 
 		/// <summary>
-		/// Adds a child on top of the others along one axis: the content must hold the largest
-		/// minimum and default (from the child's offset), and may grow no further than the smallest
-		/// maximum.
+		/// Adds a child on top of the others along one axis: the content takes the largest of their
+		/// sizes, from the child's offset on. (A layer that must take whatever room there is, as a
+		/// background, favors the physical size instead of having an endless maximum.)
 		/// </summary>
 		protected static void Overlap( MinMax content, MinMax child, Axis axis, double offset )
 		{
 			AreaLayouter.Set( ref content.MinSize, axis, Math.Max( AreaLayouter.Get( content.MinSize, axis ), offset + AreaLayouter.Get( child.MinSize, axis ) ) );
 			AreaLayouter.Set( ref content.DefaultSize, axis, Math.Max( AreaLayouter.Get( content.DefaultSize, axis ), offset + AreaLayouter.Get( child.DefaultSize, axis ) ) );
-			AreaLayouter.Set( ref content.MaxSize, axis, Math.Min( AreaLayouter.Get( content.MaxSize, axis ), offset + AreaLayouter.Get( child.MaxSize, axis ) ) );
+			AreaLayouter.Set( ref content.MaxSize, axis, Math.Max( AreaLayouter.Get( content.MaxSize, axis ), offset + AreaLayouter.Get( child.MaxSize, axis ) ) );
 		}
 
 		/// <summary>

@@ -33,24 +33,9 @@ namespace Xceed.Reporting.Paper
 			return this.List.Add( element );
 		}
 
-		public void Insert( int index, Element element )
-		{
-			this.List.Insert( index, element );
-		}
-
 		public void Remove( Element element )
 		{
 			this.List.Remove( element );
-		}
-
-		public bool Contains( Element element )
-		{
-			return this.List.Contains( element );
-		}
-
-		public int IndexOf( Element element )
-		{
-			return this.List.IndexOf( element );
 		}
 
 		public Element this[ int index ]
@@ -58,10 +43,6 @@ namespace Xceed.Reporting.Paper
 			get
 			{
 				return (Element)this.List[ index ];
-			}
-			set
-			{
-				this.List[ index ] = value;
 			}
 		}
 	}

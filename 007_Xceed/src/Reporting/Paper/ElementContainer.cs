@@ -1,5 +1,3 @@
-using Xceed.Reporting.Paper.Render;
-
 namespace Xceed.Reporting.Paper
 {
 	/// <summary>
@@ -61,8 +59,6 @@ namespace Xceed.Reporting.Paper
 			this.SizeLimitsInternal = Limits.InvalidMinMax;
 			this.HorizontalSpacingInternal = (SpacingList)Limits.DefaultHorizontalSpacing;
 			this.VerticalSpacingInternal = (SpacingList)Limits.DefaultVerticalSpacing;
-			this.KeepTogetherInternal = false;
-			this.ElementContainerListInternal = null;
 			this.MaxElementsOnPrimaryAxisInternal = Limits.UnlimitedItems;
 			this.MaxElementsOnSecondaryAxisInternal = Limits.UnlimitedItems;
 			this.SizeLimitsExpressionScheduleInternal = ExpressionSchedule.EveryPage;
@@ -73,8 +69,6 @@ namespace Xceed.Reporting.Paper
 			this.MaxElementsOnPrimaryAxisExpressionScheduleInternal = ExpressionSchedule.EveryPage;
 			this.MaxElementsOnSecondaryAxisExpressionScheduleInternal = ExpressionSchedule.EveryPage;
 			this.SpacingExpressionScheduleInternal = ExpressionSchedule.EveryPage;
-			this.HorizontalSizeLimitsInterpretationInternal = SizeLimitsInterpretation.Content;
-			this.VerticalSizeLimitsInterpretationInternal = SizeLimitsInterpretation.Content;
 		}
 
 		/// <summary>

@@ -8,21 +8,6 @@ namespace Xceed.Reporting.Paper
 	/// </summary>
 	internal class ElementContainerList : RepeatedList
 	{
-		public ElementContainerList() : base()
-		{
-		}
-
-		public ElementContainerList( params ElementContainer[] elementContainers )
-		{
-			foreach( ElementContainer elementContainer in elementContainers )
-				this.AddToSequence( elementContainer );
-		}
-
-		public int Add( ElementContainer elementContainer )
-		{
-			return this.AddToSequence( elementContainer );
-		}
-
 		protected override RepeatedSequence CreateSequence()
 		{
 			return new RepeatedSequence( new ArrayList() );

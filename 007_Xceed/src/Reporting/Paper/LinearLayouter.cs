@@ -89,7 +89,6 @@ namespace Xceed.Reporting.Paper
 
 			// Along the axis the children add up; across it they overlap.
 			childrenSizeLimits.CopyFrom( new SizeLimits( 0, 0 ) );
-			AreaLayouter.Set( ref childrenSizeLimits.MaxSize, secondary, double.PositiveInfinity );
 
 			double used = 0;
 			int cutFrom = -1;
@@ -183,7 +182,6 @@ namespace Xceed.Reporting.Paper
 			if( cutFrom >= 0 )
 				LinearLayouter.CutOff( groupArea.Layoutables, cutFrom, notify, parentList, context );
 
-			childrenSizeLimits.ValidateIntegrity();
 			groupAreaResults.Layoutables = groupArea.Layoutables;
 
 			return cutOffPoint;

@@ -8,10 +8,6 @@ namespace Xceed.Reporting.Paper
 	/// </summary>
 	internal class SpacingList : RepeatedList
 	{
-		public SpacingList() : base()
-		{
-		}
-
 		public SpacingList( params float[] values )
 		{
 			foreach( float val in values )

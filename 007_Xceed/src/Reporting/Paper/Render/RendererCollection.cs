@@ -22,25 +22,11 @@ namespace Xceed.Reporting.Paper.Render
 				this.List.Add( renderer );
 		}
 
-		public void Insert( int index, IRenderer renderer )
-		{
-			this.List.Insert( index, renderer );
-		}
-
-		public void Remove( IRenderer renderer )
-		{
-			this.List.Remove( renderer );
-		}
-
 		public IRenderer this[ int index ]
 		{
 			get
 			{
 				return (IRenderer)this.List[ index ];
-			}
-			set
-			{
-				this.List[ index ] = value;
 			}
 		}
 	}
