@@ -9,16 +9,12 @@ using System.Text.RegularExpressions;
 
 using MeldeTo.ProX.Common;
 using MeldeTo.ProX.Common.Db;
-using MeldeTo.ProX.Common.Db.Util;
 using MeldeTo.ProX.Common.Util;
-using MeldeTo.ProX.ProXiViewer.Reporter;
 using MeldeTo.ProX.ProXiViewer.Widgets;
 
 using Xceed.Grid;
 using Xceed.SmartUI;
-using Xceed.SmartUI.Editors;
 
-using Xceed.SmartUI.Xml;
 
 using Xceed.SmartUI.Controls.TreeView;
 using Xceed.SmartUI.Controls.ToolBar;

@@ -13,7 +13,6 @@ using Xceed.Chart.Core;
 using Xceed.Chart.Standard;
 
 using Xceed.Grid;
-using Xceed.Grid.Columns;
 using Xceed.Grid.Collections;
 
 using Xceed.Editors;
@@ -27,13 +26,9 @@ using System.Drawing.Drawing2D;
 using System.Security.Cryptography;
 using System.Web.Services.Protocols;
 
-using MeldeTo.VNC;
 using MeldeTo.ProX.Common;
 using MeldeTo.ProX.Common.Db;
-using MeldeTo.ProX.Common.Ws;
 using MeldeTo.ProX.Common.Data;
-using PW.DBUtil.Properties;
-using MeldeTo.ProX.ProXiCommon;
 using MeldeTo.ProX.ProXiViewer.Reports;
 using MeldeTo.ProX.ProXiViewer.Reports.FailedPatchesByComputer;
 using MeldeTo.ProX.ProXiViewer.Reports.CriticalPatchesByComputer;

@@ -10,7 +10,6 @@ using Xceed.SmartUI;
 using Xceed.SmartUI.Controls.StatusBar;
 using Xceed.SmartUI.Controls.CheckedListBox;
 using Xceed.SmartUI.Controls.ToolBar;
-using ComboBox = Xceed.Editors.ComboBox;
 using Xceed.Editors;
 using Xceed.SmartUI.Controls.MenuBar;
 
@@ -18,16 +17,12 @@ using Xceed.Chart.Core;
 using Xceed.Chart.GraphicsCore;
 using Xceed.Chart.Standard;
 
-using Microsoft.Reporting.WinForms;
 using System.Text;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.Util;
 using Xceed.Grid;
 using Xceed.Grid.Editors;
-using Xceed.Chart.GraphicsCore.Rendering;
-using MeldeTo.Common.SmartUI;
 using Xceed.UI;
-using MeldeTo.ProX.Common.Db.Metadata;
 
 namespace MeldeTo.ProX.ProXiViewer {
 	public partial class MainUIForm : System.Windows.Forms.Form, MeldeTo.ProX.Common.Db.IAlarmConsumer

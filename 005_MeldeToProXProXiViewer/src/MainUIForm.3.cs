@@ -12,7 +12,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Security.AccessControl;
-using Microsoft.ReportViewer.WinForms;
 using Microsoft.Win32;
 
 using Xceed.Grid;
@@ -28,23 +27,12 @@ using MeldeTo.ProX;
 using MeldeTo.ProX.Common;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
-using MeldeTo.ProX.ProXiViewer.Util;
 using MeldeTo.ProX.ProXiViewer.Widgets;
 
-using MeldeTo.ProX.Common.Db.MgtDbConnector;
-using MeldeTo.ProX.Common.Db.LmiDbConnector;
-using MeldeTo.ProX.Common.Db.AppMonDbConnector;
-using MeldeTo.ProX.Common.Db.PsaDbConnector;
 using MeldeTo.ProX.Common.Util;
-using NoticeStatistics.NetNotify.Container;
-using NoticeStatistics.NetNotify.Utility;
 
-using Xceed.Chart.Charts;
 using Xceed.Chart.Core;
-using Xceed.Chart.Core.ChartDefinitions;
-using Xceed.Chart.Core.ChartVisualObjects;
 
-using MeldeTo.ProX.Common.Security;
 using System.Security.Cryptography.X509Certificates;
 
 namespace MeldeTo.ProX.ProXiViewer

@@ -13,6 +13,7 @@ using System.Diagnostics;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.Util;
+using MeldeTo.Util.SyslogClient;
 
 
 namespace MeldeTo.ProX.ProXiViewer

@@ -10,18 +10,13 @@ using System.Media;
 using Xceed.SmartUI;
 using Xceed.SmartUI.Controls.ToolBar;
 using Xceed.SmartUI.Controls.MenuBar;
-using Xceed.SmartUI.Controls.GroupBar;
-using Xceed.SmartUI.Controls.AddressBar;
 using Xceed.SmartUI.Controls.StatusBar;
 
 using MeldeTo.ProX.Common;
-using MeldeTo.ProX.Common.Gui;
-using MeldeTo.ProX.Common.Web;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
-using MeldeTo.ProX.Common.ExtSupport;
 using MeldeTo.Util;
-using ProXiViewer.gui;
+using MeldeTo.Util.SyslogClient;
 
 using Xceed.Chart.Utilities;
 

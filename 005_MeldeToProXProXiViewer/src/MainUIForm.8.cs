@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 
-using Microsoft.Reporting.WinForms;
 
 
 using Xceed.SmartUI;
@@ -24,8 +23,6 @@ using MeldeTo.ProX.Common;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.ProXiViewer.Tools;
-using MeldeTo.ProX.ProXiViewer.StaticRouteManagement;
-using MeldeTo.ProX.ProXiViewer.Analytics;
 using MeldeTo.Util;
 
 // ASSUMES:

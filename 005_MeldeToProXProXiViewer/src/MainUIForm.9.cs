@@ -14,8 +14,6 @@ using MeldeTo.ProX.Common;
 using MeldeTo.ProX.Common.Communication;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
-using MeldeTo.ProX.Common.Agent;
-using MeldeTo.ProX.Common.Diagnostics;
 
 using System.Web.Services.Protocols;
 
@@ -23,7 +21,6 @@ using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.SmartUI;
 using Xceed.SmartUI.Controls.TreeView;
-using Microsoft.Reporting.WinForms;
 using Xceed.Editors;
 using Xceed.UI;
 using Xceed.Chart;

@@ -15,10 +15,7 @@ namespace MeldeTo.ProX.ProXiViewer
     using System.Windows.Forms;
     using System.ComponentModel;
     using MeldeTo.ProX.ProXiViewer;
-    using MeldeTo.ProX.ProXiViewer.Common;
-    using MeldeTo.Talk5res.Debug;
 
-    using MeldeTo.Common.Logical;
     using Xceed.Grid.Editors;
     using Xceed.Chart.Core;
     using System.IO;

@@ -10,13 +10,10 @@ using Xceed.SmartUI;
 using Xceed.SmartUI.Controls.MenuBar;
 using Xceed.SmartUI.Controls.ToolBar;
 using Xceed.SmartUI.Controls.StatusBar;
-using Microsoft.ReportingServices.ProxiExtensions;
 using System.Threading;
 using Microsoft.Win32;
 using MeldeTo.ProX;
 using MeldeTo.ProX.Common;
-using MeldeTo.ProX.ProXiViewer.Forms.Patching;
-using MeldeTo.ProX.Common.Patching;
 using MeldeTo.ProX.Common.Db;
 using Xceed.SmartUI.Controls.TabStrip;
 using Xceed.SmartUI.Controls.TreeView;
@@ -25,11 +22,7 @@ using MeldeTo.ProX.ProXiViewer.Tools;
 using Xceed.Editors;
 using MeldeTo.ProX.ProXiViewer.Widgets;
 using Xceed.SmartUI.Controls.OutlookShortcutBar;
-using MeldeTo.ProX.ProXiViewer.Forms;
-using ITperfAPI;
-using MeldeTo.ProX.Common.HTTP;
 using System.Timers;
-using MeldeTo.ProX.ProXiViewer.Controls.AppFlowDiag;
 
 namespace MeldeTo.ProX.ProXiViewer
 {

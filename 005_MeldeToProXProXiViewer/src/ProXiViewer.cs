@@ -1,13 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using MeldeTo.ProX.ProXiClient;
 using Xceed.SmartUI;
 using Xceed.Grid;
-using Xceed.Grid.DataSources;
 using Xceed.Grid.Editors;
-using Xceed.Grid.Printing;
-using MeldeTo.ProX.ProXiBean;
 
 namespace MeldeTo.ProX.ProXiViewer
 {

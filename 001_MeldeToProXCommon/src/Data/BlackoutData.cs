@@ -8,23 +8,15 @@ namespace MeldeTo.ProX.Common.Data
 	/// <summary>
 	/// A "marked normal" rule (a row of pxc_blackout): alarms of a client's subsystem that match
 	/// it are blacked out when they are raised within a window around a repeating reference time.
-	/// Empty or "*" texts match anything, as do the Any type and the Any detail.
+	/// The subsystem part of the rule is matched as an exclusion pattern is.
 	/// </summary>
 	[Serializable]
 	public sealed class BlackoutData
 	{
-		public static readonly string Wildcard = "*";
-
 		private int _blackoutId = -1;
 		private string _clientId;
 		private string _departmentId;
-		private SubsystemType _type;
-		private string _object;
-		private string _instance;
-		private SubsystemDetail _detail;
-		private string _newValue;
-		private string _oldValue;
-		private bool _caseSensitive;
+		private ExcludedEntryNew _pattern;
 		private DateTime _referenceTime;
 		private DayOfWeek _dayOfWeek;
 		private int _before;
@@ -41,13 +33,7 @@ namespace MeldeTo.ProX.Common.Data
 		{
 			_clientId = clientId;
 			_departmentId = departmentId;
-			_type = type;
-			_object = obj;
-			_instance = instance;
-			_detail = detail;
-			_newValue = newValue;
-			_oldValue = oldValue;
-			_caseSensitive = caseSensitive;
+			_pattern = new ExcludedEntryNew(type, obj, instance, detail, newValue, oldValue, caseSensitive);
 			_referenceTime = referenceTime;
 			_dayOfWeek = dayOfWeek;
 			_before = before;
@@ -74,12 +60,12 @@ namespace MeldeTo.ProX.Common.Data
 		public int BlackoutId { get { return _blackoutId; } set { _blackoutId = value; } }
 		public string ClientId { get { return _clientId; } set { _clientId = value; } }
 		public string DepartmentId { get { return _departmentId; } }
-		public SubsystemType Type { get { return _type; } }
-		public string Object { get { return _object; } }
-		public string Instance { get { return _instance; } }
-		public SubsystemDetail Detail { get { return _detail; } }
-		public string NewValue { get { return _newValue; } }
-		public string OldValue { get { return _oldValue; } }
+		public SubsystemType Type { get { return _pattern.Type; } }
+		public string Object { get { return _pattern.Object; } }
+		public string Instance { get { return _pattern.Instance; } }
+		public SubsystemDetail Detail { get { return _pattern.Detail; } }
+		public string NewValue { get { return _pattern.NewValue; } }
+		public string OldValue { get { return _pattern.OldValue; } }
 		public DateTime ReferenceTime { get { return _referenceTime; } }
 		public DayOfWeek DayOfWeek { get { return _dayOfWeek; } }
 		public int Before { get { return _before; } }
@@ -91,7 +77,7 @@ namespace MeldeTo.ProX.Common.Data
 		/// </summary>
 		public string Name
 		{
-			get { return _instance == null || _instance.Length == 0 ? _object : SubsystemName.GetCompositeName(_object, _instance); }
+			get { return Instance == null || Instance.Length == 0 ? Object : SubsystemName.GetCompositeName(Object, Instance); }
 		}
 
 		#endregion
@@ -113,21 +99,9 @@ namespace MeldeTo.ProX.Common.Data
 
 		private bool Matches(AlarmData alarm, AlarmSubsystemData subsystem)
 		{
-			return Matches(_clientId, alarm.ClientId)
-				&& Matches(_departmentId, alarm.DepartmentId)
-				&& (_type == SubsystemType.Any || _type == subsystem.Type)
-				&& Matches(_object, subsystem.Object)
-				&& Matches(_instance, subsystem.Instance)
-				&& (_detail == SubsystemDetail.Any || _detail == subsystem.Detail)
-				&& Matches(_newValue, subsystem.NewValue)
-				&& Matches(_oldValue, subsystem.OldValue);
-		}
-
-		private bool Matches(string pattern, string value)
-		{
-			if (pattern == null || pattern.Length == 0 || pattern.Equals(Wildcard))
-				return true;
-			return string.Compare(pattern, value, !_caseSensitive) == 0;
+			return ExcludedEntryNew.Matches(_clientId, alarm.ClientId, false)
+				&& ExcludedEntryNew.Matches(_departmentId, alarm.DepartmentId, false)
+				&& _pattern.Matches(subsystem);
 		}
 
 		/// <summary>

@@ -7,8 +7,6 @@ using System.Data;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.Common.Db.Client;
 using MeldeTo.ProX.Common.Communication;
-using MeldeTo.ProX.Common.Logging;
-using MeldeTo.ProX.Common.Subsystem;
 using MeldeTo.Util;
 
 namespace MeldeTo.ProX.Common.Data

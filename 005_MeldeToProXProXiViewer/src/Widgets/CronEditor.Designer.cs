@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Common.Win32;
 
 namespace MeldeTo.ProX.ProXiViewer.Widgets
 {

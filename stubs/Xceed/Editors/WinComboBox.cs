@@ -333,7 +333,7 @@ namespace Xceed.Editors
 			Rectangle r = ClientRectangle;
 			if (_borderStyle != EnhancedBorderStyle.None)
 				r.Inflate(-1, -1);
-			if (_dropDownButton != null && _dropDownButton.Parent == this && _dropDownButton.Visible)
+			if (_dropDownButton != null && _dropDownButton.Parent == this)
 			{
 				_dropDownButton.SetBounds(r.Right - _dropDownButton.Width, r.Top, _dropDownButton.Width, r.Height);
 				r.Width -= _dropDownButton.Width;

@@ -364,6 +364,11 @@ namespace Xceed.Grid.Collections
 			this.List.Add( group );
 		}
 
+		internal Group this[ int index ]
+		{
+			get { return ( Group )this.InnerList[ index ]; }
+		}
+
 		protected override void OnInsertComplete( int index, object value )
 		{
 			_grid.InvalidateLayout( true );
