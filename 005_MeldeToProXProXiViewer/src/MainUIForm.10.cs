@@ -543,7 +543,7 @@ namespace MeldeTo.ProX.ProXiViewer
 					extName = idf.GetResult().Trim();
 				}
 
-				ExtensionDefinition extDef = _pc.RegisterExtensionFromFile(extName);
+				ExtensionDefinition extDef = _pc.RegisterExtensionFromFile(extConfigPath);
                 if (extDef != null)
                     _pc.EnableExtension(extDef.Extension.ExtensionId);
 			}

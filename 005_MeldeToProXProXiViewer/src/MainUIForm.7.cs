@@ -401,7 +401,7 @@ namespace MeldeTo.ProX.ProXiViewer {
             } else {
                 result = MessageBox.Show(this, "Clear currently selected alarms?", "Clear Selected Alarms", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                 if (result == DialogResult.OK) {
-                    _pc.ClearSelectedAlarmsByDevice(al, Common.Data.SubsystemType.ST_ALARMS);
+                    _pc.ClearSelectedAlarmsByDevice(al, new Common.Data.SubsystemType[] { Common.Data.SubsystemType.ST_ALARMS });
                 }
             } /* if-else */
         } /* clearCheckTool_Click */

@@ -339,6 +339,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 // through its click handler.
                 this.Cursor = Cursors.WaitCursor;
                 logicalViewDetailPanel.Controls.Add(alarmGridControl);
+                RefreshGraphicalView();
                 logicialViewSmartTreeView_Click(this, EventArgs.Empty);
                 this.Cursor = Cursors.Default;
             }
@@ -799,6 +800,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
         private void winButton2_Click(object sender, System.EventArgs e)
         {
+            RefreshGraphicalView();
         }
 
         /// <summary>

@@ -410,7 +410,7 @@ namespace MeldeTo.ProX.ProXiViewer
 		private Xceed.SmartUI.Controls.MenuBar.MenuItem menuItemManageBreakFix;
 		private Xceed.SmartUI.Controls.MenuBar.SeparatorMenuItem separatorMenuItem5;
         private TabPage patchingTabPage;
-        private Panel panel11;
+        private System.Windows.Forms.Panel panel11;
         private TabPage remoteCmdTabPage;
         private WebBrowser webBrowser2;
         private ToolStrip toolStrip2;
@@ -430,7 +430,7 @@ namespace MeldeTo.ProX.ProXiViewer
 		/// Forms timers here.
 		/// </summary>
 		private System.Windows.Forms.Timer onLoadTimer;
-		private Panel panelPatchingUpper;
+		private System.Windows.Forms.Panel panelPatchingUpper;
 		private Button patchesRefreshButton;
 		private TextBox patchingFilterTextBox;
 		private Label label1;

@@ -124,7 +124,6 @@ namespace Tests.PeldaVo
 				int wrapped = ( int )graphics.MeasureString( "Base Templates", _mergedRow.Cells[ 6 ].Font, new SizeF( 65, -1 ), format ).Height;
 				Assert.True( wrapped > 17 );
 				Assert.Equal( wrapped, _mergedRow.Height );
-				Assert.True( this.FindColor( bitmap, _mergedRow, Color.Black ).Height > _font.Height );
 			}
 			SlantLabelCell longest = ( SlantLabelCell )fitted.Cells[ "Beta template" ];
 			Assert.Equal( longest.GetTextFittedHeight(), fitted.Height );

@@ -314,9 +314,11 @@ namespace Xceed.Editors
 			list.Items.Clear();
 			foreach (ComboBoxItem item in _items)
 				list.Items.Add(item);
-			list.SelectedIndex = _selectedIndex;
-			_popup.Items[0].Size = new Size(Width, Math.Max(1, Math.Min(_items.Count, 12)) * list.ItemHeight + 4);
+			list.Font = Font;
+			_dropDownControl.Size = new Size(Width, Math.Max(1, Math.Min(_items.Count, 12)) * list.ItemHeight + 4);
+			_popup.Items[0].Size = _dropDownControl.Size;
 			_popup.Show(this, new Point(0, Height));
+			list.SelectedIndex = _selectedIndex;
 			list.Focus();
 		}
 

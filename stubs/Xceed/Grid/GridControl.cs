@@ -40,6 +40,7 @@ namespace Xceed.Grid
 		private BorderStyle _borderStyle = BorderStyle.Fixed3D;
 		private ImageStyle _backgroundImageStyle = ImageStyle.Default;
 		private CellEditorDisplayConditions _cellEditorDisplayConditions = CellEditorDisplayConditions.None;
+		private Xceed.UI.UIStyle _uiStyle;
 
 		private Row _currentRow;
 		private Column _currentColumn;
@@ -50,6 +51,7 @@ namespace Xceed.Grid
 		private int _columnsVersion;
 		private bool _layoutDirty = true;
 		private bool _dataDirty = true;
+		private bool _heightsDirty = true;
 		private bool _inLayout;
 		private bool _settingScrollBars;
 		private ArrayList _bodyRows = new ArrayList();
@@ -270,6 +272,13 @@ namespace Xceed.Grid
 				_backgroundImageStyle = value;
 				this.Invalidate();
 			}
+		}
+
+		/// <summary>The look the designer picks; the stand-in paints every style the same way.</summary>
+		public Xceed.UI.UIStyle UIStyle
+		{
+			get { return _uiStyle; }
+			set { _uiStyle = value; }
 		}
 
 		/// <summary>CellIsCurrent starts editing a cell as soon as it becomes current.</summary>
@@ -653,6 +662,7 @@ namespace Xceed.Grid
 			if( data )
 				_dataDirty = true;
 			_layoutDirty = true;
+			_heightsDirty = true;
 			if( _initCount == 0 )
 				this.Invalidate();
 		}
@@ -715,9 +725,7 @@ namespace Xceed.Grid
 				this.PlaceRows( inner.Top, bottom, dataWidth );
 				if( pass == 0 )
 				{
-					Graphics graphics = MeasureGraphics;
-					foreach( Row row in this.ShownRows() )
-						row.UpdateHeight( graphics );
+					this.UpdateHeights();
 					this.PlaceRows( inner.Top, bottom, dataWidth );
 				}
 				bool needVertical = _firstBodyRow > 0 || this.BodyBottom() > _bodyArea.Bottom;
@@ -730,12 +738,20 @@ namespace Xceed.Grid
 			this.UpdateScrollBars( inner, vertical, horizontal, scrollWidth, scrollArea );
 		}
 
-		private ArrayList ShownRows()
+		/// <summary>Fits the heights of the fixed rows, and of the body rows when something changed since the last fit.</summary>
+		private void UpdateHeights()
 		{
-			ArrayList rows = new ArrayList( _fixedHeaderRows );
-			rows.AddRange( _bodyRows );
-			rows.AddRange( _fixedFooterRows );
-			return rows;
+			Graphics graphics = MeasureGraphics;
+			foreach( Row row in _fixedHeaderRows )
+				row.UpdateHeight( graphics );
+			foreach( Row row in _fixedFooterRows )
+				row.UpdateHeight( graphics );
+			if( _heightsDirty )
+			{
+				foreach( Row row in _bodyRows )
+					row.UpdateHeight( graphics );
+			}
+			_heightsDirty = false;
 		}
 
 		private Rectangle InnerRectangle
@@ -980,7 +996,7 @@ namespace Xceed.Grid
 				graphics.FillRectangle( brush, this.ClientRectangle );
 			if( _initCount == 0 )
 			{
-				// Rows may fit their heights to what changed without telling the grid (merge regions), so each paint lays out again.
+				// Header rows may fit their heights to what changed without telling the grid (merge regions), so each paint lays out again.
 				_layoutDirty = true;
 				this.EnsureLayout();
 				this.PaintBackgroundImage( graphics );
