@@ -67,7 +67,8 @@ namespace MeldeTo.ProX.ProXiViewer
 			// AboutForm
 			// 
 			this.AcceptButton = this.okButton;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.okButton;
 			this.ClientSize = new System.Drawing.Size(292, 111);
 			this.Controls.Add(this.okButton);

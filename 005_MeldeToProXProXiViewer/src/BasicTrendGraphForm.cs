@@ -9,12 +9,9 @@ using System.Globalization;
 using System.Drawing.Imaging;
 
 using MeldeTo.ProX.Common.Data;
-using MeldeTo.ProX.Common.Data.ProfileDataGroups;
-using MeldeTo.ProX.Common.Configuration;
 using MeldeTo.ProX.ProXiViewer.Widgets;
 
 using MeldeTo.Util;
-using MeldeTo.Util.Logging;
 
 using Xceed.Chart.Core;
 using Xceed.Chart.Utilities;

@@ -165,7 +165,8 @@ namespace MeldeTo.ProX.ProXiViewer
 			// ConnectForm
 			// 
 			this.AcceptButton = this.connectButton;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.cancelButton;
 			this.ClientSize = new System.Drawing.Size(362, 173);
 			this.Controls.Add(this.cancelButton);

@@ -118,7 +118,8 @@ namespace MeldeTo.ProX.ProXiViewer
 			// ExportForm
 			// 
 			this.AcceptButton = this.exportButton;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.closeButton;
 			this.ClientSize = new System.Drawing.Size(410, 113);
 			this.Controls.Add(this.closeButton);

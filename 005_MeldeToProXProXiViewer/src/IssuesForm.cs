@@ -12,7 +12,6 @@ using System.Drawing.Imaging;
 using Xceed.Chart.Core;
 using Xceed.Chart.Standard;
 
-using MeldeTo.ProX.Common.Client;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.ProXiViewer.Widgets;
 using MeldeTo.Util;
@@ -481,7 +480,7 @@ namespace MeldeTo.ProX.ProXiViewer
 					issue = "Application Crash";
 					ProXiUtil.IncrementHashTable(_issueCount, issue, 1);
 
-					string[] significantKeys = a.GetCrashes();
+					IEnumerable significantKeys = a.GetCrashes();
 					foreach (string key in significantKeys)
 					{
 						Hashtable table = a.GetCrashData(key);

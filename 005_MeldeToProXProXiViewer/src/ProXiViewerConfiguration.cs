@@ -23,6 +23,7 @@ namespace MeldeTo.ProX.ProXiViewer
 		private Hashtable _sections = new Hashtable(StringComparer.OrdinalIgnoreCase);
 		// section name -> value names in the order they were read or first set
 		private Hashtable _names = new Hashtable(StringComparer.OrdinalIgnoreCase);
+		private ArrayList _sectionOrder = new ArrayList();
 
 		public ProXiViewerConfiguration() : this(Path.Combine(
 			Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ProXiViewer.ini"))
@@ -77,6 +78,7 @@ namespace MeldeTo.ProX.ProXiViewer
 				values = new Hashtable(StringComparer.OrdinalIgnoreCase);
 				_sections[section] = values;
 				_names[section] = new ArrayList();
+				_sectionOrder.Add(section);
 			}
 			ArrayList names = (ArrayList)_names[section];
 			if (value == null)
@@ -105,7 +107,7 @@ namespace MeldeTo.ProX.ProXiViewer
 		{
 			using (StreamWriter writer = new StreamWriter(_path, false))
 			{
-				foreach (string section in _names.Keys)
+				foreach (string section in _sectionOrder)
 				{
 					writer.WriteLine("[" + section + "]");
 					foreach (string name in (ArrayList)_names[section])

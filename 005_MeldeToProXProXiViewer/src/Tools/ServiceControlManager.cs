@@ -10,13 +10,8 @@ using Xceed.Grid;
 using Xceed.Grid.Collections;
 using Xceed.Editors;
 using Xceed.SmartUI;
-using Xceed.SmartUI.Controls.ButtonPanel;
-using Xceed.Utils.Collections;
-using Xceed.Utils.LicenseManager;
-using Xceed.SmartUI.Controls.EditableSuperList;
 using System.Resources;
 using MeldeTo.ProX.ProXiViewer.Threading;
-using MeldeTo.ProX.ProXiViewer.Lookout_Service;
 using MeldeTo.ProX.Common.Db;
 
 #endregion

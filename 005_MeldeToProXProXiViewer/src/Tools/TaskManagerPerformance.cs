@@ -587,9 +587,9 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 
 			// The robot id is looked up from the grid row for clientID. The credentials come from
 			// the connector's current user.
-			robotId = _pc.GetGridData(clientID, DbConnector.CalteroRobotIDColumn);
-			username = _pc.GetUser().CalteroUserId;
-			password = _pc.GetUser().CalteroPassword;
+			robotId = _pc.GetGridData(clientID, DbConnector.FmitRobotIDColumn);
+			username = _pc.GetUser().FmitUserId;
+			password = _pc.GetUser().FmitPassword;
 		}
 		/// <summary>
 		/// Starts the collection thread for collecting data

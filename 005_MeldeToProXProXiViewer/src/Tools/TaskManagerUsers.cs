@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Xceed.Grid;
-using Xceed.Utils.Collections;
 using MeldeTo.ProX.ProXiViewer.Threading;
 
 namespace MeldeTo.ProX.ProXiViewer.Tools

@@ -78,7 +78,8 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 			// InputDialog
 			// 
 			this.AcceptButton = this.okButton;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.cancelButton;
 			this.ClientSize = new System.Drawing.Size(340, 99);
 			this.Controls.Add(this.cancelButton);

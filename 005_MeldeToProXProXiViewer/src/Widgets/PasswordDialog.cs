@@ -99,7 +99,8 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 			// PasswordDialog
 			// 
 			this.AcceptButton = this.okButton;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.cancelButton;
 			this.ClientSize = new System.Drawing.Size(340, 111);
 			this.Controls.Add(this.cancelButton);

@@ -19,6 +19,8 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 		private System.Windows.Forms.Button cancelButton;
 		private System.ComponentModel.IContainer components = null;
 
+		private string _defaultValue;
+
 		public SelectorDialog(string title, string label, string defaultValue, ArrayList choices)
 		{
 			InitializeComponent();
@@ -27,6 +29,7 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 			foreach (object choice in choices)
 				choiceComboBox.Items.Add(choice);
 			choiceComboBox.Text = defaultValue;
+			_defaultValue = defaultValue;
 		}
 
 		/// <summary>
@@ -35,9 +38,9 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 		public SelectorDialog(string title, string label, string defaultValue, ArrayList choices, bool readOnly, bool sorted)
 			: this(title, label, defaultValue, choices)
 		{
+			SetSortedList(sorted);
 			if (readOnly)
 				SetReadOnly();
-			SetSortedList(sorted);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -93,7 +96,8 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 			// SelectorDialog
 			// 
 			this.AcceptButton = this.okButton;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.cancelButton;
 			this.ClientSize = new System.Drawing.Size(340, 99);
 			this.Controls.Add(this.cancelButton);
@@ -118,9 +122,13 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 			return choiceComboBox.Text;
 		}
 
+		/// <summary>
+		/// Sorting keeps the default as the box's text.
+		/// </summary>
 		public void SetSortedList(bool sorted)
 		{
 			choiceComboBox.Sorted = sorted;
+			choiceComboBox.Text = _defaultValue;
 		}
 
 		/// <summary>
@@ -128,9 +136,8 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
 		/// </summary>
 		public void SetReadOnly()
 		{
-			string current = choiceComboBox.Text;
 			choiceComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-			choiceComboBox.SelectedIndex = choiceComboBox.Items.IndexOf(current);
+			choiceComboBox.SelectedIndex = choiceComboBox.Items.IndexOf(_defaultValue);
 		}
 	}
 }

@@ -19,25 +19,15 @@ namespace Xceed.Editors
 		}
 	}
 
+	/// <summary>Spacing around a part of an editor; the same value as Xceed.UI.Margins.</summary>
 	public struct Margins
 	{
-		private int _left;
-		private int _right;
-		private int _top;
-		private int _bottom;
+		internal Xceed.UI.Margins Value;
 
 		public Margins(int left, int right, int top, int bottom)
 		{
-			_left = left;
-			_right = right;
-			_top = top;
-			_bottom = bottom;
+			Value = new Xceed.UI.Margins(left, right, top, bottom);
 		}
-
-		public int Left { get { return _left; } }
-		public int Right { get { return _right; } }
-		public int Top { get { return _top; } }
-		public int Bottom { get { return _bottom; } }
 	}
 
 	public enum ButtonBackgroundImageType
@@ -184,7 +174,8 @@ namespace Xceed.Editors
 			base.OnPaint(e);
 			if (_buttonType == null || _buttonType.ImageType == ButtonImageType.None)
 				return;
-			Rectangle area = new Rectangle(_margins.Left + 2, _margins.Top + 2, ClientSize.Width - _margins.Left - _margins.Right - 4, ClientSize.Height - _margins.Top - _margins.Bottom - 4);
+			Xceed.UI.Margins m = _margins.Value;
+			Rectangle area = new Rectangle(m.Left + 2, m.Top + 2, ClientSize.Width - m.Left - m.Right - 4, ClientSize.Height - m.Top - m.Bottom - 4);
 			int size = Math.Min(10, Math.Min(area.Width, area.Height));
 			if (size < 3)
 				return;

@@ -318,6 +318,7 @@ namespace Xceed.Editors
 			_dropDownControl.Size = new Size(Width, Math.Max(1, Math.Min(_items.Count, 12)) * list.ItemHeight + 4);
 			_popup.Items[0].Size = _dropDownControl.Size;
 			_popup.Show(this, new Point(0, Height));
+			_dropDownControl.Location = Point.Empty; // Mono leaves the hosted control off its host
 			list.SelectedIndex = _selectedIndex;
 			list.Focus();
 		}
@@ -340,8 +341,8 @@ namespace Xceed.Editors
 				_dropDownButton.SetBounds(r.Right - _dropDownButton.Width, r.Top, _dropDownButton.Width, r.Height);
 				r.Width -= _dropDownButton.Width;
 			}
-			_textBoxArea.SetBounds(r.X + _textPadding.Left + 1, r.Y + _textPadding.Top + 1,
-				Math.Max(0, r.Width - _textPadding.Left - _textPadding.Right - 1), Math.Max(0, r.Height - _textPadding.Top - _textPadding.Bottom - 1));
+			Xceed.UI.Margins m = _textPadding.Value;
+			_textBoxArea.SetBounds(r.X + m.Left + 1, r.Y + m.Top + 1, Math.Max(0, r.Width - m.Left - m.Right - 1), Math.Max(0, r.Height - m.Top - m.Bottom - 1));
 		}
 
 		protected override void OnBackColorChanged(EventArgs e)

@@ -400,11 +400,6 @@ namespace Xceed.Grid.Collections
 		{
 			this.InnerList.Add( group );
 		}
-
-		internal void ClearInternal()
-		{
-			this.InnerList.Clear();
-		}
 	}
 
 	public class SelectedRowList : CollectionBase
@@ -433,8 +428,17 @@ namespace Xceed.Grid.Collections
 			this.ResetTo( new Row[] { row } );
 		}
 
+		/// <summary>Selects exactly these rows; SelectedRowsChanged is raised only when the selection changes.</summary>
 		internal void ResetTo( ICollection rows )
 		{
+			if( rows.Count == this.InnerList.Count )
+			{
+				bool same = true;
+				foreach( Row row in rows )
+					same = same && this.InnerList.Contains( row );
+				if( same )
+					return;
+			}
 			this.InnerList.Clear();
 			this.InnerList.AddRange( rows );
 			_grid.OnSelectedRowsChanged();

@@ -37,14 +37,14 @@ namespace Xceed.Grid.Editors
 			get { return TypeDescriptor.GetProperties( _templateControl )[ _propertyName ]; }
 		}
 
-		internal object GetEditorValue()
+		internal virtual object GetEditorValue()
 		{
 			return this.Property.GetValue( _templateControl );
 		}
 
 		/// <summary>Shows the value in the editor, converted from its text when the property has another type;
 		/// a value the editor cannot take (as a null date) leaves the editor's own value.</summary>
-		internal void SetEditorValue( object value )
+		internal virtual void SetEditorValue( object value )
 		{
 			PropertyDescriptor property = this.Property;
 			try
@@ -62,13 +62,24 @@ namespace Xceed.Grid.Editors
 	public class ComboBoxEditor : CellEditorManager
 	{
 		public ComboBoxEditor()
-			: base( new WinComboBox(), "Text", true, true )
+			: base( new WinComboBox(), "Text", true, false )
 		{
 		}
 
 		public new WinComboBox TemplateControl
 		{
 			get { return ( WinComboBox )base.TemplateControl; }
+		}
+
+		/// <summary>The cell's value is the text of the combo box's text area.</summary>
+		internal override object GetEditorValue()
+		{
+			return this.TemplateControl.TextBoxArea.Text;
+		}
+
+		internal override void SetEditorValue( object value )
+		{
+			this.TemplateControl.TextBoxArea.Text = ( value == null ) ? string.Empty : value.ToString();
 		}
 	}
 

@@ -35,9 +35,9 @@ namespace Xceed.Grid
 		private Color _selectionBackColor = SystemColors.Highlight;
 		private Color _selectionForeColor = SystemColors.HighlightText;
 		private SelectionMode _selectionMode = SelectionMode.MultiExtended;
-		private bool _showFocusRectangle = true;
+		private bool _showFocusRectangle;
 		private bool _singleClickEdit = true;
-		private BorderStyle _borderStyle = BorderStyle.Fixed3D;
+		private BorderStyle _borderStyle = BorderStyle.FixedSingle;
 		private ImageStyle _backgroundImageStyle = ImageStyle.Default;
 		private CellEditorDisplayConditions _cellEditorDisplayConditions = CellEditorDisplayConditions.None;
 		private Xceed.UI.UIStyle _uiStyle;
@@ -528,7 +528,7 @@ namespace Xceed.Grid
 			}
 			if( sortColumns.Count > 0 )
 				rows = RowSorter.Sort( rows, sortColumns );
-			_master._groups.ClearInternal();
+			_master._groups = new ReadOnlyGroupList();
 			_master._rows = rows;
 			foreach( DataRow row in rows )
 				row._parentGroup = null;
@@ -663,7 +663,7 @@ namespace Xceed.Grid
 				_dataDirty = true;
 			_layoutDirty = true;
 			_heightsDirty = true;
-			if( _initCount == 0 )
+			if( _initCount == 0 && !_inLayout )
 				this.Invalidate();
 		}
 
@@ -1077,9 +1077,11 @@ namespace Xceed.Grid
 
 		#region Mouse and keyboard
 
+		/// <summary>The shown row at the point; a point on the row selector pane finds the row beside it.</summary>
 		private Row RowAt( Point point )
 		{
 			this.EnsureLayout();
+			point.X = Math.Max( point.X, _dataLeft );
 			IList rows = _headerArea.Contains( point ) ? ( IList )_fixedHeaderRows : ( _footerArea.Contains( point ) ? ( IList )_fixedFooterRows : ( _bodyArea.Contains( point ) ? _bodyRows : null ) );
 			if( rows == null )
 				return null;

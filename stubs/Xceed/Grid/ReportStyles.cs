@@ -112,7 +112,7 @@ namespace Xceed.Grid.Reporting
 		}
 
 		/// <summary>The column's width in the report, in hundredths of an inch.</summary>
-		public double Width { get { return ( double )this.Get( "Width", 0d ); } set { this.Set( "Width", value ); } }
+		public float Width { get { return ( float )this.Get( "Width", 0f ); } set { this.Set( "Width", value ); } }
 		public bool IsWidthDefined { get { return this.IsDefined( "Width" ); } }
 	}
 

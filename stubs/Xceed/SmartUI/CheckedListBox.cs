@@ -26,7 +26,6 @@ namespace Xceed.SmartUI.Controls.CheckedListBox
 		public SmartItem SelectedItem
 		{
 			get { return (SmartItem)_listBox.SelectedItem; }
-			set { _listBox.SelectedItem = value; }
 		}
 
 		private void listBox_ItemCheck(object sender, ItemCheckEventArgs e)
