@@ -8,7 +8,6 @@ using MeldeTo.ProX.Common;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.ProXiViewer.Templates;
-using MeldeTo.ProX.Reports.Common;
 
 namespace MeldeTo.ProX.ProXiViewer
 {

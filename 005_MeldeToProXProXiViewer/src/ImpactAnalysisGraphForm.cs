@@ -255,7 +255,7 @@ namespace MeldeTo.ProX.ProXiViewer
 			{
 				choices.Add("OVERALL");
 			}
-			else if (type == SubsystemType.System)
+			else if (type == SubsystemType.Sessions)
 			{
 				choices.Add("ACT");
 				choices.Add("INA");

@@ -672,6 +672,7 @@ namespace MeldeTo.ProX.ProXiViewer
 					amu.UpdateData(data, userControlIndex);
 					userControlIndex++;
 				}
+				refreshDashboard();
 			}
 			catch (Exception ex)
 			{

@@ -1010,9 +1010,11 @@ namespace MeldeTo.ProX.ProXiViewer
 
 
             // The dashboard receives totals and client lists only. The per-group tables are kept
-            // in fields, and the per-type counters such as cpuAlarm are not passed on.
+            // in fields, and the per-type counters such as cpuAlarm go to the radar only.
             if (_dashboardTool != null)
                 _dashboardTool.RefreshDashboard(numNetOnline, numNetOffline, lstClientsOnline, lstClientsOffline, numRebooted, numNotRebooted, lstClientsRebooted, lstClientsNotRebooted, numIspLatencyOk, numIspLatencyAlarm, lstClientsIspLatencyOk, lstClientsIspLatencyAlarm, numRtDataOk, numRtDataAlarm, lstClientsRtDataOk, lstClientsRtDataAlarm, numEnvOk, numEnvAlarm, lstClientsEnvAlarmOk, lstClientsEnvAlarm);
+            if (_radarTool != null) _radarTool.RefreshRadar(numNetOnline, numNetOffline, lstClientsOnline, lstClientsOffline, numRebooted, numNotRebooted, lstClientsRebooted, lstClientsNotRebooted, numIspLatencyOk, numIspLatencyAlarm, lstClientsIspLatencyOk, lstClientsIspLatencyAlarm, numRtDataOk, numRtDataAlarm, lstClientsRtDataOk, lstClientsRtDataAlarm, numEnvOk, numEnvAlarm, lstClientsEnvAlarmOk, lstClientsEnvAlarm, systemSettingsChanged, guiChanged, 0, appCrashed, cpuAlarm, memAlarm, diskAlarm, tempAlarm, tempAlarm);
+            if (_issuesTickerTool != null) _issuesTickerTool.RefreshTicker(numNetOnline, numNetOffline, lstClientsOnline, lstClientsOffline, numRebooted, numNotRebooted, lstClientsRebooted, lstClientsNotRebooted, numIspLatencyOk, numIspLatencyAlarm, lstClientsIspLatencyOk, lstClientsIspLatencyAlarm, numRtDataOk, numRtDataAlarm, lstClientsRtDataOk, lstClientsRtDataAlarm, numEnvOk, numEnvAlarm, lstClientsEnvAlarmOk, lstClientsEnvAlarm);
         }
         
         private void menuItem19_Click(object sender, Xceed.SmartUI.SmartItemClickEventArgs e)

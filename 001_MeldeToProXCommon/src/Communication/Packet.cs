@@ -219,6 +219,7 @@ namespace MeldeTo.ProX.Common.Communication {
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.DtdProcessing = DtdProcessing.Prohibit;
 			settings.XmlResolver = null;
+			settings.CheckCharacters = false;	// packet text in the rows holds '\0' separators
 			using(XmlReader reader = XmlReader.Create(str, settings)) {
 				ds.ReadXml(reader);
 			}

@@ -7,7 +7,7 @@ namespace MeldeTo.ProX.Common.Data
     /// <summary>
     /// Explicit values rather than declaration order are what get stored and exchanged, so
     /// reordering members is harmless but renumbering one breaks existing data. Values run from 65
-    /// to 118 with one gap (92 is unused), so a new member needs a number not already taken. The
+    /// to 118 with gaps (92, 106, 107 unused), so a new member needs a number not already taken. The
     /// upper-case names are other spellings of existing values.
     /// </summary>
     [global::System.Serializable()]
@@ -110,8 +110,8 @@ namespace MeldeTo.ProX.Common.Data
 	    Logon = 94,
 	    Logoff = 95,
 	    GroupPolicy = 96,
-	    ST_BAR3IMPACTPROC = 106,
-	    ST_BAR4IMPACTUSER = 107,
+	    ST_BAR3IMPACTPROC = ProcessesCount,
+	    ST_BAR4IMPACTUSER = Sessions,
 	    Patch = 113,
 	    HANDLE = Handle,
 	    HandleUsage = Handle,

@@ -28,6 +28,14 @@ namespace MeldeTo.ProX.Common.Db
 			return Send(new Packet(query, false));
 		}
 
+		/// <summary>
+		/// The server runs the query in a transaction of its own; none is held on this side.
+		/// </summary>
+		public override DataSet ExecuteQuery(Query query, StorageTransaction transaction)
+		{
+			return ExecuteQuery(query);
+		}
+
 		public override DataSet ExecuteCommand(Query query)
 		{
 			return Send(new Packet(query, true));

@@ -16,8 +16,8 @@ CREATE TABLE pxc_su_dept_pwd (departmentid varchar(255) NOT NULL PRIMARY KEY, pw
 CREATE TABLE pxc_user (userid varchar(255) NOT NULL, departmentid varchar(255) NOT NULL, pwd varchar(255), roleid int NOT NULL, typeid int NOT NULL, enabled bit NOT NULL, logintime varchar(14), PRIMARY KEY (userid, departmentid));
 CREATE TABLE pxc_user_param (userid varchar(255) NOT NULL, departmentid varchar(255) NOT NULL, pname varchar(255) NOT NULL, pvalue varchar(4000));
 CREATE TABLE pxc_disable (departmentid varchar(255) NOT NULL, customerid varchar(255), clientid varchar(255), disable bit NOT NULL);
-CREATE TABLE pxc_holidays (departmentid varchar(255), holiday varchar(14), description varchar(255));
-CREATE TABLE pxc_email (emailid int NOT NULL PRIMARY KEY, createtime varchar(14) NOT NULL, sender varchar(255), recipient varchar(4000), subject varchar(255), body text);
+CREATE TABLE pxc_holidays (fromtime varchar(255) NOT NULL, totime varchar(255) NOT NULL);
+CREATE TABLE pxc_email (emailid int NOT NULL PRIMARY KEY, createtime varchar(14) NOT NULL);
 CREATE TABLE pxo_redirect (departmentid varchar(255) NOT NULL, guiip varchar(255) NOT NULL);
 
 -- clients and their status

@@ -29,8 +29,8 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 		private Xceed.Grid.ColumnManagerCell cellcolumnManagerRow1column1;
 		private Xceed.Grid.ColumnManagerCell cellcolumnManagerRow1column2;
 		private Xceed.Grid.ColumnManagerCell cellcolumnManagerRow1column3;
-		private System.Windows.Forms.GroupBox groupBox1;
-		private System.Windows.Forms.DataGridView dataGridView1;
+		protected System.Windows.Forms.GroupBox groupBox1;
+		protected System.Windows.Forms.DataGridView dataGridView1;
 		private System.Windows.Forms.DataGridViewComboBoxColumn ColumnAction;
 		private System.Windows.Forms.DataGridViewTextBoxColumn ColumnOID;
 		private System.Windows.Forms.DataGridViewComboBoxColumn ColumnComparator;

@@ -3,11 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using MiscFunctions;
-using MeldeTo.Threshold;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
-using MeldeTo.ProX.DbUtil;
 
 namespace MeldeTo.ProX.ProXiViewer.Templates
 {

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using MeldeTo.ProX.ProXiViewer.Widgets;
-using MeldeTo.ProX.ProXiViewer.Template;
 using MeldeTo.ProX.Common.Data;
-using MeldeTo.ProX.ProXiViewer.Util;
 
 
 namespace MeldeTo.ProX.ProXiViewer.Templates

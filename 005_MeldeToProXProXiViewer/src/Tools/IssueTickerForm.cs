@@ -29,6 +29,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 
             // Runs after InitializeComponent because it needs tickerPanel to exist.
             BuildTicker();
+            StartTicker();
 		}
 
         protected void BuildTicker() {
@@ -107,8 +108,8 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 
 		/// <summary>
 		/// Only the alarm, reboot and offline lists are shown; the counts and the "ok" lists are
-		/// not used. An empty list adds nothing, so a topic from an earlier refresh stays unless
-		/// ClearTopics is called first.
+		/// not used. The topics are cleared first, so a list that has emptied since the last
+		/// refresh drops out.
 		/// </summary>
 		public void RefreshTicker(int online, int offline,ArrayList onlineClients, ArrayList offlineClients,
             int rebooted, int notrebooted, ArrayList rebootedClients, ArrayList notrebootedClients,
@@ -116,6 +117,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
             int rtok, int rtalarm, ArrayList rtokClients, ArrayList rtalarmClients,
             int envok, int envalarm, ArrayList envokClients, ArrayList envalarmClients) {
 
+            ticker.ClearTopics();
             if(latencyalarmClients.Count>0) ticker.AddMessage("Application Packet Latency", latencyalarmClients,Brushes.Goldenrod);
             if(rtalarmClients.Count>0) ticker.AddMessage("Runtime Issues",rtalarmClients,Brushes.Red);
             if(envalarmClients.Count>0) ticker.AddMessage("Environment Issues",envalarmClients,Brushes.Blue);

@@ -1,7 +1,6 @@
 // Stand-in for Xceed.Pdf (component library), written from its callers in 007 (PdfExporter): text
 // styles and a block of text that breaks into lines within a width, aligns them, and when its height
 // is fixed drops the lines that do not fit and trims the last one.
-using System;
 using System.Collections;
 using System.Drawing;
 
@@ -148,6 +147,11 @@ namespace Xceed.Pdf.Layout.Text
 
 				cut = keep < lines.Count;
 				lines.RemoveRange( keep, lines.Count - keep );
+
+				// A single line higher than the box keeps to it, its baseline where it would fall.
+				TextLine first = ( TextLine )lines[ 0 ];
+				if( lines.Count == 1 && first.Height > this.Height )
+					first.Height = this.Height;
 			}
 
 			TextLine last = ( TextLine )lines[ lines.Count - 1 ];
@@ -186,7 +190,8 @@ namespace Xceed.Pdf.Layout.Text
 		public ArrayList Runs = new ArrayList();
 		public float Width;
 		public float Height;
-		public float Ascent;
+		/// <summary>Where the baseline lies in the line, as a fraction of its height.</summary>
+		public float BaselineRatio;
 
 		public void Add( TextRun run )
 		{
@@ -198,8 +203,11 @@ namespace Xceed.Pdf.Layout.Text
 		/// <summary>An empty line still takes the height of the font it was made with.</summary>
 		public void Measure( PdfFont font, float size )
 		{
-			this.Height = Math.Max( this.Height, font.LineSpacing * size );
-			this.Ascent = Math.Max( this.Ascent, font.Ascent * size );
+			if( font.LineSpacing * size > this.Height )
+			{
+				this.Height = font.LineSpacing * size;
+				this.BaselineRatio = font.Ascent / ( font.Ascent + font.Descent );
+			}
 		}
 
 		/// <summary>Shortens the line to the width, at a word or a character, with an ellipsis if asked.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for Xceed.Pdf (component library), written from its callers in 007 (PdfExporter): a page
 // and the graphics that write its content stream. Callers place things in points from the top-left
 // corner; PDF counts from the bottom-left, so y is turned over here.
-using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -143,7 +142,7 @@ namespace Xceed.Pdf
 				{
 					_pending.Append( "BT /" + run.Font.Name + " " + Document.Number( run.Size ) + " Tf "
 						+ PageGraphics.FillColor( run.Style.Brush )
-						+ "1 0 0 1 " + PageGraphics.Point( left, _pageHeight - top - line.Ascent ) + " Tm <"
+						+ "1 0 0 1 " + PageGraphics.Point( left, _pageHeight - top - line.Height * line.BaselineRatio ) + " Tm <"
 						+ Document.Hex( PdfFont.Encode( run.Text ) ) + "> Tj ET\n" );
 					left += run.Width;
 				}

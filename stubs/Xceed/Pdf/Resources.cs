@@ -2,9 +2,7 @@
 // document refers to. Text is written in the standard PDF fonts (Helvetica, Times, Courier) chosen
 // by family, with the advance widths of the System.Drawing font, so that lines laid out here keep
 // their width in the viewer.
-using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
@@ -24,6 +22,7 @@ namespace Xceed.Pdf
 		// Advance widths in thousandths of the font size, by character code.
 		private float[] _widths = new float[ LastChar + 1 ];
 		private float _ascent;
+		private float _descent;
 		private float _lineSpacing;
 
 		public PdfFont( Font font, string name )
@@ -37,6 +36,7 @@ namespace Xceed.Pdf
 			FontStyle style = family.IsStyleAvailable( _style ) ? _style : FontStyle.Regular;
 			float em = family.GetEmHeight( style );
 			_ascent = family.GetCellAscent( style ) / em;
+			_descent = family.GetCellDescent( style ) / em;
 			_lineSpacing = family.GetLineSpacing( style ) / em;
 
 			using( Font measureFont = new Font( family, 1000f, style, GraphicsUnit.Point ) )
@@ -60,10 +60,15 @@ namespace Xceed.Pdf
 			return font.FontFamily.Name == _family && ( font.Style & ( FontStyle.Bold | FontStyle.Italic ) ) == _style;
 		}
 
-		/// <summary>Ascent and line spacing, as fractions of the font size.</summary>
+		/// <summary>Ascent, descent and line spacing, as fractions of the font size.</summary>
 		public float Ascent
 		{
 			get { return _ascent; }
+		}
+
+		public float Descent
+		{
+			get { return _descent; }
 		}
 
 		public float LineSpacing

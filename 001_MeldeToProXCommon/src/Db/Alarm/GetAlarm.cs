@@ -198,6 +198,7 @@ namespace MeldeTo.ProX.Common.Db.Alarm
 				if (value.Equals(DbUtil.NOT_SET)) return;
 				value = DbUtil.Encode((DateTime) value);
 			}
+			if (DbUtil.NOT_SET_STRING.Equals(value)) return;	// a time stamp not set matches any alarm
 			clauses.Add(clause);
 			args["@" + name] = value;
 		}

@@ -52,35 +52,11 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow.Builtin
 
             serverAgentPortTextBox.Text = DEFAULT_ICA_PORT;
 
-            ArrayList filterList = UserManager.GetAllowedSystemsList();
-           
-            Hashtable h = _pc.GetClientIdtoClientNameLookup();
-            _clientIDs = new String[h.Count];
-            _clientNames = new String[h.Count];
-
-            int i = 0;
-            foreach (Object key in h.Keys)
-            {
-                String clientID = (String)key;
-                _clientIDs[i] = clientID;
-                _clientNames[i] = (String)h[clientID];
-                i++;
-            }
-            // Sorts names and reorders IDs with them, so index i in _clientIDs matches item i in
-            // each list control only while no system is filtered out.
-            Array.Sort(_clientNames, _clientIDs);
+            LoadClients(pc, out _clientIDs, out _clientNames);
 
             for (int cx = 0; cx < _clientNames.Length; cx++)
             {
-                String clientID = _clientIDs[cx];
                 String clientName = _clientNames[cx];
-
-                // A null filter list means every client is shown; otherwise clients outside the
-                // allowed list are skipped.
-                if (filterList != null && !filterList.Contains(clientID))
-                {
-                    continue;
-                }
 
                 this.clientAgentListBox.Items.Add(clientName);
                 this.iisAgentComboBox.Items.Add(clientName);
@@ -90,6 +66,36 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow.Builtin
             this.clientAgentListBox.SelectedIndex = -1;
             this.iisAgentComboBox.SelectedIndex = -1;
             this.serverAgentComboBox.SelectedIndex = -1;
+        }
+
+        /// <summary>
+        /// The clients the user may see, sorted by name, with their IDs in the same order, so item
+        /// i of a list filled from the names is client i.
+        /// </summary>
+        internal static void LoadClients(ProXiConnector pc, out String[] clientIDs, out String[] clientNames)
+        {
+            ArrayList filterList = UserManager.GetAllowedSystemsList();
+           
+            Hashtable h = pc.GetClientIdtoClientNameLookup();
+            ArrayList ids = new ArrayList();
+            ArrayList names = new ArrayList();
+
+            foreach (Object key in h.Keys)
+            {
+                String clientID = (String)key;
+
+                // A null filter list means every client is shown; otherwise clients outside the
+                // allowed list are skipped.
+                if (filterList != null && !filterList.Contains(clientID))
+                {
+                    continue;
+                }
+                ids.Add(clientID);
+                names.Add(h[clientID]);
+            }
+            clientIDs = (String[])ids.ToArray(typeof(String));
+            clientNames = (String[])names.ToArray(typeof(String));
+            Array.Sort(clientNames, clientIDs);
         }
 
         /// <summary>
@@ -242,8 +248,18 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow.Builtin
             }
 
             // Setup ICA checks
-            String clientIisTemplateName = AppFlowManager.GetTemplateName(iisClient, CitrixWebAccess.FLOWNAME);
-            ClientConfiguration iisConfig = AppFlowManager.GetCreateClientConfiguration(_pc, iisClient, clientIisTemplateName);
+            AddIcaCheck(this._pc, iisClient, CitrixWebAccess.FLOWNAME, endServer, port);
+
+            return true;
+        }
+
+        /// <summary>
+        /// Has the agent's template for the flow check the ICA port of the end server agent.
+        /// </summary>
+        internal static void AddIcaCheck(ProXiConnector pc, String agentID, String flowName, String endServer, String port)
+        {
+            String clientIisTemplateName = AppFlowManager.GetTemplateName(agentID, flowName);
+            ClientConfiguration iisConfig = AppFlowManager.GetCreateClientConfiguration(pc, agentID, clientIisTemplateName);
             iisConfig.IsIcaAlarmsEnabled = true;
 
             String endServerStr = "xxx.xxx.xxx.xxx";
@@ -251,10 +267,10 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow.Builtin
             agentIPs.Add(endServer);
             // Prefers the end server's recorded agent IP; falls back to its client name when none
             // is stored or it is blank.
-            String[] realIPs = this._pc.GetMetadataColumnValues(DbConnector.AgentIPColumn, agentIPs);
+            String[] realIPs = pc.GetMetadataColumnValues(DbConnector.AgentIPColumn, agentIPs);
             if (realIPs.Length == 0 || realIPs[0].Trim().Equals(String.Empty))
             {
-                endServerStr = this._pc.GetClientName(endServer);
+                endServerStr = pc.GetClientName(endServer);
             }
             else
             {
@@ -262,8 +278,8 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow.Builtin
             }
 
             int intPort = 1494;
-            // TryParse sets intPort to 0 on failure, so an unparsable port becomes 0, not 1494.
-            Int32.TryParse(port, out intPort);
+            // An unparsable port keeps the default ICA port.
+            if (!Int32.TryParse(port, out intPort)) intPort = 1494;
 
             ArrayList icaPorts = iisConfig.IcaPorts;
             bool foundICAEntry = false;
@@ -285,9 +301,7 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow.Builtin
             }
 
             iisConfig.IcaPorts = icaPorts;
-            this._pc.SaveConfigurationGroup(clientIisTemplateName, iisClient, iisConfig, false);
-
-            return true;
+            pc.SaveConfigurationGroup(clientIisTemplateName, agentID, iisConfig, false);
         }
 
         public String GetStartPoint()

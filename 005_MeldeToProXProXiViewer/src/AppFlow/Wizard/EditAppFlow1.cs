@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using MeldeTo.ProX.ProXiViewer.Connection;
 namespace MeldeTo.ProX.ProXiViewer.AppFlow.Wizard
 {
 	/// <summary>
@@ -18,7 +17,7 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow.Wizard
 		private AppFlow _appFlow;
 		private IAppFlowEditor _editor;
 		private Hashtable _cfg;
-		private Connection.ProXiConnector _pc;
+		private ProXiConnector _pc;
 
 		/// <summary> 
 		/// Required designer variable.

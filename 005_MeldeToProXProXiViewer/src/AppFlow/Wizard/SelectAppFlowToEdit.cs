@@ -5,9 +5,7 @@ using System.Data;
 using System.Windows;
 
 using MeldeTo.ProX.Common.Data;
-using MeldeTo.ProX.Common.App.Impl;
 
-using MeldeTo.ProX.Common.App.AppFlow.ClientDefinition;
 using System.Drawing;
 
 namespace MeldeTo.ProX.ProXiViewer.AppFlow.Wizard

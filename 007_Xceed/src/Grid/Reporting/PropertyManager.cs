@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using Xceed.Grid;
 
 namespace Xceed.Grid.Reporting
@@ -46,6 +47,8 @@ namespace Xceed.Grid.Reporting
 		public static readonly object VerticalAlignment = new object();
 		public static readonly object StatFieldTopBorder = new object();
 		public static readonly object StatFieldBottomBorder = new object();
+
+		private static readonly Hashtable s_keys = PropertyManager.CreateKeys();
 
 		private static readonly object[] NonAmbientKeys = new object[] {
 			BackColor, BackgroundImage, BackgroundImageAlignment, BackgroundImageStyle, TopBorder, BottomBorder,
@@ -414,107 +417,49 @@ namespace Xceed.Grid.Reporting
 		}
 
 		/// <summary>
-		/// Copies into the table each setting the style defines. Booleans are stored as TrueValue
-		/// or FalseValue, which readers compare by reference; a line with nothing set is left out.
+		/// Copies into the table each setting the style defines (IsXxxDefined) whose name is that
+		/// of a key. Booleans are stored as TrueValue or FalseValue, which readers compare by
+		/// reference; a line with nothing set is left out.
 		/// </summary>
 		public static void UpdatePropertyTable( IDictionary table, GridElementReportStyle style )
 		{
 			if( style == null )
 				return;
 
-			if( style.IsBackColorDefined )
-				table[ BackColor ] = style.BackColor;
-			if( style.IsVisibleDefined )
-				table[ Visible ] = PropertyManager.Box( style.Visible );
+			Type styleType = style.GetType();
 
-			VisualGridElementReportStyle visualStyle = style as VisualGridElementReportStyle;
-			if( visualStyle != null )
+			foreach( PropertyInfo property in styleType.GetProperties( BindingFlags.Public | BindingFlags.Instance ) )
 			{
-				if( visualStyle.IsBackgroundImageDefined )
-					table[ BackgroundImage ] = visualStyle.BackgroundImage;
-				if( visualStyle.IsBackgroundImageAlignmentDefined )
-					table[ BackgroundImageAlignment ] = visualStyle.BackgroundImageAlignment;
-				if( visualStyle.IsBackgroundImageStyleDefined )
-					table[ BackgroundImageStyle ] = visualStyle.BackgroundImageStyle;
-			}
+				object key = PropertyManager.s_keys[ property.Name ];
+				PropertyInfo defined = styleType.GetProperty( "Is" + property.Name + "Defined" );
 
-			GridReportStyle gridStyle = style as GridReportStyle;
-			if( gridStyle != null )
-			{
-				if( gridStyle.IsBackgroundImageDefined )
-					table[ BackgroundImage ] = gridStyle.BackgroundImage;
-				if( gridStyle.IsBackgroundImageAlignmentDefined )
-					table[ BackgroundImageAlignment ] = gridStyle.BackgroundImageAlignment;
-				if( gridStyle.IsBackgroundImageStyleDefined )
-					table[ BackgroundImageStyle ] = gridStyle.BackgroundImageStyle;
-			}
+				if( key == null || defined == null || !( bool )defined.GetValue( style, null ) )
+					continue;
 
-			RowReportStyle rowStyle = style as RowReportStyle;
-			if( rowStyle != null )
-			{
-				if( rowStyle.IsTopBorderDefined )
-					PropertyManager.SetLine( table, TopBorder, rowStyle.TopBorder );
-				if( rowStyle.IsBottomBorderDefined )
-					PropertyManager.SetLine( table, BottomBorder, rowStyle.BottomBorder );
-				if( rowStyle.IsTopMarginDefined )
-					table[ TopMargin ] = rowStyle.TopMargin;
-				if( rowStyle.IsBottomMarginDefined )
-					table[ BottomMargin ] = rowStyle.BottomMargin;
-				if( rowStyle.IsPageBreakDefined )
-					table[ PageBreak ] = rowStyle.PageBreak;
-				if( rowStyle.IsRowHeightDefined )
-					table[ RowHeight ] = rowStyle.RowHeight;
-				if( rowStyle.IsRowHeightExpansionDefined )
-					table[ RowHeightExpansion ] = rowStyle.RowHeightExpansion;
-				if( rowStyle.IsRowHeightExpansionLimitDefined )
-					table[ RowHeightExpansionLimit ] = rowStyle.RowHeightExpansionLimit;
-				if( rowStyle.IsRepeatOnEachPageDefined )
-					table[ RepeatOnEachPage ] = PropertyManager.Box( rowStyle.RepeatOnEachPage );
-				if( rowStyle.IsIndentedDefined )
-					table[ Indented ] = PropertyManager.Box( rowStyle.Indented );
-				if( rowStyle.IsVisibleWhenCollapsedDefined )
-					table[ VisibleWhenCollapsed ] = PropertyManager.Box( rowStyle.VisibleWhenCollapsed );
-				if( rowStyle.IsWordWrapDefined )
-					table[ WordWrap ] = PropertyManager.Box( rowStyle.WordWrap );
-				if( rowStyle.IsClipPartialLineDefined )
-					table[ ClipPartialLine ] = PropertyManager.Box( rowStyle.ClipPartialLine );
-			}
+				object value = property.GetValue( style, null );
+				ReportLine line = value as ReportLine;
 
-			SummaryRowReportStyle summaryRowStyle = style as SummaryRowReportStyle;
-			if( summaryRowStyle != null )
-			{
-				if( summaryRowStyle.IsStatFieldTopBorderDefined )
-					PropertyManager.SetLine( table, StatFieldTopBorder, summaryRowStyle.StatFieldTopBorder );
-				if( summaryRowStyle.IsStatFieldBottomBorderDefined )
-					PropertyManager.SetLine( table, StatFieldBottomBorder, summaryRowStyle.StatFieldBottomBorder );
-			}
-
-			GroupReportStyle groupStyle = style as GroupReportStyle;
-			if( groupStyle != null )
-			{
-				if( groupStyle.IsTopBorderDefined )
-					PropertyManager.SetLine( table, TopBorder, groupStyle.TopBorder );
-				if( groupStyle.IsBottomBorderDefined )
-					PropertyManager.SetLine( table, BottomBorder, groupStyle.BottomBorder );
-				if( groupStyle.IsTopMarginDefined )
-					table[ TopMargin ] = groupStyle.TopMargin;
-				if( groupStyle.IsBottomMarginDefined )
-					table[ BottomMargin ] = groupStyle.BottomMargin;
-				if( groupStyle.IsPageBreakDefined )
-					table[ PageBreak ] = groupStyle.PageBreak;
-				if( groupStyle.IsCollapsedDefined )
-					table[ Collapsed ] = PropertyManager.Box( groupStyle.Collapsed );
-				if( groupStyle.IsKeepTogetherDefined )
-					table[ KeepTogether ] = PropertyManager.Box( groupStyle.KeepTogether );
-				if( groupStyle.IsSideMarginWidthDefined )
-					table[ SideMarginWidth ] = groupStyle.SideMarginWidth;
+				if( value is bool )
+					table[ key ] = PropertyManager.Box( ( bool )value );
+				else if( line == null || line.IsDashStyleDefined || line.IsForeColorDefined || line.IsThicknessDefined )
+					table[ key ] = value;
 			}
 		}
 
-		private static void SetLine( IDictionary table, object key, ReportLine line )
+		/// <summary>
+		/// The keys by the names of the style settings they stand for, which are their own.
+		/// </summary>
+		private static Hashtable CreateKeys()
 		{
-			if( line.IsDashStyleDefined || line.IsForeColorDefined || line.IsThicknessDefined )
-				table[ key ] = line;
+			Hashtable keys = new Hashtable();
+
+			foreach( FieldInfo field in typeof( PropertyManager ).GetFields( BindingFlags.Public | BindingFlags.Static ) )
+			{
+				if( field.Name != "TrueValue" && field.Name != "FalseValue" )
+					keys[ field.Name ] = field.GetValue( null );
+			}
+
+			return keys;
 		}
 
 		private static object Box( bool value )

@@ -41,14 +41,14 @@ namespace Xceed.Reporting.Paper.Render
 
 				BorderCompiler.ApplyFavorPhysicalSize( border, borderRenderer, borderElementRenderer );
 
-				bool before = ( border is TopBorder || border is LeftBorder || border is ILayeredBorder );
-
-				group = before
-					? new BorderGroupRenderer( mainElementRenderer, borderRenderer, inner )
-					: new BorderGroupRenderer( mainElementRenderer, inner, borderRenderer );
+				// The border comes first, so that it is measured before what it surrounds and keeps
+				// its room when that is cut off; a bottom or right border is placed from the far edge.
+				group = new BorderGroupRenderer( mainElementRenderer, borderRenderer, inner );
 
 				GroupArea groupArea = group.GroupArea;
 				groupArea.KeepTogether = border.KeepTogether;
+				groupArea.BottomToTop = ( border is BottomBorder );
+				groupArea.RightToLeft = ( border is RightBorder );
 
 				if( border is IVerticalBorder )
 				{

@@ -55,11 +55,23 @@ namespace Xceed.Reporting.Paper.Render
 			renderer.ResetRender( environment );
 		}
 
+		/// <summary>
+		/// A renderer that repeats with its master and ended on the last page starts over, so that
+		/// it renders whole again on this one.
+		/// </summary>
 		public static bool PrepareRender( Environment environment, IRenderer renderer )
 		{
+			IRendererResults results = renderer as IRendererResults;
+			IRepeatWithRenderer repeatWithRenderer = renderer as IRepeatWithRenderer;
+
+			if( results != null && results.EndRenderResultInconclusive && repeatWithRenderer != null && repeatWithRenderer.RepeatWith != null )
+			{
+				renderer.ResetRender( environment );
+				results.EndRenderResultInconclusive = false;
+			}
+
 			bool result = renderer.PrepareRender( environment );
 
-			IRendererResults results = renderer as IRendererResults;
 			if( results != null )
 			{
 				results.PrepareRenderResult = new BooleanObject( result );
