@@ -311,25 +311,25 @@ namespace MeldeTo.ProX.ProXiViewer
                     // Each checked status box whose count is above zero can let the patch in. The
                     // checks are OR-ed, so a patch with both approved and declined machines shows
                     // if either box is ticked.
-                    if (patch.StatusCounts[StatusType.PENDING_VALIDATION] > 0 &&
+                    if (patch.StatusCounts[StatusType.NotReviewed] > 0 &&
                         patchesNotReviewedCheckBox.Checked)
                     {
                         skip = false;
                     }
 
-                    if (patch.StatusCounts[StatusType.APPROVED] > 0 &&
+                    if (patch.StatusCounts[StatusType.Approved] > 0 &&
                         patchesApprovedCheckBox.Checked)
                     {
                         skip = false;
                     }
 
-                    if (patch.StatusCounts[StatusType.DECLINED] > 0 &&
+                    if (patch.StatusCounts[StatusType.Declined] > 0 &&
                         patchesDeclinedCheckBox.Checked)
                     {
                         skip = false;
                     }
 
-                    if (patch.StatusCounts[StatusType.IGNORED] > 0 &&
+                    if (patch.StatusCounts[StatusType.Ignored] > 0 &&
                         patchesIgnoredCheckBox.Checked)
                     {
                         skip = false;
@@ -390,10 +390,10 @@ namespace MeldeTo.ProX.ProXiViewer
                     // Ignore commands.
                     row.ReadOnly = true;
 
-                    int notReviewedCount = patch.StatusCounts[StatusType.PENDING_VALIDATION];
-                    int ignoredCount = patch.StatusCounts[StatusType.IGNORED];
-                    int declinedCount = patch.StatusCounts[StatusType.DECLINED];
-                    int approvedCount = patch.StatusCounts[StatusType.APPROVED];
+                    int notReviewedCount = patch.StatusCounts[StatusType.NotReviewed];
+                    int ignoredCount = patch.StatusCounts[StatusType.Ignored];
+                    int declinedCount = patch.StatusCounts[StatusType.Declined];
+                    int approvedCount = patch.StatusCounts[StatusType.Approved];
 
                     // Ignored machines are left out of the total on purpose, so "Partial" only
                     // reflects pending work. For example, declined 3, pending 1 and ignored 5 give
@@ -625,10 +625,10 @@ namespace MeldeTo.ProX.ProXiViewer
             {
                 foreach (WindowsUpdatePatchSummaryData patch in patches)
                 {
-                    pending += patch.StatusCounts[StatusType.PENDING_VALIDATION];
-                    approved += patch.StatusCounts[StatusType.APPROVED];
-                    declined += patch.StatusCounts[StatusType.DECLINED];
-                    ignored += patch.StatusCounts[StatusType.IGNORED];
+                    pending += patch.StatusCounts[StatusType.NotReviewed];
+                    approved += patch.StatusCounts[StatusType.Approved];
+                    declined += patch.StatusCounts[StatusType.Declined];
+                    ignored += patch.StatusCounts[StatusType.Ignored];
                 }
             }
 

@@ -164,7 +164,6 @@ namespace MeldeTo.ProX.ProXiViewer
 			// 
 			// masterComboBox
 			// 
-			this.masterComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.masterComboBox.Location = new System.Drawing.Point(138, 143);
 			this.masterComboBox.Name = "masterComboBox";
 			this.masterComboBox.Size = new System.Drawing.Size(220, 21);
@@ -238,7 +237,7 @@ namespace MeldeTo.ProX.ProXiViewer
 		#endregion
 
 		/// <summary>
-		/// Id, name, a valid IP address and a monitoring agent are required. The device is pinged
+		/// Id, name and a valid IP address are required. The device is pinged
 		/// and read over SNMP at the same address.
 		/// </summary>
 		private void okButton_Click(object sender, System.EventArgs e)
@@ -256,13 +255,8 @@ namespace MeldeTo.ProX.ProXiViewer
 				ProXiUtil.ErrorDialog(this, "Add Network Device", "Please enter a valid IP address.");
 				return;
 			}
-			if (masterComboBox.SelectedItem == null)
-			{
-				ProXiUtil.ErrorDialog(this, "Add Network Device", "Please select the monitoring agent that watches the device.");
-				return;
-			}
 			// The connector shows its own error and returns false when the id is taken.
-			if (!_pc.AddVirtualClient(id, groupComboBox.Text, (string)masterComboBox.SelectedItem, ip, ip, communityTextBox.Text.Trim(),
+			if (!_pc.AddVirtualClient(id, groupComboBox.Text, masterComboBox.Text, ip, ip, communityTextBox.Text.Trim(),
 				customerComboBox.Text.Trim(), name))
 				return;
 			this.DialogResult = DialogResult.OK;

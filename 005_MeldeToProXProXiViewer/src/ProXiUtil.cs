@@ -846,13 +846,13 @@ namespace MeldeTo.ProX.ProXiViewer
 
         public static String GetPatchStatusString(StatusType sev) {
             switch (sev) {
-                case StatusType.APPROVED:
+                case StatusType.Approved:
                     return "Approved";
-                case StatusType.DECLINED:
+                case StatusType.Declined:
                     return "Declined";
-                case StatusType.IGNORED:
+                case StatusType.Ignored:
                     return "Ignored";
-                case StatusType.NOT_REVIEWED:
+                case StatusType.NotReviewed:
                     return "Not Reviewed";
                 default:
                       return "";

@@ -70,7 +70,7 @@ namespace MeldeTo.ProX.Common.Data
 		/// Cron text.
 		/// </summary>
 		public string Schedule { get { return _schedule; } set { _schedule = value; } }
-		public bool Enabled { get { return _enabled; } }
+		public bool Enabled { get { return _enabled; } set { _enabled = value; } }
 		public bool Offline { get { return _offline; } }
 		public Hashtable Parameters { get { return _parameters; } set { _parameters = value; } }
 

@@ -13,11 +13,6 @@ namespace MeldeTo.ProX.Common.Data
 		Approved = 2,
 		Declined = 3,
         Ignored = 4,
-		All = NotSpecified,
-		NOT_REVIEWED = NotReviewed,
-		PENDING_VALIDATION = NotReviewed,
-		APPROVED = Approved,
-		DECLINED = Declined,
-		IGNORED = Ignored
+		All = NotSpecified
 	}
 }

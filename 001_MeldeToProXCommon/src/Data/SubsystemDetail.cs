@@ -13,6 +13,11 @@ namespace MeldeTo.ProX.Common.Data
 		Removed = 2,
 		Changed = 3,
 		Other = 4,
+		ClientIPAddressChanged = 5,
+		ClientOperatingSystemChanged = 6,
+		ClientMachineHardwareChanged = 7,
+		ClientProcessorArchitectureChanged = 8,
+		ClientCommunicationsTypeChanged = 9,
 		SUMMARY = Any
 	}
 }

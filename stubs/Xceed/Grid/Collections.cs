@@ -82,9 +82,9 @@ namespace Xceed.Grid.Collections
 			_grid = grid;
 		}
 
-		public void Add( Column column )
+		public int Add( Column column )
 		{
-			this.List.Add( column );
+			return this.List.Add( column );
 		}
 
 		public void Remove( Column column )

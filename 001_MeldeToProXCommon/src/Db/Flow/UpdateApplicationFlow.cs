@@ -29,7 +29,7 @@ namespace MeldeTo.ProX.Common.Db.Flow {
             StringBuilder sb = new StringBuilder();
 
             sb.Append("UPDATE pxc_app_flow SET ");
-            sb.Append("type='").Append(MeldeTo.Util.DbUtil.Encode(ApplicationFlowData.Type)).Append("', ");
+            sb.Append("xtype='").Append(MeldeTo.Util.DbUtil.Encode(ApplicationFlowData.Type)).Append("', ");
             sb.Append("startpoint='").Append(MeldeTo.Util.DbUtil.Encode(ApplicationFlowData.StartPoint)).Append("', ");
             sb.Append("endpoint='").Append(MeldeTo.Util.DbUtil.Encode(ApplicationFlowData.EndPoint)).Append("', ");
             sb.Append("customerid='").Append(MeldeTo.Util.DbUtil.Encode(ApplicationFlowData.CustomerId)).Append("', ");            

@@ -90,8 +90,7 @@ namespace MeldeTo.ProX.Common.Db.Patch {
           queryatts.Add("status='" + DbUtil.Encode("" + Status) + "' ");
         if (HasParameter("getrequired") && GetRequired == true)
           queryatts.Add("required=1 ");
-        // This checks for "guid" while the Guid property stores its value under "Guid".
-        if (HasParameter("guid") && Guid.Length > 0)
+        if (HasParameter("Guid") && Guid.Length > 0)
           queryatts.Add("guid='" + DbUtil.Encode(Guid) + "' ");
 
         query.Append("SELECT * FROM " + patchTableName + " ");
