@@ -954,7 +954,7 @@ namespace MeldeTo.ProX.ProXiViewer
             List<Ticket> list = new List<Ticket>();
             foreach (Ticket ticket in _tickets.Values)
             {
-                if (("" + _myUserID).Equals("" + ticket.AssignedResourceID))
+                if (("" + resourceID).Equals("" + ticket.AssignedResourceID))
                     list.Add(ticket);
             }
             return list;

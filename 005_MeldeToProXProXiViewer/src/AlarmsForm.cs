@@ -149,7 +149,7 @@ namespace MeldeTo.ProX.ProXiViewer
 			// 
 			this.column1.SortDirection = Xceed.Grid.SortDirection.Descending;
 			this.column1.VisibleIndex = 0;
-			this.column1.Width = 120;
+			this.column1.Width = 140;
 			this.column1.Initialize("Date", typeof(string));
 			// 
 			// column2
@@ -161,7 +161,7 @@ namespace MeldeTo.ProX.ProXiViewer
 			// column3
 			// 
 			this.column3.VisibleIndex = 2;
-			this.column3.Width = 330;
+			this.column3.Width = 310;
 			this.column3.Initialize("Alarm", typeof(string));
 			// 
 			// column4

@@ -270,6 +270,7 @@ namespace MeldeTo.ProX.ProXiViewer {
             timer1.Enabled = true;
             LoadLogicalTemplate(DEFAULT_LOGICAL_TEMPLATE);
             ApplyUserDefaults();
+            RefreshGraphicalView();
 
             if (string.IsNullOrEmpty(_pc.DepartmentId) || string.IsNullOrEmpty(_pc.UserId))
                 return;

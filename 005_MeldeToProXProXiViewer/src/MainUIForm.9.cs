@@ -339,7 +339,6 @@ namespace MeldeTo.ProX.ProXiViewer
                 // through its click handler.
                 this.Cursor = Cursors.WaitCursor;
                 logicalViewDetailPanel.Controls.Add(alarmGridControl);
-                RefreshGraphicalView();
                 logicialViewSmartTreeView_Click(this, EventArgs.Empty);
                 this.Cursor = Cursors.Default;
             }

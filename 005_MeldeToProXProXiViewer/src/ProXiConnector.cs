@@ -60,7 +60,8 @@ namespace MeldeTo.ProX.ProXiViewer
 		/// <summary>
 		/// Logs in; a refused login or an unreachable server throws and leaves the connector as it
 		/// was. After a good login the credentials are kept for ReConnect, the server and user are
-		/// remembered in the configuration and the main window loads its interface.
+		/// remembered in the configuration, and the main window's user is set and its interface
+		/// loaded.
 		/// </summary>
 		public void Connect(string host, int port, string user, string department, string password)
 		{
@@ -85,8 +86,13 @@ namespace MeldeTo.ProX.ProXiViewer
 				LocalSyslog.Log(e);
 			}
 
+			// The window's interface loads on its own timer, which may run before the window has
+			// set the user, so the user the interface filters by is set here first.
 			if (_form != null)
+			{
+				UserManager.SetUser(this);
 				_form.InitializeInterface();
+			}
 		}
 
 		/// <summary>

@@ -105,6 +105,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
 		public void Write()
 		{
+			Directory.CreateDirectory(Path.GetDirectoryName(_path));
 			using (StreamWriter writer = new StreamWriter(_path, false))
 			{
 				foreach (string section in _sectionOrder)

@@ -12,7 +12,7 @@ namespace ProXServer
 	public class Program
 	{
 		private const string Usage = "usage: ProXServer --db FILE [--files DIR] [--add-department ID] [--add-user ID DEPT PASSWORD ROLE] " +
-			"[--load FILE] [--port N] [--http-port N]";
+			"[--load FILE] [--port N] [--http-port N] [--autotask FILE]";
 
 		/// <summary>
 		/// Prepares the database in the order of the options, then serves when a port is given.
@@ -60,6 +60,9 @@ namespace ProXServer
 								(UserRole)Enum.Parse(typeof(UserRole), args[i + 4], true), ClientType.UserGUI);
 							storage.ExecuteQuery(user);
 							i += 4;
+							break;
+						case "--autotask":
+							AutotaskService.DataFile = args[++i];
 							break;
 						case "--load":
 							new AgentLoader(storage).LoadFile(args[++i]);

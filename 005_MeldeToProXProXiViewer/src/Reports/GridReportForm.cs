@@ -45,7 +45,7 @@ namespace MeldeTo.ProX.ProXiViewer.Reports
 			reportGridControl.BeginInit();
 			foreach (string name in columns)
 			{
-				Column column = new Column(name, typeof(string));
+				Column column = new Column(name);
 				column.Width = 160;
 				reportGridControl.Columns.Add(column);
 			}
