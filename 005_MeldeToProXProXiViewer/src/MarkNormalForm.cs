@@ -127,7 +127,6 @@ namespace MeldeTo.ProX.ProXiViewer
 			// 
 			this.maskedIntervalControl.Location = new System.Drawing.Point(12, 125);
 			this.maskedIntervalControl.Name = "maskedIntervalControl";
-			this.maskedIntervalControl.Size = new System.Drawing.Size(577, 208);
 			this.maskedIntervalControl.TabIndex = 3;
 			// 
 			// okButton

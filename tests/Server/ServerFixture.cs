@@ -6,17 +6,22 @@ using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.Common.Db.Department;
 using MeldeTo.ProX.Common.Db.User;
+using MeldeTo.ProX.ProXiViewer;
 using ProXServer;
 
 namespace Tests.Server
 {
 	/// <summary>
-	/// A concrete DbConnector with the members DbConnector leaves abstract (errors are kept) and a
-	/// way to its protected Connect.
+	/// The viewer's connector with its error box replaced by a list of the errors (no dialog
+	/// blocks a test).
 	/// </summary>
-	public class TestConnector : DbConnector
+	public class TestConnector : ProXiConnector
 	{
 		public ArrayList Errors = new ArrayList();
+
+		public TestConnector(string configurationPath) : base(null, new ProXiViewerConfiguration(configurationPath))
+		{
+		}
 
 		public override void ShowError(string msg, Exception e)
 		{
@@ -26,19 +31,6 @@ namespace Tests.Server
 		public string ErrorText
 		{
 			get { return string.Join("; ", (string[])Errors.ToArray(typeof(string))); }
-		}
-
-		public override void BeginDataTransfer()
-		{
-		}
-
-		public override void EndDataTransfer()
-		{
-		}
-
-		public void Open(RepositoryConnector repository)
-		{
-			Connect(repository);
 		}
 	}
 
@@ -76,8 +68,8 @@ namespace Tests.Server
 
 		public TestConnector Connect(string user, string password)
 		{
-			TestConnector connector = new TestConnector();
-			connector.Open(new RepositoryConnector(connector, ClientType.UserGUI, "127.0.0.1", Port, user, "D1", password, null, 60));
+			TestConnector connector = new TestConnector(Path.Combine(Dir, user + ".ini"));
+			connector.Connect("127.0.0.1", Port, user, "D1", password);
 			return connector;
 		}
 
@@ -89,7 +81,7 @@ namespace Tests.Server
 			Loader.Load(new Packet(record[0], record.Substring(2).Replace('|', '\0')));
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			Server.Dispose();
 			Db.Dispose();

@@ -72,6 +72,10 @@ CREATE TABLE report_delivery (report_name varchar(255) NOT NULL, varid varchar(2
 CREATE TABLE report_delivery_names (name varchar(255) NOT NULL PRIMARY KEY);
 CREATE TABLE pxo_task (taskid varchar(255) NOT NULL, departmentid varchar(255) NOT NULL, description varchar(255), classname varchar(255), cron varchar(255), PRIMARY KEY (taskid, departmentid));
 CREATE TABLE pxo_task_def_param (taskid varchar(255) NOT NULL, departmentid varchar(255) NOT NULL, pname varchar(255) NOT NULL, description varchar(255));
+-- the server's own tasks, shared by all departments
+INSERT INTO pxo_task (taskid, departmentid, description, classname, cron) VALUES ('SendNotifications', '*', 'Sends the notifications of the notification rules.', 'MeldeTo.ProX.Scheduler.Task.SendNotifications', '*/5 * * * *');
+INSERT INTO pxo_task (taskid, departmentid, description, classname, cron) VALUES ('CustomerReport', '*', 'Sends the scheduled customer reports.', 'MeldeTo.ProX.Scheduler.Task.CustomerReport', '0 6 * * *');
+INSERT INTO pxo_task (taskid, departmentid, description, classname, cron) VALUES ('CleanupDatabase', '*', 'Removes expired data from the database.', 'MeldeTo.ProX.Scheduler.Task.CleanupDatabase', '0 1 * * *');
 CREATE TABLE pxo_schedule (scheduleid int NOT NULL PRIMARY KEY, taskid varchar(255) NOT NULL, taskdepartment varchar(255), departmentid varchar(255) NOT NULL, description varchar(255), cron varchar(255), enabled bit NOT NULL, offline bit NOT NULL);
 CREATE TABLE pxo_schedule_param (scheduleid int NOT NULL, pname varchar(255) NOT NULL, pvalue varchar(4000));
 

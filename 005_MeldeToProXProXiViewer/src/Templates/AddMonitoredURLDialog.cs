@@ -79,6 +79,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			((System.ComponentModel.ISupportInitialize)(this.timeframeNumericUpDown)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.thresholdNumericUpDown)).BeginInit();
 			this.SuspendLayout();
+			this.nameLabel.AutoSize = true;
 			this.nameLabel.Location = new System.Drawing.Point(12, 18);
 			this.nameLabel.Name = "nameLabel";
 			this.nameLabel.Size = new System.Drawing.Size(120, 13);
@@ -87,6 +88,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.nameTextBox.Name = "nameTextBox";
 			this.nameTextBox.Size = new System.Drawing.Size(300, 20);
 			this.nameTextBox.TabIndex = 0;
+			this.urlLabel.AutoSize = true;
 			this.urlLabel.Location = new System.Drawing.Point(12, 44);
 			this.urlLabel.Name = "urlLabel";
 			this.urlLabel.Size = new System.Drawing.Size(120, 13);
@@ -95,6 +97,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.urlTextBox.Name = "urlTextBox";
 			this.urlTextBox.Size = new System.Drawing.Size(300, 20);
 			this.urlTextBox.TabIndex = 1;
+			this.rateLabel.AutoSize = true;
 			this.rateLabel.Location = new System.Drawing.Point(12, 70);
 			this.rateLabel.Name = "rateLabel";
 			this.rateLabel.Size = new System.Drawing.Size(120, 13);
@@ -104,6 +107,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.rateNumericUpDown.Name = "rateNumericUpDown";
 			this.rateNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.rateNumericUpDown.TabIndex = 2;
+			this.timeframeLabel.AutoSize = true;
 			this.timeframeLabel.Location = new System.Drawing.Point(12, 96);
 			this.timeframeLabel.Name = "timeframeLabel";
 			this.timeframeLabel.Size = new System.Drawing.Size(120, 13);
@@ -113,6 +117,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.timeframeNumericUpDown.Name = "timeframeNumericUpDown";
 			this.timeframeNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.timeframeNumericUpDown.TabIndex = 3;
+			this.thresholdLabel.AutoSize = true;
 			this.thresholdLabel.Location = new System.Drawing.Point(12, 122);
 			this.thresholdLabel.Name = "thresholdLabel";
 			this.thresholdLabel.Size = new System.Drawing.Size(120, 13);
@@ -122,6 +127,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.thresholdNumericUpDown.Name = "thresholdNumericUpDown";
 			this.thresholdNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.thresholdNumericUpDown.TabIndex = 4;
+			this.patternLabel.AutoSize = true;
 			this.patternLabel.Location = new System.Drawing.Point(12, 148);
 			this.patternLabel.Name = "patternLabel";
 			this.patternLabel.Size = new System.Drawing.Size(120, 13);
@@ -130,11 +136,13 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.patternTextBox.Name = "patternTextBox";
 			this.patternTextBox.Size = new System.Drawing.Size(220, 20);
 			this.patternTextBox.TabIndex = 5;
+			this.patternRegexCheckBox.AutoSize = true;
 			this.patternRegexCheckBox.Location = new System.Drawing.Point(364, 146);
 			this.patternRegexCheckBox.Name = "patternRegexCheckBox";
 			this.patternRegexCheckBox.Size = new System.Drawing.Size(80, 18);
 			this.patternRegexCheckBox.TabIndex = 6;
 			this.patternRegexCheckBox.Text = "Regex";
+			this.antiPatternLabel.AutoSize = true;
 			this.antiPatternLabel.Location = new System.Drawing.Point(12, 174);
 			this.antiPatternLabel.Name = "antiPatternLabel";
 			this.antiPatternLabel.Size = new System.Drawing.Size(120, 13);
@@ -143,6 +151,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.antiPatternTextBox.Name = "antiPatternTextBox";
 			this.antiPatternTextBox.Size = new System.Drawing.Size(220, 20);
 			this.antiPatternTextBox.TabIndex = 7;
+			this.antiPatternRegexCheckBox.AutoSize = true;
 			this.antiPatternRegexCheckBox.Location = new System.Drawing.Point(364, 172);
 			this.antiPatternRegexCheckBox.Name = "antiPatternRegexCheckBox";
 			this.antiPatternRegexCheckBox.Size = new System.Drawing.Size(80, 18);

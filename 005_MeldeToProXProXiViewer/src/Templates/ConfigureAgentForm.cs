@@ -85,6 +85,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			((System.ComponentModel.ISupportInitialize)(this.hbRateNumericUpDown)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.hbLatencyNumericUpDown)).BeginInit();
 			this.SuspendLayout();
+			this.threadsLabel.AutoSize = true;
 			this.threadsLabel.Location = new System.Drawing.Point(15, 18);
 			this.threadsLabel.Name = "threadsLabel";
 			this.threadsLabel.Size = new System.Drawing.Size(170, 13);
@@ -94,6 +95,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.threadsNumericUpDown.Name = "threadsNumericUpDown";
 			this.threadsNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.threadsNumericUpDown.TabIndex = 0;
+			this.logSizeLabel.AutoSize = true;
 			this.logSizeLabel.Location = new System.Drawing.Point(15, 44);
 			this.logSizeLabel.Name = "logSizeLabel";
 			this.logSizeLabel.Size = new System.Drawing.Size(170, 13);
@@ -103,6 +105,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.logSizeNumericUpDown.Name = "logSizeNumericUpDown";
 			this.logSizeNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.logSizeNumericUpDown.TabIndex = 1;
+			this.pingRateLabel.AutoSize = true;
 			this.pingRateLabel.Location = new System.Drawing.Point(15, 70);
 			this.pingRateLabel.Name = "pingRateLabel";
 			this.pingRateLabel.Size = new System.Drawing.Size(170, 13);
@@ -112,6 +115,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.pingRateNumericUpDown.Name = "pingRateNumericUpDown";
 			this.pingRateNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.pingRateNumericUpDown.TabIndex = 2;
+			this.collectionRateLabel.AutoSize = true;
 			this.collectionRateLabel.Location = new System.Drawing.Point(15, 96);
 			this.collectionRateLabel.Name = "collectionRateLabel";
 			this.collectionRateLabel.Size = new System.Drawing.Size(170, 13);
@@ -121,6 +125,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.collectionRateNumericUpDown.Name = "collectionRateNumericUpDown";
 			this.collectionRateNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.collectionRateNumericUpDown.TabIndex = 3;
+			this.configRateLabel.AutoSize = true;
 			this.configRateLabel.Location = new System.Drawing.Point(15, 122);
 			this.configRateLabel.Name = "configRateLabel";
 			this.configRateLabel.Size = new System.Drawing.Size(170, 13);
@@ -130,6 +135,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.configRateNumericUpDown.Name = "configRateNumericUpDown";
 			this.configRateNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.configRateNumericUpDown.TabIndex = 4;
+			this.profileRateLabel.AutoSize = true;
 			this.profileRateLabel.Location = new System.Drawing.Point(15, 148);
 			this.profileRateLabel.Name = "profileRateLabel";
 			this.profileRateLabel.Size = new System.Drawing.Size(170, 13);
@@ -139,6 +145,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.profileRateNumericUpDown.Name = "profileRateNumericUpDown";
 			this.profileRateNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.profileRateNumericUpDown.TabIndex = 5;
+			this.hbRateLabel.AutoSize = true;
 			this.hbRateLabel.Location = new System.Drawing.Point(15, 174);
 			this.hbRateLabel.Name = "hbRateLabel";
 			this.hbRateLabel.Size = new System.Drawing.Size(170, 13);
@@ -148,6 +155,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.hbRateNumericUpDown.Name = "hbRateNumericUpDown";
 			this.hbRateNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.hbRateNumericUpDown.TabIndex = 6;
+			this.hbLatencyLabel.AutoSize = true;
 			this.hbLatencyLabel.Location = new System.Drawing.Point(15, 200);
 			this.hbLatencyLabel.Name = "hbLatencyLabel";
 			this.hbLatencyLabel.Size = new System.Drawing.Size(170, 13);
@@ -157,6 +165,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.hbLatencyNumericUpDown.Name = "hbLatencyNumericUpDown";
 			this.hbLatencyNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.hbLatencyNumericUpDown.TabIndex = 7;
+			this.connectivityLabel.AutoSize = true;
 			this.connectivityLabel.Location = new System.Drawing.Point(15, 226);
 			this.connectivityLabel.Name = "connectivityLabel";
 			this.connectivityLabel.Size = new System.Drawing.Size(170, 13);
@@ -167,21 +176,25 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.connectivityComboBox.Name = "connectivityComboBox";
 			this.connectivityComboBox.Size = new System.Drawing.Size(80, 21);
 			this.connectivityComboBox.TabIndex = 8;
+			this.diagnosticsCheckBox.AutoSize = true;
 			this.diagnosticsCheckBox.Location = new System.Drawing.Point(290, 15);
 			this.diagnosticsCheckBox.Name = "diagnosticsCheckBox";
 			this.diagnosticsCheckBox.Size = new System.Drawing.Size(240, 18);
 			this.diagnosticsCheckBox.TabIndex = 9;
 			this.diagnosticsCheckBox.Text = "Collect diagnostics";
+			this.advancedLogCheckBox.AutoSize = true;
 			this.advancedLogCheckBox.Location = new System.Drawing.Point(290, 41);
 			this.advancedLogCheckBox.Name = "advancedLogCheckBox";
 			this.advancedLogCheckBox.Size = new System.Drawing.Size(240, 18);
 			this.advancedLogCheckBox.TabIndex = 10;
 			this.advancedLogCheckBox.Text = "Advanced agent logging";
+			this.selfChecksCheckBox.AutoSize = true;
 			this.selfChecksCheckBox.Location = new System.Drawing.Point(290, 67);
 			this.selfChecksCheckBox.Name = "selfChecksCheckBox";
 			this.selfChecksCheckBox.Size = new System.Drawing.Size(240, 18);
 			this.selfChecksCheckBox.TabIndex = 11;
 			this.selfChecksCheckBox.Text = "Perform self-checks";
+			this.detectAlarmsCheckBox.AutoSize = true;
 			this.detectAlarmsCheckBox.Location = new System.Drawing.Point(290, 93);
 			this.detectAlarmsCheckBox.Name = "detectAlarmsCheckBox";
 			this.detectAlarmsCheckBox.Size = new System.Drawing.Size(240, 18);

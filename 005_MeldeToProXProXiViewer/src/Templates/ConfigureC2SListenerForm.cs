@@ -55,6 +55,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.listenerGroupBox.TabIndex = 40;
 			this.listenerGroupBox.TabStop = false;
 			this.listenerGroupBox.Text = "C2S Listener";
+			this.portLabel.AutoSize = true;
 			this.portLabel.Location = new System.Drawing.Point(10, 24);
 			this.portLabel.Name = "portLabel";
 			this.portLabel.Size = new System.Drawing.Size(80, 13);
@@ -65,6 +66,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.portNumericUpDown.Name = "portNumericUpDown";
 			this.portNumericUpDown.Size = new System.Drawing.Size(70, 20);
 			this.portNumericUpDown.TabIndex = 0;
+			this.threadsLabel.AutoSize = true;
 			this.threadsLabel.Location = new System.Drawing.Point(10, 50);
 			this.threadsLabel.Name = "threadsLabel";
 			this.threadsLabel.Size = new System.Drawing.Size(80, 13);
@@ -75,6 +77,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.threadsNumericUpDown.Name = "threadsNumericUpDown";
 			this.threadsNumericUpDown.Size = new System.Drawing.Size(70, 20);
 			this.threadsNumericUpDown.TabIndex = 1;
+			this.rateLabel.AutoSize = true;
 			this.rateLabel.Location = new System.Drawing.Point(10, 76);
 			this.rateLabel.Name = "rateLabel";
 			this.rateLabel.Size = new System.Drawing.Size(80, 13);

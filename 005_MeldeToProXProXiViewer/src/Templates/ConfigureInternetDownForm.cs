@@ -49,6 +49,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.pingsList.Name = "pingsList";
 			this.pingsList.Prompt = "Address, retries (i.e., '192.0.2.1, 3'): ";
 			this.pingsList.TabIndex = 1;
+			this.urlRateLabel.AutoSize = true;
 			this.urlRateLabel.Location = new System.Drawing.Point(21, 189);
 			this.urlRateLabel.Name = "urlRateLabel";
 			this.urlRateLabel.Size = new System.Drawing.Size(120, 13);
@@ -58,6 +59,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.urlRateNumericUpDown.Name = "urlRateNumericUpDown";
 			this.urlRateNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.urlRateNumericUpDown.TabIndex = 2;
+			this.pingRateLabel.AutoSize = true;
 			this.pingRateLabel.Location = new System.Drawing.Point(324, 189);
 			this.pingRateLabel.Name = "pingRateLabel";
 			this.pingRateLabel.Size = new System.Drawing.Size(120, 13);

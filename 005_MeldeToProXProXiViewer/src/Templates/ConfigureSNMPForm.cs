@@ -56,11 +56,13 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			((System.ComponentModel.ISupportInitialize)(this.timeoutNumericUpDown)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.retriesNumericUpDown)).BeginInit();
 			this.SuspendLayout();
+			this.enabledCheckBox.AutoSize = true;
 			this.enabledCheckBox.Location = new System.Drawing.Point(15, 12);
 			this.enabledCheckBox.Name = "enabledCheckBox";
 			this.enabledCheckBox.Size = new System.Drawing.Size(250, 18);
 			this.enabledCheckBox.TabIndex = 0;
 			this.enabledCheckBox.Text = "Poll the device by SNMP";
+			this.versionLabel.AutoSize = true;
 			this.versionLabel.Location = new System.Drawing.Point(15, 41);
 			this.versionLabel.Name = "versionLabel";
 			this.versionLabel.Size = new System.Drawing.Size(170, 13);
@@ -70,6 +72,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.versionComboBox.Name = "versionComboBox";
 			this.versionComboBox.Size = new System.Drawing.Size(80, 21);
 			this.versionComboBox.TabIndex = 1;
+			this.pollLabel.AutoSize = true;
 			this.pollLabel.Location = new System.Drawing.Point(15, 68);
 			this.pollLabel.Name = "pollLabel";
 			this.pollLabel.Size = new System.Drawing.Size(170, 13);
@@ -79,6 +82,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.pollNumericUpDown.Name = "pollNumericUpDown";
 			this.pollNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.pollNumericUpDown.TabIndex = 2;
+			this.integrityLabel.AutoSize = true;
 			this.integrityLabel.Location = new System.Drawing.Point(15, 94);
 			this.integrityLabel.Name = "integrityLabel";
 			this.integrityLabel.Size = new System.Drawing.Size(170, 13);
@@ -88,6 +92,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.integrityNumericUpDown.Name = "integrityNumericUpDown";
 			this.integrityNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.integrityNumericUpDown.TabIndex = 3;
+			this.timeoutLabel.AutoSize = true;
 			this.timeoutLabel.Location = new System.Drawing.Point(15, 120);
 			this.timeoutLabel.Name = "timeoutLabel";
 			this.timeoutLabel.Size = new System.Drawing.Size(170, 13);
@@ -97,6 +102,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.timeoutNumericUpDown.Name = "timeoutNumericUpDown";
 			this.timeoutNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.timeoutNumericUpDown.TabIndex = 4;
+			this.retriesLabel.AutoSize = true;
 			this.retriesLabel.Location = new System.Drawing.Point(15, 146);
 			this.retriesLabel.Name = "retriesLabel";
 			this.retriesLabel.Size = new System.Drawing.Size(170, 13);
@@ -106,6 +112,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.retriesNumericUpDown.Name = "retriesNumericUpDown";
 			this.retriesNumericUpDown.Size = new System.Drawing.Size(80, 20);
 			this.retriesNumericUpDown.TabIndex = 5;
+			this.profileCheckBox.AutoSize = true;
 			this.profileCheckBox.Location = new System.Drawing.Point(15, 172);
 			this.profileCheckBox.Name = "profileCheckBox";
 			this.profileCheckBox.Size = new System.Drawing.Size(250, 18);

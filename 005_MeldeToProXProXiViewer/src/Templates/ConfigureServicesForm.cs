@@ -54,6 +54,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.timeframesList.Name = "timeframesList";
 			this.timeframesList.Prompt = "Service name, timeframe (s) (i.e., 'Spooler, 300'): ";
 			this.timeframesList.TabIndex = 2;
+			this.restartsLabel.AutoSize = true;
 			this.restartsLabel.Location = new System.Drawing.Point(324, 205);
 			this.restartsLabel.Name = "restartsLabel";
 			this.restartsLabel.Size = new System.Drawing.Size(180, 13);
@@ -62,6 +63,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.restartsNumericUpDown.Name = "restartsNumericUpDown";
 			this.restartsNumericUpDown.Size = new System.Drawing.Size(60, 20);
 			this.restartsNumericUpDown.TabIndex = 3;
+			this.installCheckBox.AutoSize = true;
 			this.installCheckBox.Location = new System.Drawing.Point(327, 232);
 			this.installCheckBox.Name = "installCheckBox";
 			this.installCheckBox.Size = new System.Drawing.Size(280, 18);

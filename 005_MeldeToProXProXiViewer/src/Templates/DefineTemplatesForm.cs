@@ -112,6 +112,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.computersColumnHeader.Text = "Computers";
 			this.computersColumnHeader.Width = 70;
 			this.computersLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.computersLabel.AutoSize = true;
 			this.computersLabel.Location = new System.Drawing.Point(12, 280);
 			this.computersLabel.Name = "computersLabel";
 			this.computersLabel.Size = new System.Drawing.Size(400, 13);

@@ -48,7 +48,9 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.groupBox1.Controls.Add(this.removeButton);
 			this.groupBox1.Controls.Add(this.clearButton);
 			this.groupBox1.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.groupBox1.Location = new System.Drawing.Point(0, 0);
 			this.groupBox1.Name = "groupBox1";
+			this.groupBox1.Size = new System.Drawing.Size(297, 166);
 			this.groupBox1.TabIndex = 0;
 			this.groupBox1.TabStop = false;
 			this.entriesListBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 

@@ -24,7 +24,9 @@ namespace MeldeTo.ProX.Common.Db.Task
 		public override DataSet Execute(StorageTransaction transaction)
 		{
 			Hashtable args = new Hashtable();
-			string where = QueryArgs.Where(this, args, "departmentid", "taskid");
+			// A department also sees the tasks shared by all departments.
+			string where = QueryArgs.Where(this, args, "departmentid", "taskid")
+				.Replace("(departmentid=@departmentid)", "(departmentid=@departmentid OR departmentid='" + Data.TaskData.AllDepartments + "')");
 
 			DataSet ds = transaction.DataStorage.ExecuteQuery("SELECT * FROM pxo_task " + where,
 				DataSources.Local, transaction, "task", args);

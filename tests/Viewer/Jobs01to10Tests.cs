@@ -1,0 +1,410 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using MeldeTo.ProX.Common.Data;
+using MeldeTo.ProX.Common.Db;
+using MeldeTo.ProX.Common.Db.Client;
+using MeldeTo.ProX.ProXiViewer;
+using MeldeTo.ProX.ProXiViewer.Templates;
+using MeldeTo.ProX.ProXiViewer.Widgets;
+using Xceed.Grid;
+using Xunit;
+
+namespace Tests.Viewer
+{
+	/// <summary>
+	/// Jobs 1-10 of JOBS.md through the main window's handlers, against the server stand-in.
+	/// </summary>
+	[Collection("Viewer")]
+	public class Jobs01to10Tests
+	{
+		private ViewerFixture _f;
+
+		public Jobs01to10Tests(ViewerFixture f)
+		{
+			_f = f;
+		}
+
+		private GridControl Grid(string name)
+		{
+			return ViewerFixture.Get<GridControl>(_f.Main, name);
+		}
+
+		/// <summary>
+		/// The client ids of the systems grid's rows, in order.
+		/// </summary>
+		private string Clients()
+		{
+			string ids = "";
+			foreach (Xceed.Grid.DataRow row in Grid("gridControl1").DataRows)
+				ids += row.Cells[DbConnector.ClientIdColumn].Value + " ";
+			return ids;
+		}
+
+		/// <summary>
+		/// Selects the rows of these clients in a grid, as the user does before a menu item.
+		/// </summary>
+		private void Select(string grid, params string[] clientIds)
+		{
+			GridControl g = Grid(grid);
+			g.SelectedRows.Clear();
+			foreach (Xceed.Grid.DataRow row in g.DataRows)
+				if (Array.IndexOf(clientIds, row.Cells[DbConnector.ClientIdColumn].Value) >= 0)
+					g.SelectedRows.Add(row);
+		}
+
+		/// <summary>
+		/// The form of this type the last handler opened without a dialog.
+		/// </summary>
+		private static T Opened<T>() where T : Form
+		{
+			T found = null;
+			foreach (Form f in Application.OpenForms)
+				if (f is T)
+					found = (T)f;
+			Assert.NotNull(found);
+			return found;
+		}
+
+		[Fact]
+		public void Job01LoginThroughConnectFormAndReconnect()
+		{
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "connectMenuItem_Click");
+			}, delegate(Form dialog)
+			{
+				if (!(dialog is ConnectForm))
+					return;
+				Assert.Equal("127.0.0.1", ViewerFixture.Get<TextBox>(dialog, "hostTextBox").Text);
+				Assert.Equal("" + _f.Port, ViewerFixture.Get<TextBox>(dialog, "portTextBox").Text);
+				ViewerFixture.Get<TextBox>(dialog, "passwordTextBox").Text = "wrong";
+				ViewerFixture.Click(dialog, "connectButton");
+				Assert.True(dialog.Visible);
+				ViewerFixture.Get<TextBox>(dialog, "passwordTextBox").Text = "secret";
+				ViewerFixture.Click(dialog, "connectButton");
+			});
+			Assert.Equal(2, dialogs.Count);
+			Assert.StartsWith("Login Failed: Unable to log in to 127.0.0.1:" + _f.Port, (string)dialogs[1]);
+			Assert.True(_f.Pc.Connected);
+			Assert.Equal("admin", _f.Pc.UserId);
+
+			// A lost connection is noticed by the status timer and logged in again by the reconnect timer.
+			_f.Pc.Repository.Dispose();
+			_f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "timer1_Elapsed");
+				Assert.Equal("Disconnected", ViewerFixture.Get<Xceed.SmartUI.Controls.StatusBar.Panel>(_f.Main, "connectPanel").Text);
+				ViewerFixture.Call(_f.Main, "reconnectTimer_Tick");
+				ViewerFixture.Call(_f.Main, "timer1_Elapsed");
+				Assert.Equal("Connected", ViewerFixture.Get<Xceed.SmartUI.Controls.StatusBar.Panel>(_f.Main, "connectPanel").Text);
+			});
+			Assert.True(_f.Pc.Connected);
+		}
+
+		[Fact]
+		public void Job02SystemsGridViewsFilterGroupFindRefresh()
+		{
+			_f.LoadAgents("C|j2a|D1||Customer=J2A|Computer=J2-ONE", "C|j2b|D1||Customer=J2B|Computer=J2-TWO");
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "gridMenuItem_Click");
+				ViewerFixture.Call(_f.Main, "menuItemCleanAndRefresh_Click");
+				GridControl grid = Grid("gridControl1");
+				Assert.Contains("j2a", Clients());
+
+				ViewerFixture.Call(_f.Main, "SelectFilter", "By Customer");
+				ViewerFixture.Call(_f.Main, "SelectSubFilter", "J2A");
+				Assert.Equal("j2a ", Clients());
+				ViewerFixture.Call(_f.Main, "SelectFilter", "None");
+				Assert.Contains("j2b", Clients());
+
+				Assert.True(grid.Groups.Count >= 2);
+				ViewerFixture.Call(_f.Main, "collapseAllTool_Click");
+				foreach (Group g in grid.Groups)
+					Assert.True(g.Collapsed);
+				ViewerFixture.Call(_f.Main, "expandAllTool_Click");
+				foreach (Group g in grid.Groups)
+					Assert.False(g.Collapsed);
+
+				ViewerFixture.Call(_f.Main, "findButton_Click");
+				Assert.Equal("j2b", ((CellRow)grid.SelectedRows[0]).Cells[DbConnector.ClientIdColumn].Value);
+
+				TabControl views = ViewerFixture.Get<TabControl>(_f.Main, "_viewTabs");
+				views.SelectedIndex = 2;
+				Assert.DoesNotContain("j2a", Clients());
+				foreach (string column in _f.Pc.GetSelectedColumns(ProXiConnector.DEFAULT_NETWORK_VIEW_NAME))
+					Assert.NotNull(grid.Columns[column]);
+				Assert.Null(grid.Columns[DbConnector.CpuAlarmIndicatorColumn]);
+				views.SelectedIndex = 0;
+
+				_f.LoadAgents("C|j2c|D1||Customer=J2A|Computer=J2-THREE");
+				ViewerFixture.Call(_f.Main, "refreshMenuItem_Click");
+				ViewerFixture.Call(_f.Main, "timer1_Elapsed");
+				Assert.Contains("j2c", Clients());
+			}, delegate(Form dialog)
+			{
+				ViewerFixture.Get<TextBox>(dialog, "inputTextBox").Text = "J2-TWO";
+				ViewerFixture.Click(dialog, "okButton");
+			});
+			Assert.Single(dialogs);
+		}
+
+		[Fact]
+		public void Job03ExportGridAndCopyRows()
+		{
+			_f.LoadAgents("C|j3a|D1||Customer=J3|Computer=J3-ONE");
+			string file = System.IO.Path.Combine(_f.Dir, "grid.csv");
+			_f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "saveAsMenuItem_Click");
+			}, delegate(Form dialog)
+			{
+				foreach (Control c in dialog.Controls)
+				{
+					if (c is ComboBox && c.Text.StartsWith("Tab Delimited"))
+						((ComboBox)c).SelectedIndex = 1;
+					else if (c is ComboBox && c.GetType() == typeof(ComboBox))
+						c.Text = file;
+				}
+				foreach (Control c in dialog.Controls)
+					if (c is Button && c.Text == "Save")
+						((Button)c).PerformClick();
+			});
+			string[] lines = System.IO.File.ReadAllLines(file);
+			Assert.Equal(string.Join(",", _f.Pc.GetSelectedColumns(null)), lines[0]);
+			Assert.Contains(lines, delegate(string line) { return line.StartsWith("0,J3,,,J3-ONE,0,"); });
+
+			// Save writes the same file again, with the window's time frame (clients alarming in it).
+			_f.LoadAgents("C|j3b|D1||Customer=J3|Computer=J3-TWO", "A|j3b|D1|T1|0|C|cpu0|u97||");
+			Assert.Empty(_f.Ui(delegate { ViewerFixture.Call(_f.Main, "saveMenuItem_Click"); }));
+			Assert.Contains("J3-TWO", System.IO.File.ReadAllText(file));
+
+			_f.Ui(delegate
+			{
+				_f.Main.RefreshGrid(true);
+				GridControl grid = Grid("gridControl1");
+				Select("gridControl1", "j3a");
+				// What a click on the Computer cell of that row sets.
+				ViewerFixture.Call(grid, "SetCurrent", grid.SelectedRows[0], grid.Columns[DbConnector.ClientNameColumn], false);
+				ViewerFixture.Call(_f.Main, "menuItemCopyCell_Click");
+				Assert.Equal("J3-ONE", Clipboard.GetText());
+				ViewerFixture.Call(_f.Main, "menuItemCopyRows_Click");
+				Assert.StartsWith("Active Alarm,Customer,", Clipboard.GetText());
+				Assert.Contains("\r\n,J3,,,J3-ONE,", Clipboard.GetText());
+			});
+		}
+
+		[Fact]
+		public void Job04FillCellsPropertiesInsertAddNetworkDeviceDelete()
+		{
+			_f.LoadAgents("C|j4a|D1||Customer=J4|Computer=J4-ONE", "C|j4b|D1||Customer=J4|Computer=J4-TWO");
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				_f.Main.RefreshGrid(true);
+				Select("gridControl1", "j4a", "j4b");
+				ViewerFixture.Call(_f.Main, "groupClientsMenuItem_Click");
+
+				Select("gridControl1", "j4a");
+				ViewerFixture.Call(_f.Main, "propertiesMenuItem_Click");
+				EditDeviceForm properties = Opened<EditDeviceForm>();
+				Assert.Equal("J4-ONE", ((TextBox)ViewerFixture.Get<Hashtable>(properties, "_valueTextBoxes")[DbConnector.ClientNameColumn]).Text);
+				((TextBox)ViewerFixture.Get<Hashtable>(properties, "_valueTextBoxes")[DbConnector.FmitRobotIDColumn]).Text = "robot-j4";
+				ViewerFixture.Click(properties, "okButton");
+
+				ViewerFixture.Call(_f.Main, "insertMenuItem_Click");
+				EditDeviceForm insert = Opened<EditDeviceForm>();
+				ViewerFixture.Get<TextBox>(insert, "clientIdTextBox").Text = "j4ins";
+				ViewerFixture.Get<TextBox>(insert, "pingIpTextBox").Text = "10.0.4.1";
+				((TextBox)ViewerFixture.Get<Hashtable>(insert, "_valueTextBoxes")[DbConnector.ClientNameColumn]).Text = "J4-INSERTED";
+				ViewerFixture.Click(insert, "okButton");
+
+				ViewerFixture.Call(_f.Main, "addNetworkDeviceMenuItem_Click");
+
+				Select("gridControl1", "j4b");
+				ViewerFixture.Call(_f.Main, "deleteMenuItem_Click");
+				_f.Main.RefreshGrid(true);
+				Assert.DoesNotContain("j4b", Clients());
+				Assert.Contains("j4net", Clients());
+			}, delegate(Form dialog)
+			{
+				if (dialog is GroupClientsForm)
+				{
+					ViewerFixture.Get<ComboBox>(dialog, "columnComboBox").SelectedItem = DbConnector.LocationColumn;
+					ViewerFixture.Get<ComboBox>(dialog, "valueComboBox").Text = "J4Lab";
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else if (dialog is NetworkDeviceAddForm)
+				{
+					ViewerFixture.Get<TextBox>(dialog, "idTextBox").Text = "j4net";
+					ViewerFixture.Get<TextBox>(dialog, "nameTextBox").Text = "J4-ROUTER";
+					ViewerFixture.Get<TextBox>(dialog, "ipTextBox").Text = "10.0.4.2";
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else
+					dialog.DialogResult = DialogResult.OK;
+			});
+			Assert.Equal(3, dialogs.Count);
+			_f.Pc.FlushGridCache();
+			Assert.Equal("J4Lab", _f.Pc.GetGridData("j4a", DbConnector.LocationColumn));
+			Assert.Equal("robot-j4", _f.Pc.GetGridData("j4a", DbConnector.FmitRobotIDColumn));
+			Assert.True(_f.Pc.IsVirtualClient("j4ins"));
+			Assert.Equal("J4-INSERTED", _f.Pc.GetClientName("j4ins"));
+			Assert.Equal("10.0.4.2", _f.Pc.GetGridData("j4net", DbConnector.SnmpIpColumn));
+		}
+
+		[Fact]
+		public void Job05ManageColumnsAndViews()
+		{
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "gridMenuItem_Click");
+				ViewerFixture.Get<TabControl>(_f.Main, "_viewTabs").SelectedIndex = 0;
+				ViewerFixture.Call(_f.Main, "selectColumnsMenuItem_Click");
+			}, delegate(Form dialog)
+			{
+				if (dialog is InputDialog)
+				{
+					ViewerFixture.Get<TextBox>(dialog, "inputTextBox").Text = dialog.Text == "Clone View" ? "J5View" : "J5Col";
+					ViewerFixture.Click(dialog, "okButton");
+					return;
+				}
+				// Clone the shown view, drop Location from it, add a new column, save.
+				ViewerFixture.Click(dialog, "newViewButton");
+				ViewerFixture.Get<ListBox>(dialog, "selectedListBox").SelectedItem = DbConnector.LocationColumn;
+				ViewerFixture.Click(dialog, "removeButton");
+				ViewerFixture.Click(dialog, "addColWinButton");
+				ViewerFixture.Click(dialog, "okButton");
+			});
+			Assert.Equal(3, dialogs.Count);
+			string[] columns = _f.Pc.GetSelectedColumns("J5View");
+			Assert.DoesNotContain(DbConnector.LocationColumn, columns);
+			Assert.Contains("J5Col", columns);
+			Assert.Contains(DbConnector.LocationColumn, _f.Pc.GetSelectedColumns(null));
+
+			_f.Ui(delegate
+			{
+				TabControl views = ViewerFixture.Get<TabControl>(_f.Main, "_viewTabs");
+				Assert.Equal("J5View", views.TabPages[views.TabPages.Count - 1].Text);
+				views.SelectedIndex = views.TabPages.Count - 1;
+				Assert.NotNull(Grid("gridControl1").Columns["J5Col"]);
+				Assert.Null(Grid("gridControl1").Columns[DbConnector.LocationColumn]);
+			});
+
+			// Removing the view (the one the window shows is preselected) asks first.
+			dialogs = _f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "selectColumnsMenuItem_Click");
+				ViewerFixture.Get<TabControl>(_f.Main, "_viewTabs").SelectedIndex = 0;
+			}, delegate(Form dialog)
+			{
+				if (dialog is SelectColumnsForm)
+				{
+					ViewerFixture.Click(dialog, "removeViewButton");
+					ViewerFixture.Click(dialog, "cancelButton");
+				}
+				else
+					dialog.DialogResult = DialogResult.OK;
+			});
+			Assert.Equal("Warning: Delete the selected view?", dialogs[1]);
+			Assert.DoesNotContain("J5View", _f.Pc.GetViews());
+		}
+
+		[Fact]
+		public void Job06TemplatesConfigureDialogsAndMassConfigure()
+		{
+			_f.LoadAgents("C|j6a|D1||Customer=J6|Computer=J6-ONE");
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "menuItemMonTemplates_Click");
+				DefineTemplatesForm templates = Opened<DefineTemplatesForm>();
+				foreach (ListViewItem item in ViewerFixture.Get<ListView>(templates, "templatesListView").Items)
+					item.Selected = item.Text == PutClient.StandardClient;
+				ViewerFixture.Click(templates, "copyButton");
+				Assert.Equal("J6Tmpl", ViewerFixture.Get<ListView>(templates, "templatesListView").SelectedItems[0].Text);
+				ViewerFixture.Click(templates, "editButton");
+				templates.Close();
+
+				ViewerFixture.Call(_f.Main, "bulkAssignMenuItem_Click");
+			}, delegate(Form dialog)
+			{
+				if (dialog is InputDialog)
+				{
+					ViewerFixture.Get<TextBox>(dialog, "inputTextBox").Text = "J6Tmpl";
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else if (dialog is EditTemplate)
+				{
+					// The services row's configure link opens the services dialog.
+					foreach (Xceed.Grid.DataRow row in ViewerFixture.Get<GridControl>(dialog, "gridControl1").DataRows)
+						if ((string)row.Cells["HIDDEN_ALRTYPEID"].Value == "SERVDOWN")
+							((EditTemplate)dialog).configureLink_Click(row.Cells["Advanced"], EventArgs.Empty);
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else if (dialog is ConfigureServicesForm)
+				{
+					ViewerFixture.Get<EntryListControl>(dialog, "servicesList").Entries = new ArrayList(new string[] { "J6Svc" });
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else if (dialog is BulkAssignForm)
+				{
+					foreach (Xceed.Grid.DataRow row in ViewerFixture.Get<GridControl>(dialog, "gridControl2").DataRows)
+						if ((string)row.Cells[0].Value == "j6a")
+							ViewerFixture.Call(dialog, "baseTemplate_DoubleClick", row.Cells["J6Tmpl"], EventArgs.Empty);
+					ViewerFixture.Click(dialog, "okButton");
+				}
+			});
+			Assert.Equal(4, dialogs.Count);
+			Assert.True(_f.Pc.GetConfigurationGroup("J6Tmpl").MonitoredServices.Contains("J6Svc"));
+			_f.Pc.FlushCaches();
+			Assert.Equal("J6Tmpl", _f.Pc.GetBaseClientConfiguration("j6a"));
+		}
+
+		/// <summary>
+		/// Selects the one row of a grid whose cell holds text containing what.
+		/// </summary>
+		private static void SelectRow(GridControl grid, string cell, string what)
+		{
+			grid.SelectedRows.Clear();
+			foreach (Xceed.Grid.DataRow row in grid.DataRows)
+				if (("" + row.Cells[cell].Value).Contains(what))
+					grid.SelectedRows.Add(row);
+			Assert.Equal(1, grid.SelectedRows.Count);
+		}
+
+		[Fact]
+		public void Job07ManageAlarmsExcludeAndMarkNormal()
+		{
+			_f.LoadAgents("C|j7a|D1||Customer=J7|Computer=J7-ONE", "A|j7a|D1|T1|0|C|cpu7|u97||D|j7disk||");
+			int excluded = _f.Pc.GetConfigurationGroup(ClientConfiguration.DefaultExclusionTemplate).ExcludedItemsNew.Count;
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				_f.Main.RefreshGrid(true);
+				Console.WriteLine("clients " + Clients());
+				ViewerFixture.Call(_f.Main, "manageAlarmsMenuItem_Click");
+				foreach (Form o in Application.OpenForms) Console.WriteLine("open " + o.GetType().Name + " " + o.Text);
+				ViewerFixture.Pump(500);
+				foreach (string d in ViewerFixture.Get<ArrayList>(_f, "_dialogs")) Console.WriteLine("DLG " + d);
+				ManageAlarmsForm manage = Opened<ManageAlarmsForm>();
+				GridControl alarms = ViewerFixture.Get<GridControl>(manage, "gridControl1");
+				foreach (Xceed.Grid.DataRow row in alarms.DataRows) Console.WriteLine(row.Cells["Message"].Value + " | " + row.Cells["Type"].Value + " | " + row.Cells["Object"].Value);
+				SelectRow(alarms, "Object", "cpu7");
+				ViewerFixture.Call(manage, "alarmExcludePopupMenu_Click");
+				SelectRow(alarms, "Object", "j7disk");
+				ViewerFixture.Call(manage, "alarmMarkNormalPopupMenu_Click");
+				ViewerFixture.Click(manage, "button2");
+			}, delegate(Form dialog)
+			{
+				if (dialog is SelectorDialog)
+					ViewerFixture.Click(dialog, "okButton");
+			});
+			foreach (string d in dialogs) Console.WriteLine("DLG " + d);
+			Assert.Equal(excluded + 1, _f.Pc.GetConfigurationGroup(ClientConfiguration.DefaultExclusionTemplate).ExcludedItemsNew.Count);
+			BlackoutData marked = null;
+			foreach (BlackoutData b in _f.Pc.GetBlackouts())
+				if (b.ClientId == "j7a")
+					marked = b;
+			Assert.Equal("j7disk", marked.Name);
+		}
+	}
+}
