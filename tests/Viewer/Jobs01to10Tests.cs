@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.Common.Db.Client;
+using MeldeTo.Util;
 using MeldeTo.ProX.ProXiViewer;
 using MeldeTo.ProX.ProXiViewer.Templates;
 using MeldeTo.ProX.ProXiViewer.Widgets;
@@ -54,6 +55,19 @@ namespace Tests.Viewer
 		}
 
 		/// <summary>
+		/// Clicks the item of a grid's context menu.
+		/// </summary>
+		private void Popup(string grid, string item)
+		{
+			MenuItem found = null;
+			foreach (MenuItem menuItem in Grid(grid).ContextMenu.MenuItems)
+				if (menuItem.Text == item)
+					found = menuItem;
+			Assert.True(found.Enabled);
+			found.PerformClick();
+		}
+
+		/// <summary>
 		/// The form of this type the last handler opened without a dialog.
 		/// </summary>
 		private static T Opened<T>() where T : Form
@@ -90,9 +104,9 @@ namespace Tests.Viewer
 			Assert.Equal("admin", _f.Pc.UserId);
 
 			// A lost connection is noticed by the status timer and logged in again by the reconnect timer.
-			_f.Pc.Repository.Dispose();
 			_f.Ui(delegate
 			{
+				_f.Pc.Repository.Dispose();
 				ViewerFixture.Call(_f.Main, "timer1_Elapsed");
 				Assert.Equal("Disconnected", ViewerFixture.Get<Xceed.SmartUI.Controls.StatusBar.Panel>(_f.Main, "connectPanel").Text);
 				ViewerFixture.Call(_f.Main, "reconnectTimer_Tick");
@@ -369,7 +383,7 @@ namespace Tests.Viewer
 			foreach (Xceed.Grid.DataRow row in grid.DataRows)
 				if (("" + row.Cells[cell].Value).Contains(what))
 					grid.SelectedRows.Add(row);
-			Assert.Equal(1, grid.SelectedRows.Count);
+			Assert.Single(grid.SelectedRows);
 		}
 
 		[Fact]
@@ -380,14 +394,9 @@ namespace Tests.Viewer
 			ArrayList dialogs = _f.Ui(delegate
 			{
 				_f.Main.RefreshGrid(true);
-				Console.WriteLine("clients " + Clients());
 				ViewerFixture.Call(_f.Main, "manageAlarmsMenuItem_Click");
-				foreach (Form o in Application.OpenForms) Console.WriteLine("open " + o.GetType().Name + " " + o.Text);
-				ViewerFixture.Pump(500);
-				foreach (string d in ViewerFixture.Get<ArrayList>(_f, "_dialogs")) Console.WriteLine("DLG " + d);
 				ManageAlarmsForm manage = Opened<ManageAlarmsForm>();
 				GridControl alarms = ViewerFixture.Get<GridControl>(manage, "gridControl1");
-				foreach (Xceed.Grid.DataRow row in alarms.DataRows) Console.WriteLine(row.Cells["Message"].Value + " | " + row.Cells["Type"].Value + " | " + row.Cells["Object"].Value);
 				SelectRow(alarms, "Object", "cpu7");
 				ViewerFixture.Call(manage, "alarmExcludePopupMenu_Click");
 				SelectRow(alarms, "Object", "j7disk");
@@ -398,13 +407,204 @@ namespace Tests.Viewer
 				if (dialog is SelectorDialog)
 					ViewerFixture.Click(dialog, "okButton");
 			});
-			foreach (string d in dialogs) Console.WriteLine("DLG " + d);
+			Assert.Equal("Exclude Entries Added: 1 Exclude Entry added to the '" + ClientConfiguration.DefaultExclusionTemplate + "' template.", dialogs[1]);
 			Assert.Equal(excluded + 1, _f.Pc.GetConfigurationGroup(ClientConfiguration.DefaultExclusionTemplate).ExcludedItemsNew.Count);
 			BlackoutData marked = null;
 			foreach (BlackoutData b in _f.Pc.GetBlackouts())
 				if (b.ClientId == "j7a")
 					marked = b;
 			Assert.Equal("j7disk", marked.Name);
+		}
+
+		private AlarmData ActiveAlarm(string clientId)
+		{
+			AlarmData[] alarms = _f.Pc.GetAlarm(new ArrayList(new string[] { clientId }), DbUtil.NOT_SET, true, DbUtil.NOT_SET, DbUtil.NOT_SET, false, -1);
+			return alarms.Length == 0 ? null : alarms[0];
+		}
+
+		[Fact]
+		public void Job08AlarmListWorkAssignTicketClearDeferMarkNormal()
+		{
+			_f.LoadAgents("C|j8a|D1||Customer=J8|Computer=J8-ONE", "A|j8a|D1|T1|0|C|cpu0|u97||",
+				"C|j8b|D1||Customer=J8|Computer=J8-TWO", "A|j8b|D1|T1|0|M|mem||",
+				"C|j8c|D1||Customer=J8|Computer=J8-THREE", "A|j8c|D1|T1|0|D|c:||",
+				"C|j8d|D1||Customer=J8|Computer=J8-FOUR", "A|j8d|D1|T1|0|C|cpu1|u99||");
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				_f.Main.RefreshGrid(true);
+				_f.Main.loadAlarmListTab(true);
+				Select("alarmGridControl", "j8a");
+				Popup("alarmGridControl", "Work Alarm...");
+				WorkAlarmForm work = Opened<WorkAlarmForm>();
+				ViewerFixture.Click(work, "workOnButton");
+				ViewerFixture.Call(work, "createTicketLinkLabel_LinkClicked");
+				ViewerFixture.Call(work, "clearAlarmLinkLabel_LinkClicked");
+				Assert.False(work.Visible);
+
+				Select("alarmGridControl", "j8b");
+				Popup("alarmGridControl", "Defer Alarms...");
+				MassDeferForm defer = Opened<MassDeferForm>();
+				ViewerFixture.Get<TextBox>(defer, "deferHrTextBox").Text = "2";
+				ViewerFixture.Get<TextBox>(defer, "deferReasonTextBox").Text = "j8 patching";
+				ViewerFixture.Click(defer, "deferButton");
+
+				Select("alarmGridControl", "j8c");
+				Popup("alarmGridControl", "Mark as Normal...");
+				ViewerFixture.Click(Opened<MarkNormalForm>(), "okButton");
+
+				Select("alarmGridControl", "j8d");
+				Popup("alarmGridControl", "Clear Alarms...");
+			}, delegate(Form dialog)
+			{
+				if (dialog is SelectorDialog)
+				{
+					ViewerFixture.Get<ComboBox>(dialog, "choiceComboBox").SelectedItem = "bob";
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else
+					dialog.DialogResult = DialogResult.OK;
+			});
+			Assert.Equal(4, dialogs.Count);
+			Assert.Equal("Ticket Submitted: Ticket submitted to AutoTask.", dialogs[1]);
+			Assert.Null(ActiveAlarm("j8a"));
+			Assert.Null(ActiveAlarm("j8d"));
+			AlarmData worked = _f.Pc.GetAlarm(new ArrayList(new string[] { "j8a" }), DbUtil.NOT_SET, false, DbUtil.NOT_SET, DbUtil.NOT_SET)[0];
+			Assert.Equal("bob", worked.AssignedUserId);
+			DeferredAlarm deferred = null;
+			foreach (DeferredAlarm d in _f.Pc.GetDeferredAlarms())
+				if (d.Reason == "j8 patching")
+					deferred = d;
+			Assert.Equal("j8b", deferred.ClientId);
+			Assert.Equal("admin", ActiveAlarm("j8b").AssignedUserId);
+			bool marked = false;
+			foreach (BlackoutData b in _f.Pc.GetBlackouts())
+				marked |= b.ClientId == "j8c";
+			Assert.True(marked);
+			string ticket = null;
+			foreach (string mail in System.IO.Directory.GetFiles(System.IO.Path.Combine(_f.Dir, "files/mail")))
+				if (System.IO.File.ReadAllText(mail).Contains("To: addticket@autotask.net"))
+					ticket = System.IO.File.ReadAllText(mail);
+			Assert.Contains("Subject: PW Alarm #" + worked.AlarmId + " J8-ONE: CPU 'cpu0' on J8-ONE", ticket);
+		}
+
+		[Fact]
+		public void Job09AlarmHistoryAndShowIssues()
+		{
+			_f.LoadAgents("C|j9a|D1||Customer=J9|Computer=J9-ONE", "A|j9a|D1|T1|0|C|cpu0|u97||", "A|j9a|D1|T2|0|M|mem||");
+			Assert.Empty(_f.Ui(delegate
+			{
+				_f.Main.RefreshGrid(true);
+				Select("gridControl1", "j9a");
+				ViewerFixture.Call(_f.Main, "showMenuItem_Click");
+				AlarmsForm history = Opened<AlarmsForm>();
+				string shown = "";
+				foreach (Xceed.Grid.DataRow row in ViewerFixture.Get<GridControl>(history, "alarmGridControl").DataRows)
+					shown += row.Cells[2].Value + "; ";
+				Assert.Equal("Memory 'mem' on J9-ONE; CPU 'cpu0' on J9-ONE; ", shown);
+				history.Close();
+
+				ViewerFixture.Call(_f.Main, "menuItem19_Click");
+				IssuesForm issues = Opened<IssuesForm>();
+				Assert.Equal("J9-ONE", ViewerFixture.Get<ComboBox>(issues, "clientListComboBox").Text);
+				ListBox.ObjectCollection found = ViewerFixture.Get<ListBox>(issues, "issuesListBox").Items;
+				Assert.Equal(new object[] { "1\tMemory Over-Utilization", "1\tCPU Over-Utilization" }, new ArrayList(found).ToArray());
+				issues.Close();
+			}));
+		}
+
+		private string Mail(string to)
+		{
+			string found = null;
+			foreach (string mail in System.IO.Directory.GetFiles(System.IO.Path.Combine(_f.Dir, "files/mail")))
+				if (System.IO.File.ReadAllText(mail).Contains("To: " + to + "\r\n"))
+					found = System.IO.File.ReadAllText(mail);
+			return found;
+		}
+
+		[Fact]
+		public void Job10NotificationRulesAndTestMail()
+		{
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "notificationRulesMenuItem_Click");
+				NotificationRuleListForm rules = Opened<NotificationRuleListForm>();
+				ViewerFixture.Call(rules, "addTaskMenuItem_Click");
+				GridControl grid = ViewerFixture.Get<GridControl>(rules, "scheduleGridControl");
+				SelectRow(grid, "To", "j10@example.com");
+				Assert.Equal(1, Count(_f.Pc.GetNotificationSchedules(), "J10 alarms"));
+				ViewerFixture.Call(rules, "removeTaskMenuItem_Click");
+				Assert.Equal(0, Count(_f.Pc.GetNotificationSchedules(), "J10 alarms"));
+				rules.Close();
+			}, delegate(Form dialog)
+			{
+				if (!(dialog is NotifyRuleAddForm))
+				{
+					dialog.DialogResult = DialogResult.OK;
+					return;
+				}
+				ViewerFixture.Get<TextBox>(dialog, "fromTextBox").Text = "prox@example.com";
+				ViewerFixture.Get<TextBox>(dialog, "toTextBox").Text = "j10@example.com";
+				ViewerFixture.Get<TextBox>(dialog, "subjTextBox").Text = "J10 alarms";
+				ViewerFixture.Click(dialog, "testButton");
+				ViewerFixture.Click(dialog, "okButton");
+			});
+			Assert.Equal("Test Email: Test email sent successfully. Please check for receipt.", dialogs[1]);
+			Assert.Equal("Remove Notification Rule: Remove the notification rule 'SendNotifications'. This action cannot be undone?", dialogs[2]);
+			Assert.Contains("From: prox@example.com\r\nTo: j10@example.com\r\nSubject: ProactiveWatch - Test Email", Mail("j10@example.com"));
+		}
+
+		private static int Count(ScheduleData[] schedules, string subject)
+		{
+			int n = 0;
+			foreach (ScheduleData schedule in schedules)
+				if ((string)schedule.Parameters["Subj"] == subject)
+					n++;
+			return n;
+		}
+
+		[Fact]
+		public void AddNetworkDeviceRefusesATakenIdAndStaysOpen()
+		{
+			_f.LoadAgents("C|e4dup|D1||Customer=E4|Computer=E4-PC");
+			bool stayed = false;
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "addNetworkDeviceMenuItem_Click");
+			}, delegate(Form dialog)
+			{
+				if (!(dialog is NetworkDeviceAddForm))
+					return;
+				ViewerFixture.Get<TextBox>(dialog, "idTextBox").Text = "e4dup";
+				ViewerFixture.Get<TextBox>(dialog, "nameTextBox").Text = "E4-ROUTER";
+				ViewerFixture.Get<TextBox>(dialog, "ipTextBox").Text = "10.0.4.9";
+				ViewerFixture.Click(dialog, "okButton");
+				stayed = dialog.Visible && dialog.DialogResult == DialogResult.None;
+			});
+			Assert.StartsWith("Unable to create client e4dup. Maybe a client with such ID exists already.", (string)dialogs[1]);
+			Assert.True(stayed);
+			_f.Pc.FlushGridCache();
+			Assert.Equal("E4-PC", _f.Pc.GetClientName("e4dup"));
+			Assert.False(_f.Pc.IsVirtualClient("e4dup"));
+		}
+
+		[Fact]
+		public void DeferredAlarmIsEnabledAgainFromTheDeferredList()
+		{
+			_f.LoadAgents("C|e8a|D1||Customer=E8|Computer=E8-ONE", "A|e8a|D1|T1|0|M|mem8||");
+			_f.Pc.DeferAlarm("e8a", SubsystemType.Memory, DateTime.Now.AddHours(1), "e8 window");
+			Assert.Empty(_f.Ui(delegate
+			{
+				_f.Main.RefreshGrid(true);
+				_f.Main.loadAlarmListTab(true);
+				SelectRow(Grid("deferGridControl"), "Reason", "e8 window");
+				ViewerFixture.Call(_f.Main, "deferGridControl_DoubleClick");
+				WorkAlarmForm work = Opened<WorkAlarmForm>();
+				Assert.Equal("Enable", ViewerFixture.Get<Button>(work, "deferButton").Text);
+				ViewerFixture.Click(work, "deferButton");
+			}));
+			foreach (DeferredAlarm d in _f.Pc.GetDeferredAlarms())
+				Assert.NotEqual("e8a", d.ClientId);
+			Assert.Equal("admin", ActiveAlarm("e8a").AssignedUserId);
 		}
 	}
 }

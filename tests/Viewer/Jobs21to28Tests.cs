@@ -12,8 +12,6 @@ using MeldeTo.ProX.Common;
 using MeldeTo.ProX.Common.Data;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.ProXiViewer;
-using MeldeTo.ProX.ProXiViewer.AppFlow;
-using MeldeTo.ProX.ProXiViewer.Tools;
 using MeldeTo.ProX.ProXiViewer.net.autotask.webservices;
 using ProXServer;
 using Xceed.Grid;
@@ -149,6 +147,16 @@ namespace Tests.Viewer
 			return rows;
 		}
 
+		/// <summary>
+		/// Whether a file appears within 5 s (written by a process the viewer started).
+		/// </summary>
+		private static bool Appears(string path)
+		{
+			for (int i = 0; i < 50 && !File.Exists(path); i++)
+				System.Threading.Thread.Sleep(100);
+			return File.Exists(path);
+		}
+
 		private static Xceed.Grid.DataRow Row(GridControl grid, string column, object value)
 		{
 			foreach (Xceed.Grid.DataRow row in grid.DataRows)
@@ -188,6 +196,11 @@ namespace Tests.Viewer
 				grid.SelectedRows.ResetTo(Row(grid, "ImageName", "" + sleep.Id));
 				ViewerFixture.Click(processes, "button1");
 
+				// No one is logged in here (no utmp), so the users list loads empty.
+				tabs.SelectedIndex = 3;
+				object users = tabs.TabPages[3].Controls[0];
+				Until(delegate { return ViewerFixture.Get<bool>(users, "initialized"); });
+
 				tabs.SelectedIndex = 4;
 				object services = tabs.TabPages[4].Controls[0];
 				grid = Grid(services, "servicesGridControl");
@@ -207,8 +220,7 @@ namespace Tests.Viewer
 		public void Job22RemoteControlRunsTheComputersCommandAndRemoteCommandReachesItsRobot()
 		{
 			Web();
-			string started = Path.Combine(_f.Dir, "rc-P8C-RC");
-			_f.LoadAgents("C|p8c-rc|D1||Customer=P8C|Computer=P8C-RC|FMIT RobotID=robot-rc|Remote Control=touch " + Path.Combine(_f.Dir, "rc-$Computer$"));
+			_f.LoadAgents("C|p8c-rc|D1||Customer=P8C|Computer=P8C RC|FMIT RobotID=robot-rc|Remote Control=touch " + Path.Combine(_f.Dir, "rc-$Computer$"));
 			Process sleep = Process.Start("sleep", "60");
 			ArrayList dialogs = _f.Ui(delegate
 			{
@@ -219,21 +231,23 @@ namespace Tests.Viewer
 
 				ViewerFixture.Call(_f.Main, "menuItemConfigureRemoteCommand_Click");
 				RemoteCommandForm form = Open<RemoteCommandForm>();
-				Assert.Equal("Configure Remote Command - P8C-RC", form.Text);
+				Assert.Equal("Configure Remote Command - P8C RC", form.Text);
 				ViewerFixture.Get<ComboBox>(form, "commandComboBox").Text = "Process Kill PID";
 				ViewerFixture.Get<TextBox>(form, "parametersTextBox").Text = "PID=" + sleep.Id;
 				ViewerFixture.Click(form, "sendButton");
 				Assert.Equal("Process killed.", ViewerFixture.Get<TextBox>(form, "resultTextBox").Text);
+				ViewerFixture.Get<ComboBox>(form, "commandComboBox").Text = "Service Start";
+				ViewerFixture.Get<TextBox>(form, "parametersTextBox").Text = "Service=p8c-none";
+				ViewerFixture.Click(form, "sendButton");
+				Assert.Equal("Error: No service p8c-none.", ViewerFixture.Get<TextBox>(form, "resultTextBox").Text);
 				form.Close();
 			}, delegate(Form dialog)
 			{
 				dialog.DialogResult = DialogResult.OK;
 			});
-			Assert.StartsWith("Initiate Remote Control: About to initiate a remote control session to: P8C-RC", (string)Assert.Single(dialogs));
+			Assert.StartsWith("Initiate Remote Control: About to initiate a remote control session to: P8C RC", (string)Assert.Single(dialogs));
 			Assert.True(sleep.WaitForExit(3000));
-			for (int i = 0; i < 50 && !File.Exists(started); i++)
-				System.Threading.Thread.Sleep(100);
-			Assert.True(File.Exists(started));
+			Assert.True(Appears(Path.Combine(_f.Dir, "rc-P8C RC")));
 		}
 
 		private int Blackouts(string clientId)
@@ -306,6 +320,37 @@ namespace Tests.Viewer
 		}
 
 		[Fact]
+		public void PatchStatusCountsEachComputerAndLeavesIgnoredOnesOutOfTheTotal()
+		{
+			_f.LoadAgents("C|p8c-s1|D1||Customer=P8CS|Computer=P8C-S1", "C|p8c-s2|D1||Customer=P8CS|Computer=P8C-S2",
+				"U|p8c-s1|D1|P8CS|x|x|p8c-g4\tP8C Rollup\t0\t0\t4\tUpdates\t0", "U|p8c-s2|D1|P8CS|x|x|p8c-g4\tP8C Rollup\t0\t0\t4\tUpdates\t0");
+			ArrayList statuses = new ArrayList();
+			CheckBox declined = ViewerFixture.Get<CheckBox>(_f.Main, "patchesDeclinedCheckBox");
+			ArrayList dialogs = _f.Ui(delegate
+			{
+				declined.Checked = true;
+				// Manage Computer's patching tab changes the patch on its own computer only.
+				foreach (string[] step in new string[][] { new string[] { "p8c-s1", "Decline" }, new string[] { "p8c-s2", "Ignore" } })
+				{
+					ManageServerForm form = new ManageServerForm(_f.Pc, new ArrayList(new string[] { step[0] }));
+					form.Show();
+					GridControl grid = Grid(form, "patchingGridControl");
+					grid.SelectedRows.ResetTo(Row(grid, "GUID", "p8c-g4"));
+					foreach (MenuItem item in ((Control)grid).ContextMenu.MenuItems)
+						if (item.Text == step[1])
+							item.PerformClick();
+					form.Close();
+					ViewerFixture.Call(_f.Main, "patchesRefreshButton_Click");
+					ViewerFixture.Get<TextBox>(_f.Main, "patchingFilterTextBox").Text = "P8C Rollup";
+					statuses.Add(Row(Grid(_f.Main, "patchingGridControl"), "GUID", "p8c-g4").Cells["Status"].Value);
+				}
+				declined.Checked = false;
+			});
+			Assert.Equal(new string[] { "Patches Declined: 1 patch Declined.", "Patches Ignored: 1 patch Ignored." }, dialogs.ToArray(typeof(string)));
+			Assert.Equal(new object[] { "Declined (Partial)", "Declined" }, statuses.ToArray());
+		}
+
+		[Fact]
 		public void Job25PatchReportsAndInventoryListTheComputer()
 		{
 			_f.LoadAgents("C|p8c-r1|D1||Customer=P8CR|Computer=P8C-R1|Location=Lab",
@@ -359,9 +404,10 @@ namespace Tests.Viewer
 					listed |= ("" + ((Xceed.Editors.ComboBoxItem)item).Values[0]) == "P8CL";
 				Assert.True(listed);
 
-				ViewerFixture.Get<TreeView>(tree, "_treeView").SelectedNode = (TreeNode)typeof(Node).GetProperty("TreeNode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(north, null);
-				Console.WriteLine("P8C26 sel=" + tree.SelectedItem + " " + (tree.SelectedItem == null ? "" : tree.SelectedItem.Text));
+				// The Logical view, then a click on a location: the alarms are limited to its computers.
 				ViewerFixture.Call(_f.Main, "logicalMenuItem_Click");
+				TreeNode node = (TreeNode)typeof(Node).GetProperty("TreeNode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(north, null);
+				ViewerFixture.Call(tree, "treeView_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
 				ArrayList limiter = ViewerFixture.Get<ArrayList>(_f.Main, "_alarmDeviceLimiter");
 				Assert.Equal("p8c-l1", string.Join(",", (string[])limiter.ToArray(typeof(string))));
 				ViewerFixture.Call(_f.Main, "gridMenuItem_Click");
@@ -432,9 +478,7 @@ namespace Tests.Viewer
 				ViewerFixture.Call(_f.Main, "aboutMenuItem_Click");
 			});
 			Assert.Contains("Version " + ProXiVersion.VERSION, (string)Assert.Single(dialogs));
-			for (int i = 0; i < 50 && !File.Exists(touched); i++)
-				System.Threading.Thread.Sleep(100);
-			Assert.True(File.Exists(touched));
+			Assert.True(Appears(touched));
 			Type resources = typeof(MainUIForm).Assembly.GetType("MeldeTo.ProX.ProXiViewer.Resource1");
 			foreach (string download in new string[] { "GatewayServerInstallerURL", "AgentInstallerURL", "ExplorerInstallerURL" })
 				Assert.StartsWith("http://", (string)resources.GetProperty(download, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null));

@@ -122,7 +122,11 @@ namespace Tests.Viewer
 				throw new TimeoutException("UI action did not end");
 			Main.EndInvoke(r);
 			if (error != null)
+			{
+				foreach (string dialog in dialogs)
+					Console.WriteLine("dialog before the failure: " + dialog);
 				ExceptionDispatchInfo.Capture(error).Throw();
+			}
 			return dialogs;
 		}
 

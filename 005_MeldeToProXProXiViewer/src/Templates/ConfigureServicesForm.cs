@@ -59,9 +59,9 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.restartsLabel.Name = "restartsLabel";
 			this.restartsLabel.Size = new System.Drawing.Size(180, 13);
 			this.restartsLabel.Text = "Auto-restart tries of a stopped service";
-			this.restartsNumericUpDown.Location = new System.Drawing.Point(510, 202);
+			this.restartsNumericUpDown.Location = new System.Drawing.Point(548, 202);
 			this.restartsNumericUpDown.Name = "restartsNumericUpDown";
-			this.restartsNumericUpDown.Size = new System.Drawing.Size(60, 20);
+			this.restartsNumericUpDown.Size = new System.Drawing.Size(50, 20);
 			this.restartsNumericUpDown.TabIndex = 3;
 			this.installCheckBox.AutoSize = true;
 			this.installCheckBox.Location = new System.Drawing.Point(327, 232);

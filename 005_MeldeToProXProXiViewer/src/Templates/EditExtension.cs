@@ -39,7 +39,9 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			this.dataGridView1.Visible = false;
 			this.freeFormTextBox.Multiline = true;
 			this.freeFormTextBox.AcceptsReturn = true;
-			this.freeFormTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.freeFormTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+				| System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			this.freeFormTextBox.Bounds = this.groupBox1.DisplayRectangle;
 			this.freeFormTextBox.Font = new System.Drawing.Font("Courier New", 8.25F);
 			this.freeFormTextBox.Name = "freeFormTextBox";
 			this.freeFormTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Both;
