@@ -259,7 +259,7 @@ namespace Xceed.Grid
 			get
 			{
 				if( _grid != null )
-					_grid.SyncCells( this, false );
+					_grid.SyncCells( this, true );
 				return _cells;
 			}
 		}
