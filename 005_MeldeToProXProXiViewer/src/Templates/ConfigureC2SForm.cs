@@ -309,9 +309,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 			int p = 0;
 			try
 			{
-				// short.Parse rejects values above 32767, so higher TCP ports fail here and show
-				// the numeric error even though they are valid ports.
-				p = short.Parse(port);
+				p = ushort.Parse(port);
 			}
 			catch (Exception)
 			{
