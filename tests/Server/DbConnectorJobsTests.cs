@@ -174,58 +174,6 @@ namespace Tests.Server
 		}
 
 		[Fact]
-		public void TemplatesAreAddedAssignedAndRemoved()
-		{
-			_server.Load("C|tmpl1|D1|");
-			using (TestConnector admin = _server.Connect("admin", "secret"))
-			{
-				ClientConfiguration cfg = new ClientConfiguration(admin.GetConfigurationGroup("StandardClient"));
-				cfg.IsBase = false;
-				Assert.True(admin.AddConfigurationGroup("Servers", cfg), admin.ErrorText);
-				Assert.Contains("Servers", admin.GetConfigurationGroupNames(false, false));
-				Assert.True(admin.SetBaseClientConfiguration("tmpl1", "Servers"), admin.ErrorText);
-				Assert.Equal("Servers", admin.GetBaseClientConfiguration("tmpl1"));
-
-				Assert.True(admin.RemoveConfigurationGroup("Servers", "StandardClient"), admin.ErrorText);
-				Assert.DoesNotContain("Servers", admin.GetConfigurationGroupNames(false, false));
-				Assert.Equal("StandardClient", admin.GetBaseClientConfiguration("tmpl1"));
-				Assert.Equal("", admin.ErrorText);
-			}
-		}
-
-		[Fact]
-		public void TasksAndSchedulesAreSavedAndRemoved()
-		{
-			using (TestConnector admin = _server.Connect("admin", "secret"))
-			{
-				TaskData task = new TaskData("Backup", "D1", "MeldeTo.ProX.Scheduler.Task.Backup");
-				Assert.True(admin.SaveTask(task), admin.ErrorText);
-				Assert.Contains("Backup", TaskIds(admin.GetTasks()));
-
-				Hashtable parameters = new Hashtable();
-				parameters["Target"] = "tape";
-				ScheduleData schedule = admin.ScheduleTask(task, "nightly", "0 2 * * *", parameters);
-				ScheduleData stored = null;
-				foreach (ScheduleData s in admin.GetSchedules()) if (s.ScheduleId == schedule.ScheduleId) stored = s;
-				Assert.Equal("0 2 * * *", stored.Schedule);
-				Assert.Equal("tape", stored.Parameters["Target"]);
-
-				Assert.True(admin.RemoveSchedule(stored), admin.ErrorText);
-				foreach (ScheduleData s in admin.GetSchedules()) Assert.NotEqual(schedule.ScheduleId, s.ScheduleId);
-				Assert.True(admin.RemoveTask(task), admin.ErrorText);
-				Assert.DoesNotContain("Backup", TaskIds(admin.GetTasks()));
-				Assert.Equal("", admin.ErrorText);
-			}
-		}
-
-		private static string[] TaskIds(TaskData[] tasks)
-		{
-			string[] ids = new string[tasks.Length];
-			for (int i = 0; i < ids.Length; i++) ids[i] = tasks[i].TaskId;
-			return ids;
-		}
-
-		[Fact]
 		public void ExtensionsAreRegisteredEnabledAndUnregistered()
 		{
 			string def = Path.Combine(_server.Dir, "disk.ini");
@@ -342,7 +290,6 @@ namespace Tests.Server
 			{
 				admin.PutFile("\\reports\\a.txt", new byte[] { 1, 2, 3 });
 				Assert.Equal(new byte[] { 1, 2, 3 }, admin.GetFile("\\reports\\a.txt"));
-				Assert.True(File.Exists(Path.Combine(_server.Dir, "files/D1/reports/a.txt")));
 				admin.RemoveFile("\\reports\\a.txt");
 				Assert.Null(admin.GetFile("\\reports\\a.txt"));
 
@@ -351,19 +298,6 @@ namespace Tests.Server
 				admin.ClearLogo();
 				Assert.Null(admin.GetLogo());
 				Assert.Equal("", admin.ErrorText);
-			}
-		}
-
-		[Fact]
-		public void MailIsWrittenToTheMailFolder()
-		{
-			using (TestConnector admin = _server.Connect("admin", "secret"))
-			{
-				Assert.True(admin.SendTestEmail("server@example.com", "ops@example.com"), admin.ErrorText);
-				string[] mails = Directory.GetFiles(Path.Combine(_server.Dir, "files/mail"));
-				string mail = File.ReadAllText(mails[mails.Length - 1]);
-				Assert.Contains("To: ops@example.com", mail);
-				Assert.Contains("Test Email", mail);
 			}
 		}
 

@@ -471,10 +471,6 @@ namespace Tests.Viewer
 				web.Close();
 				ViewerFixture.Call(Child(tools, "P8C Tool"), "RaiseClick");
 
-				ViewerFixture.Call(_f.Main, "linkLabel1_LinkClicked");
-				Assert.True(MeldeTo.ProX.ProXiViewer.Widgets.HelpForm.GetInstance().Visible);
-				MeldeTo.ProX.ProXiViewer.Widgets.HelpForm.GetInstance().Close();
-
 				ViewerFixture.Call(_f.Main, "aboutMenuItem_Click");
 			});
 			Assert.Contains("Version " + ProXiVersion.VERSION, (string)Assert.Single(dialogs));

@@ -131,7 +131,6 @@ namespace Xceed.Grid.Reporting
 		public int BottomMargin { get { return ( int )this.Get( "BottomMargin", 0 ); } set { this.Set( "BottomMargin", value ); } }
 		public bool IsBottomMarginDefined { get { return this.IsDefined( "BottomMargin" ); } }
 		public bool ClipPartialLine { get { return ( bool )this.Get( "ClipPartialLine", true ); } set { this.Set( "ClipPartialLine", value ); } }
-		public bool IsClipPartialLineDefined { get { return this.IsDefined( "ClipPartialLine" ); } }
 		public bool Indented { get { return ( bool )this.Get( "Indented", true ); } set { this.Set( "Indented", value ); } }
 		public bool IsIndentedDefined { get { return this.IsDefined( "Indented" ); } }
 		public PageBreak PageBreak { get { return ( PageBreak )this.Get( "PageBreak", PageBreak.None ); } set { this.Set( "PageBreak", value ); } }
@@ -147,7 +146,6 @@ namespace Xceed.Grid.Reporting
 		public bool VisibleWhenCollapsed { get { return ( bool )this.Get( "VisibleWhenCollapsed", false ); } set { this.Set( "VisibleWhenCollapsed", value ); } }
 		public bool IsVisibleWhenCollapsedDefined { get { return this.IsDefined( "VisibleWhenCollapsed" ); } }
 		public bool WordWrap { get { return ( bool )this.Get( "WordWrap", true ); } set { this.Set( "WordWrap", value ); } }
-		public bool IsWordWrapDefined { get { return this.IsDefined( "WordWrap" ); } }
 	}
 
 	public class SummaryRowReportStyle : RowReportStyle

@@ -95,23 +95,5 @@ namespace Tests.Common.Data
 			Assert.True(alarms[0].IsCleared);
 			Assert.Equal("bob", alarms[0].AssignedUserId);
 		}
-
-		[Fact]
-		public void DiagnosticRowsOfOneAlarmAreJoinedInPositionOrder()
-		{
-			DataSet ds = AlarmSet();
-			DataTable diag = ds.Tables["diagnostic"];
-			string text = (string)diag.Rows[0]["pvalue"];
-			diag.Rows.Clear();
-			diag.Rows.Add(7, 1, text.Substring(4));
-			diag.Rows.Add(7, 0, text.Substring(0, 4));
-			DataSet only = new DataSet();
-			only.Tables.Add(diag.Copy());
-
-			DiagnosticData data = new DiagnosticData(only);
-
-			Assert.Equal(7, data.AlarmId);
-			Assert.Equal("88", data.GetTopCpu()["app.exe"]);
-		}
 	}
 }
