@@ -286,20 +286,18 @@ namespace ProXServer
 			TrendedData result = new TrendedData();
 			foreach (TrendData trend in TrendData.GetHistoricalTrendData(_db.ExecuteQuery(query)))
 			{
-				SubsystemData sub = trend.GetSubsystem(type, args[1]);
-				if (sub == null) continue;
 				try
 				{
-					double min = double.Parse(sub[SubsystemField.CustomMin], System.Globalization.NumberFormatInfo.InvariantInfo);
-					double max = double.Parse(sub[SubsystemField.CustomMax], System.Globalization.NumberFormatInfo.InvariantInfo);
-					result.AddSample(double.Parse(sub[SubsystemField.CustomAverage], System.Globalization.NumberFormatInfo.InvariantInfo),
-						int.Parse(sub[SubsystemField.CustomCount], System.Globalization.NumberFormatInfo.InvariantInfo));
+					double min = double.Parse(trend.GetCustomMin(type, args[1]), System.Globalization.NumberFormatInfo.InvariantInfo);
+					double max = double.Parse(trend.GetCustomMax(type, args[1]), System.Globalization.NumberFormatInfo.InvariantInfo);
+					result.AddSample(double.Parse(trend.GetCustomAverage(type, args[1]), System.Globalization.NumberFormatInfo.InvariantInfo),
+						int.Parse(trend.GetCustomCount(type, args[1]), System.Globalization.NumberFormatInfo.InvariantInfo));
 					if (result.Max < max) result.Max = max;
 					if (result.Min > min) result.Min = min;
 				}
 				catch (Exception)
 				{
-					// a sample without statistics
+					// no such subsystem, or a sample without statistics
 				}
 			}
 			return result;
