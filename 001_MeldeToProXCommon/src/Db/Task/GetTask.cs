@@ -24,9 +24,20 @@ namespace MeldeTo.ProX.Common.Db.Task
 		public override DataSet Execute(StorageTransaction transaction)
 		{
 			Hashtable args = new Hashtable();
-			// A department also sees the tasks shared by all departments.
-			string where = QueryArgs.Where(this, args, "departmentid", "taskid")
-				.Replace("(departmentid=@departmentid)", "(departmentid=@departmentid OR departmentid='" + Data.TaskData.AllDepartments + "')");
+			ArrayList conditions = new ArrayList();
+			if (HasParameter("departmentid"))
+			{
+				// A department also sees the tasks shared by all departments.
+				conditions.Add("(departmentid=@departmentid OR departmentid=@alldepartments)");
+				args["@departmentid"] = DepartmentId;
+				args["@alldepartments"] = Data.TaskData.AllDepartments;
+			}
+			if (HasParameter("taskid"))
+			{
+				conditions.Add("(taskid=@taskid)");
+				args["@taskid"] = TaskId;
+			}
+			string where = GetWhereClause(conditions);
 
 			DataSet ds = transaction.DataStorage.ExecuteQuery("SELECT * FROM pxo_task " + where,
 				DataSources.Local, transaction, "task", args);
