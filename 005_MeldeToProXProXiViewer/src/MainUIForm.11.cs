@@ -672,7 +672,9 @@ namespace MeldeTo.ProX.ProXiViewer
 					amu.UpdateData(data, userControlIndex);
 					userControlIndex++;
 				}
-				refreshDashboard();
+				// Only the overview console, the radar and the ticker read what this counts.
+				if (_dashboardTool != null || _radarTool != null || _issuesTickerTool != null)
+					refreshDashboard();
 			}
 			catch (Exception ex)
 			{
