@@ -210,7 +210,8 @@ namespace MeldeTo.ProX.ProXiViewer
 	}
 
 	/// <summary>
-	/// The active alarm column: the red status image while the device alarms (DbConnector.AlarmRed).
+	/// The active alarm column: the red status image while the device alarms (the "!" the main
+	/// window sets for DbConnector.AlarmRed).
 	/// </summary>
 	public class AlarmColumnViewer : CellValueViewer
 	{
@@ -223,7 +224,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
 		protected override void Paint(Graphics g, Cell cell, string value)
 		{
-			if (value.Equals(DbConnector.AlarmRed))
+			if (value.Equals("!"))
 				DrawCentered(g, cell, _icons, "red-status.gif");
 		}
 	}

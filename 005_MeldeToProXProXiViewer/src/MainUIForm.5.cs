@@ -542,6 +542,10 @@ namespace MeldeTo.ProX.ProXiViewer
                     // GetOneShotAlarms returns the last finished snapshot rather than waiting for
                     // a new one.
                     alarms = GetOneShotAlarms(clientIDs);
+                    // The alarms that ended within the time frame follow the one-shot alarms.
+                    ArrayList frameAlarms = new ArrayList(alarms);
+                    frameAlarms.AddRange(_pc.GetResolvedAlarm(null, null, UserManager.GetCustomerID(), start_time, DbUtil.NOT_SET, false));
+                    alarms = (AlarmData[])frameAlarms.ToArray(typeof(AlarmData));
                 }
                 catch (Exception ex)
                 {
@@ -552,8 +556,9 @@ namespace MeldeTo.ProX.ProXiViewer
                 ProXiUtil.Print("RefreshGrid: 5 clearGrid=" + (clearGrid ? "true" : "false"));
 
                 // The alarms are folded into clientId -> (grid column -> status). Status is 0 when
-                // at least one alarm on that subsystem is not blacked out, and 0 always wins once
-                // set. Status is 1 only when every alarm seen for it is blacked out.
+                // at least one environmental alarm on that subsystem is not blacked out, 2 when an
+                // ended one is not, and the first 0 or 2 wins once set. Status is 1 only when every
+                // alarm seen for it is blacked out.
                 foreach (AlarmData a in alarms)
                 {
                     String clientId = a.ClientId;
@@ -577,7 +582,7 @@ namespace MeldeTo.ProX.ProXiViewer
                         {
                             currSubStatus = (int)subsystemMap[subsystem];
                         }
-                        if (currSubStatus == 0)
+                        if (currSubStatus == 0 || currSubStatus == 2)
                         {
                             continue;
                         }
@@ -585,7 +590,7 @@ namespace MeldeTo.ProX.ProXiViewer
                         if (sub.IsBlackedOut)
                             subsystemMap[subsystem] = (int)1;
                         else
-                            subsystemMap[subsystem] = (int)0;
+                            subsystemMap[subsystem] = a.IsEnvironmental ? (int)0 : (int)2;
                     }
                     alarmRecords[clientId] = subsystemMap;
                 }
@@ -633,6 +638,11 @@ namespace MeldeTo.ProX.ProXiViewer
                                 if (blackout == 1)
                                 {
                                     r.Cells[columnName].Value = DbConnector.AlarmBlueYellow;
+                                }
+                                // an alarm that ended within the time frame shows as recovered
+                                else if (blackout == 2)
+                                {
+                                    r.Cells[columnName].Value = DbConnector.AlarmRedGreen;
                                 }
                                 else
                                 {

@@ -367,6 +367,7 @@ namespace MeldeTo.ProX.ProXiViewer
             // Tool windows are created once and reused on each click.
             if (_dashboardTool == null) _dashboardTool = new DashboardForm(_pc);
             _dashboardTool.Show();
+            refreshDashboard();
         }
 
         private void menuItem23_Click(object sender, Xceed.SmartUI.SmartItemClickEventArgs e)
@@ -381,12 +382,14 @@ namespace MeldeTo.ProX.ProXiViewer
         {
             if (_issuesTickerTool == null) _issuesTickerTool = new IssueTickerForm();
             _issuesTickerTool.Show();
+            refreshDashboard();
         }
 
         private void menuItem22_Click(object sender, Xceed.SmartUI.SmartItemClickEventArgs e)
         {
             if (_radarTool == null) _radarTool = new RadarForm();
             _radarTool.Show();
+            refreshDashboard();
         }
 
         private void treeSelExpWinButton_Click(object sender, System.EventArgs e)

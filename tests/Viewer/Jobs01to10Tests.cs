@@ -43,6 +43,25 @@ namespace Tests.Viewer
 		}
 
 		/// <summary>
+		/// The value of a client's cell in the systems grid (on the UI thread).
+		/// </summary>
+		private object Cell(string clientId, string column)
+		{
+			foreach (Xceed.Grid.DataRow row in Grid("gridControl1").DataRows)
+				if (clientId.Equals(row.Cells[DbConnector.ClientIdColumn].Value))
+					return row.Cells[column].Value;
+			return null;
+		}
+
+		/// <summary>
+		/// Waits for the window's own timers to show this value in a client's cell.
+		/// </summary>
+		private void WaitForCell(string clientId, string column, object value)
+		{
+			_f.WaitFor(delegate { return value.Equals(Cell(clientId, column)); });
+		}
+
+		/// <summary>
 		/// Selects the rows of these clients in a grid, as the user does before a menu item.
 		/// </summary>
 		private void Select(string grid, params string[] clientIds)
@@ -162,6 +181,15 @@ namespace Tests.Viewer
 				ViewerFixture.Click(dialog, "okButton");
 			});
 			Assert.Single(dialogs);
+
+			// An alarm that reaches the server while the window runs shows with no user action.
+			_f.Load("A|j2a|D1|T21|0|C|cpu0|u97||");
+			WaitForCell("j2a", DbConnector.CpuAlarmIndicatorColumn, DbConnector.AlarmRed);
+			// One that ended within the Events time frame shows as recovered.
+			_f.LoadAgents("A|j2b|D1|T22|0|M|mem|p92||", "S|j2b|D1|T22|29991231235959|29991231235959|M|mem||");
+			_f.Ui(delegate { ViewerFixture.Call(_f.Main, "SelectView", "Last hour"); });
+			WaitForCell("j2b", DbConnector.MemoryAlarmIndicatorColumn, DbConnector.AlarmRedGreen);
+			_f.Ui(delegate { ViewerFixture.Call(_f.Main, "SelectView", "Last 24 hours"); });
 		}
 
 		[Fact]
@@ -213,12 +241,34 @@ namespace Tests.Viewer
 		public void Job04FillCellsPropertiesInsertAddNetworkDeviceDelete()
 		{
 			_f.LoadAgents("C|j4a|D1||Customer=J4|Computer=J4-ONE", "C|j4b|D1||Customer=J4|Computer=J4-TWO");
+			Action<Form> answer = delegate(Form dialog)
+			{
+				if (dialog is GroupClientsForm)
+				{
+					ViewerFixture.Get<ComboBox>(dialog, "columnComboBox").SelectedItem = DbConnector.LocationColumn;
+					ViewerFixture.Get<ComboBox>(dialog, "valueComboBox").Text = "J4Lab";
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else if (dialog is NetworkDeviceAddForm)
+				{
+					ViewerFixture.Get<TextBox>(dialog, "idTextBox").Text = "j4net";
+					ViewerFixture.Get<TextBox>(dialog, "nameTextBox").Text = "J4-ROUTER";
+					ViewerFixture.Get<TextBox>(dialog, "ipTextBox").Text = "10.0.4.2";
+					ViewerFixture.Click(dialog, "okButton");
+				}
+				else
+					dialog.DialogResult = DialogResult.OK;
+			};
 			ArrayList dialogs = _f.Ui(delegate
 			{
 				_f.Main.RefreshGrid(true);
 				Select("gridControl1", "j4a", "j4b");
 				ViewerFixture.Call(_f.Main, "groupClientsMenuItem_Click");
-
+			}, answer);
+			// The filled cells show at the window's next refresh.
+			WaitForCell("j4b", DbConnector.LocationColumn, "J4Lab");
+			dialogs.AddRange(_f.Ui(delegate
+			{
 				Select("gridControl1", "j4a");
 				ViewerFixture.Call(_f.Main, "propertiesMenuItem_Click");
 				EditDeviceForm properties = Opened<EditDeviceForm>();
@@ -237,27 +287,9 @@ namespace Tests.Viewer
 
 				Select("gridControl1", "j4b");
 				ViewerFixture.Call(_f.Main, "deleteMenuItem_Click");
-				_f.Main.RefreshGrid(true);
-				Assert.DoesNotContain("j4b", Clients());
-				Assert.Contains("j4net", Clients());
-			}, delegate(Form dialog)
-			{
-				if (dialog is GroupClientsForm)
-				{
-					ViewerFixture.Get<ComboBox>(dialog, "columnComboBox").SelectedItem = DbConnector.LocationColumn;
-					ViewerFixture.Get<ComboBox>(dialog, "valueComboBox").Text = "J4Lab";
-					ViewerFixture.Click(dialog, "okButton");
-				}
-				else if (dialog is NetworkDeviceAddForm)
-				{
-					ViewerFixture.Get<TextBox>(dialog, "idTextBox").Text = "j4net";
-					ViewerFixture.Get<TextBox>(dialog, "nameTextBox").Text = "J4-ROUTER";
-					ViewerFixture.Get<TextBox>(dialog, "ipTextBox").Text = "10.0.4.2";
-					ViewerFixture.Click(dialog, "okButton");
-				}
-				else
-					dialog.DialogResult = DialogResult.OK;
-			});
+			}, answer));
+			// The deleted row leaves at the window's next refresh.
+			_f.WaitFor(delegate { return !Clients().Contains("j4b ") && Clients().Contains("j4net "); });
 			Assert.Equal(3, dialogs.Count);
 			_f.Pc.FlushGridCache();
 			Assert.Equal("J4Lab", _f.Pc.GetGridData("j4a", DbConnector.LocationColumn));

@@ -160,7 +160,6 @@ namespace Tests.Viewer
 				IssueTickerForm ticker = Open<IssueTickerForm>();
 				Get<System.Threading.Thread>(Get<MultilineTicker>(ticker, "ticker"), "_t").IsBackground = true;
 				Menu("menuItem22_Click");
-				ViewerFixture.Call(_f.Main, "dashboardTimer_Tick", null, EventArgs.Empty);
 				issues.AddRange(Get<ListBox>(Open<DashboardForm>(), "issuesListBox").Items);
 				Assert.True(Get<Hashtable>(Get<MultilineTicker>(ticker, "ticker"), "_topics").ContainsKey("Runtime Issues"));
 				Xceed.Chart.ChartControl radar = Get<Xceed.Chart.ChartControl>(Open<RadarForm>(), "overviewChartControl");

@@ -272,6 +272,8 @@ namespace Tests.Viewer
 			Assert.Equal(2, dialogs.Count);
 			Assert.StartsWith(": Maintenace Mode enabled for 1 device.", (string)dialogs[1]);
 			Assert.Equal(1, Blackouts("p8c-mm"));
+			// The row turns grey at the window's next refresh.
+			_f.WaitFor(delegate { return Row(Grid(_f.Main, "gridControl1"), DbConnector.ClientIdColumn, "p8c-mm").BackColor == System.Drawing.Color.DarkGray; });
 			_f.Pc.FlushGridCache();
 			Assert.Equal("maint", _f.Pc.GetGridData("p8c-mm", DbConnector.SiloColumn));
 

@@ -182,6 +182,17 @@ namespace Tests.Viewer
 		}
 
 		/// <summary>
+		/// Waits (up to 20 s) while the window's own timers run, until done holds on the UI thread.
+		/// </summary>
+		public void WaitFor(Func<bool> done)
+		{
+			bool held = false;
+			for (DateTime end = DateTime.Now.AddSeconds(20); !held && DateTime.Now < end; Thread.Sleep(250))
+				Ui(delegate { held = done(); });
+			Assert.True(held);
+		}
+
+		/// <summary>
 		/// Feeds agent records (as in a --load file) and drops the connector's grid cache so the
 		/// next read sees them.
 		/// </summary>

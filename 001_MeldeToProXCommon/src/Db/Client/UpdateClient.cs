@@ -1,5 +1,8 @@
+using System;
 using System.Collections;
 using System.Data;
+
+using MeldeTo.Util;
 
 namespace MeldeTo.ProX.Common.Db.Client
 {
@@ -71,7 +74,22 @@ namespace MeldeTo.ProX.Common.Db.Client
 			string sql = "UPDATE pxc_client SET " + string.Join(", ", (string[]) sets.ToArray(typeof(string))) +
 				" WHERE clientid=@clientid AND departmentid=@departmentid";
 			transaction.DataStorage.ExecuteQuery(sql, DataSources.Configuration, transaction, "client", args);
+			Touch(transaction, ClientId, DepartmentId);
 			return null;
+		}
+
+		/// <summary>
+		/// Stamps the client's status row with the current time, so that the viewers' incremental
+		/// grid read (GetGrid) returns the changed row.
+		/// </summary>
+		internal static void Touch(StorageTransaction transaction, string clientId, string departmentId)
+		{
+			Hashtable args = new Hashtable();
+			args["@clientid"] = clientId;
+			args["@departmentid"] = departmentId;
+			args["@updtime"] = DbUtil.Encode(DateTime.Now);
+			transaction.DataStorage.ExecuteQuery("UPDATE pxc_status SET updtime=@updtime WHERE clientid=@clientid AND departmentid=@departmentid",
+				DataSources.Configuration, transaction, "status", args);
 		}
 	}
 }

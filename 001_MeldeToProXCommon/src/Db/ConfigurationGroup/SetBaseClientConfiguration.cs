@@ -37,6 +37,7 @@ namespace MeldeTo.ProX.Common.Db.ConfigurationGroup
 				DataSources.Configuration, transaction, "client_config", args);
 			transaction.DataStorage.ExecuteQuery("INSERT INTO pxc_client_config (clientid, departmentid, ppos, groupid) VALUES (@clientid, @departmentid, 0, @groupid)",
 				DataSources.Configuration, transaction, "client_config", args);
+			Client.UpdateClient.Touch(transaction, ClientId, DepartmentId);
 			return null;
 		}
 	}

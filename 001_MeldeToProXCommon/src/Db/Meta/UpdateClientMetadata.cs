@@ -87,6 +87,7 @@ namespace MeldeTo.ProX.Common.Db.Meta
 				sql = "UPDATE " + table + " SET " + sets + " WHERE clientid=@clientid";
 			}
 			transaction.DataStorage.ExecuteQuery(sql, _dataSource, transaction, "metadata", args);
+			Client.UpdateClient.Touch(transaction, ClientId, DepartmentId);
 			return null;
 		}
 	}
