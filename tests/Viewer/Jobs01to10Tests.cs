@@ -347,12 +347,21 @@ namespace Tests.Viewer
 					ViewerFixture.Get<TextBox>(dialog, "inputTextBox").Text = "J6Tmpl";
 					ViewerFixture.Click(dialog, "okButton");
 				}
-				else if (dialog is EditTemplate)
+				else if (dialog is EditTemplate && !(dialog.Owner is BulkAssignForm))
 				{
-					// The services row's configure link opens the services dialog.
+					// The services row's configure link opens the services dialog; a threshold typed
+					// as text is refused by its number column.
 					foreach (Xceed.Grid.DataRow row in ViewerFixture.Get<GridControl>(dialog, "gridControl1").DataRows)
+					{
 						if ((string)row.Cells["HIDDEN_ALRTYPEID"].Value == "SERVDOWN")
 							((EditTemplate)dialog).configureLink_Click(row.Cells["Advanced"], EventArgs.Empty);
+						if (!row.Cells["Threshold"].ReadOnly && row.Cells["Threshold"].Value is double)
+						{
+							row.Cells["Threshold"].EnterEdit();
+							row.GridControl.Controls[0].Text = "abc";
+							row.EndEdit();
+						}
+					}
 					ViewerFixture.Click(dialog, "okButton");
 				}
 				else if (dialog is ConfigureServicesForm)

@@ -1354,7 +1354,7 @@ namespace Xceed.Grid
 			this.Invalidate();
 		}
 
-		/// <summary>Removes the editor; a commit writes its value to the cell (text converted to the column's type).</summary>
+		/// <summary>Removes the editor; a commit writes its value to the cell (text converted to the column's type; text that does not convert is refused and the cell keeps its value).</summary>
 		internal void EndCellEdit( bool commit )
 		{
 			Cell cell = _editCell;
@@ -1379,9 +1379,11 @@ namespace Xceed.Grid
 					}
 					catch( FormatException )
 					{
+						commit = false;
 					}
 				}
-				cell.Value = value;
+				if( commit )
+					cell.Value = value;
 			}
 			this.Controls.Remove( editor );
 			if( focused )
