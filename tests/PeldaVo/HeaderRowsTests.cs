@@ -107,6 +107,9 @@ namespace Tests.PeldaVo
 				Rectangle band = this.RowBand( _mergedRow );
 				Assert.Equal( Color.LightBlue.ToArgb(), bitmap.GetPixel( band.X + 423, band.Y + 2 ).ToArgb() );
 			}
+			// A hidden column's label has no place on screen, so it is not piled onto the next label.
+			_grid.Columns[ "Beta template" ].Visible = false;
+			Assert.Equal( Trapezoid.Empty, beta.Trapezoid );
 		}
 
 		[Fact]

@@ -797,10 +797,13 @@ namespace Xceed.Grid
 				if( i == fixedCount )
 					x = fixedWidth;
 				column.DisplayX = column.IsFixed ? x : x - _horizontalOffset;
-				column.DisplayWidth = column.Visible ? column.Width : 0;
-				x += column.DisplayWidth;
+				// A hidden column has no place on screen: a negative width, taking no room.
+				column.DisplayWidth = column.Visible ? column.Width : -1;
 				if( column.Visible )
+				{
+					x += column.DisplayWidth;
 					_displayedColumns.Add( column );
+				}
 			}
 			_fixedColumnsArea = new Rectangle( _dataLeft, top, fixedWidth, Math.Max( 0, bottom - top ) );
 			_scrollColumnsArea = new Rectangle( _dataLeft + fixedWidth, top, scrollArea, Math.Max( 0, bottom - top ) );
