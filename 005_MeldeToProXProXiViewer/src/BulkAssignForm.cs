@@ -355,7 +355,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
 				// The splitter sits at the count of data columns, so the three key columns plus
 				// the info columns stay fixed on the left. The same count becomes
-				// _fixedColumnIndex, and template columns always start to the right of it.
+				// _fixedColumnIndex, and template columns start at that index.
 				// Example: 3 keys plus 2 info columns puts the splitter at 5.
 				gridControl2.FixedColumnSplitter.Position = columnNames.Length;
 				_fixedColumnIndex = gridControl2.FixedColumnSplitter.Position;
@@ -781,7 +781,7 @@ namespace MeldeTo.ProX.ProXiViewer
 				{
 					if (this._selectedCell == null)
 					{
-						if (i <= this._fixedColumnIndex)
+						if (i < this._fixedColumnIndex)
 						{
 							this._wholeRowSelected = true;
 							this._selectedCell = dc;
@@ -849,7 +849,7 @@ namespace MeldeTo.ProX.ProXiViewer
 					// Paste copies only the template columns. It starts right after the fixed
 					// columns and stops before the last column, the spacer. Target cells marked
 					// not applicable are kept as they were.
-					for(int c = this._fixedColumnIndex + 1; c < this.gridControl2.Columns.Count-1; c++)
+					for(int c = this._fixedColumnIndex; c < this.gridControl2.Columns.Count-1; c++)
 					{
 						if (this.cellEnabled(to.Cells[c]))
 							to.Cells[c].Value = from.Cells[c].Value;

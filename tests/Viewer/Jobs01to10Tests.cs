@@ -371,13 +371,21 @@ namespace Tests.Viewer
 				}
 				else if (dialog is BulkAssignForm)
 				{
-					foreach (Xceed.Grid.DataRow row in ViewerFixture.Get<GridControl>(dialog, "gridControl2").DataRows)
+					GridControl grid = ViewerFixture.Get<GridControl>(dialog, "gridControl2");
+					foreach (Xceed.Grid.DataRow row in grid.DataRows)
 						if ((string)row.Cells[0].Value == "j6a")
+						{
 							ViewerFixture.Call(dialog, "baseTemplate_DoubleClick", row.Cells["J6Tmpl"], EventArgs.Empty);
+							// Configure Template on the first template column opens that template.
+							grid.SelectedRows.Add(row);
+							ViewerFixture.Call(grid, "SetCurrent", row, row.Cells[grid.FixedColumnSplitter.Position].ParentColumn);
+							ViewerFixture.Call(dialog, "configurePopupMenu_Click", null, EventArgs.Empty);
+						}
 					ViewerFixture.Click(dialog, "okButton");
 				}
 			});
-			Assert.Equal(4, dialogs.Count);
+			Assert.Equal(5, dialogs.Count);
+			Assert.StartsWith("Edit Template", (string)dialogs[4]);
 			Assert.True(_f.Pc.GetConfigurationGroup("J6Tmpl").MonitoredServices.Contains("J6Svc"));
 			_f.Pc.FlushCaches();
 			Assert.Equal("J6Tmpl", _f.Pc.GetBaseClientConfiguration("j6a"));
