@@ -379,12 +379,21 @@ namespace Tests.Viewer
 					ViewerFixture.Get<TextBox>(dialog, "inputTextBox").Text = "J6Tmpl";
 					ViewerFixture.Click(dialog, "okButton");
 				}
-				else if (dialog is EditTemplate)
+				else if (dialog is EditTemplate && !(dialog.Owner is BulkAssignForm))
 				{
-					// The services row's configure link opens the services dialog.
+					// The services row's configure link opens the services dialog; a threshold typed
+					// as text is refused by its number column.
 					foreach (Xceed.Grid.DataRow row in ViewerFixture.Get<GridControl>(dialog, "gridControl1").DataRows)
+					{
 						if ((string)row.Cells["HIDDEN_ALRTYPEID"].Value == "SERVDOWN")
 							((EditTemplate)dialog).configureLink_Click(row.Cells["Advanced"], EventArgs.Empty);
+						if (!row.Cells["Threshold"].ReadOnly && row.Cells["Threshold"].Value is double)
+						{
+							row.Cells["Threshold"].EnterEdit();
+							row.GridControl.Controls[0].Text = "abc";
+							row.EndEdit();
+						}
+					}
 					ViewerFixture.Click(dialog, "okButton");
 				}
 				else if (dialog is ConfigureServicesForm)
@@ -394,13 +403,21 @@ namespace Tests.Viewer
 				}
 				else if (dialog is BulkAssignForm)
 				{
-					foreach (Xceed.Grid.DataRow row in ViewerFixture.Get<GridControl>(dialog, "gridControl2").DataRows)
+					GridControl grid = ViewerFixture.Get<GridControl>(dialog, "gridControl2");
+					foreach (Xceed.Grid.DataRow row in grid.DataRows)
 						if ((string)row.Cells[0].Value == "j6a")
+						{
 							ViewerFixture.Call(dialog, "baseTemplate_DoubleClick", row.Cells["J6Tmpl"], EventArgs.Empty);
+							// Configure Template on the first template column opens that template.
+							grid.SelectedRows.Add(row);
+							ViewerFixture.Call(grid, "SetCurrent", row, row.Cells[grid.FixedColumnSplitter.Position].ParentColumn);
+							ViewerFixture.Call(dialog, "configurePopupMenu_Click", null, EventArgs.Empty);
+						}
 					ViewerFixture.Click(dialog, "okButton");
 				}
 			});
-			Assert.Equal(4, dialogs.Count);
+			Assert.Equal(5, dialogs.Count);
+			Assert.StartsWith("Edit Template", (string)dialogs[4]);
 			Assert.True(_f.Pc.GetConfigurationGroup("J6Tmpl").MonitoredServices.Contains("J6Svc"));
 			_f.Pc.FlushCaches();
 			Assert.Equal("J6Tmpl", _f.Pc.GetBaseClientConfiguration("j6a"));

@@ -797,10 +797,13 @@ namespace Xceed.Grid
 				if( i == fixedCount )
 					x = fixedWidth;
 				column.DisplayX = column.IsFixed ? x : x - _horizontalOffset;
-				column.DisplayWidth = column.Visible ? column.Width : 0;
-				x += column.DisplayWidth;
+				// A hidden column has no place on screen: a negative width, taking no room.
+				column.DisplayWidth = column.Visible ? column.Width : -1;
 				if( column.Visible )
+				{
+					x += column.DisplayWidth;
 					_displayedColumns.Add( column );
+				}
 			}
 			_fixedColumnsArea = new Rectangle( _dataLeft, top, fixedWidth, Math.Max( 0, bottom - top ) );
 			_scrollColumnsArea = new Rectangle( _dataLeft + fixedWidth, top, scrollArea, Math.Max( 0, bottom - top ) );
@@ -1354,7 +1357,7 @@ namespace Xceed.Grid
 			this.Invalidate();
 		}
 
-		/// <summary>Removes the editor; a commit writes its value to the cell (text converted to the column's type).</summary>
+		/// <summary>Removes the editor; a commit writes its value to the cell (text converted to the column's type; text that does not convert is refused and the cell keeps its value).</summary>
 		internal void EndCellEdit( bool commit )
 		{
 			Cell cell = _editCell;
@@ -1379,9 +1382,11 @@ namespace Xceed.Grid
 					}
 					catch( FormatException )
 					{
+						commit = false;
 					}
 				}
-				cell.Value = value;
+				if( commit )
+					cell.Value = value;
 			}
 			this.Controls.Remove( editor );
 			if( focused )
