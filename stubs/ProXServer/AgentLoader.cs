@@ -23,8 +23,11 @@ namespace ProXServer
 	/// <summary>
 	/// Takes agent packets: 'C' client (client, department, configuration group, then
 	/// "Label=value" metadata), 'A' alarm (client, department, time stamp, environmental 0/1,
-	/// subsystem records), 'S' status, 'T' trend, 'G' event log, 'F' profile, 'U' Windows
-	/// updates, each in the form its data class parses.
+	/// subsystem records, then after an empty field the diagnostics' subsystem records), 'S'
+	/// status, 'T' trend, 'G' event log, 'F' profile, 'U' Windows updates, each in the form its
+	/// data class parses; 'K' update package (component, OS, type, file id, notes) and 'V'
+	/// component version (client, department, customer, component, OS, type, version, file id,
+	/// updated 0/1).
 	/// </summary>
 	public class AgentLoader
 	{
@@ -104,6 +107,17 @@ namespace ProXServer
 					updates.WindowsUpdate = new WindowsUpdateData(p);
 					_db.ExecuteQuery(updates);
 					break;
+				case 'K':
+					string[] patch = p.GetStrings();
+					AddPatch package = new AddPatch();
+					package.Patch = new PatchFileData(patch[3], 0, patch[0], patch[1], patch[2], null, patch[4]);
+					_db.ExecuteQuery(package);
+					break;
+				case 'V':
+					PutComponentUpdate version = new PutComponentUpdate();
+					version.Record = p.GetStrings();
+					_db.ExecuteQuery(version);
+					break;
 				default:
 					throw new ArgumentException("Not an agent record: " + p.Command);
 			}
@@ -111,7 +125,8 @@ namespace ProXServer
 
 		/// <summary>
 		/// Stores a new alarm (pxl_alarm_N, its subsystems' packet text in pxl_alarm_param_N, one
-		/// alarming pxl_alarm_time_N row per subsystem) and raises the client's status with it.
+		/// alarming pxl_alarm_time_N row per subsystem, its diagnostics' packet text in
+		/// pxl_alarm_diag_N) and raises the client's status with it.
 		/// </summary>
 		private class PutAlarm : Query
 		{
@@ -127,6 +142,14 @@ namespace ProXServer
 				int code = GetDepartmentCode.GetCode(args[1], transaction);
 				if (code == -1) throw new ArgumentException("Unknown department: " + args[1]);
 				SubsystemData[] subsystems = PacketData.ParseSubsystems(string.Join("\0", args, 4, args.Length - 4));
+				// The empty type field that ends the subsystems; the diagnostics follow it.
+				int diag = 4;
+				while (diag < args.Length && args[diag].Length > 0)
+				{
+					for (diag += 2; args[diag].Length > 0; diag++)
+						if (args[diag][0] == PacketData.CustomField) diag++;
+					diag++;
+				}
 
 				Hashtable values = new Hashtable();
 				values["@alarmid"] = transaction.DataStorage.IdFactory.GetIndex(DataSources.Live, "pxl_alarm");
@@ -140,23 +163,16 @@ namespace ProXServer
 					"cleared, assignedusr, assigneddep, environmental) VALUES (@alarmid, @clientid, @departmentid, @now, @now, @tmstmp, 0, '', '', @environmental)",
 					DataSources.Live, transaction, "alarm", values);
 
-				StringBuilder text = new StringBuilder();
 				foreach (SubsystemData sub in subsystems)
 				{
-					text.Append(sub.ToPacketString());
 					values["@subsystem"] = ((char)sub.Type).ToString();
 					values["@subsystemid"] = sub.Name;
 					transaction.DataStorage.ExecuteQuery("INSERT INTO pxl_alarm_time_" + code + " (alarmid, subsystem, subsystemid, alroff, blackedout) " +
 						"VALUES (@alarmid, @subsystem, @subsystemid, @alroff, 0)", DataSources.Live, transaction, "alarm_time", values);
 				}
-				string[] pieces = DbUtil.Split(text.ToString(), PacketData.FieldSize);
-				for (int i = 0; i < pieces.Length; i++)
-				{
-					values["@ppos"] = i;
-					values["@pvalue"] = pieces[i];
-					transaction.DataStorage.ExecuteQuery("INSERT INTO pxl_alarm_param_" + code + " (alarmid, ppos, pvalue) VALUES (@alarmid, @ppos, @pvalue)",
-						DataSources.Live, transaction, "alarm_param", values);
-				}
+				PutText("pxl_alarm_param_" + code, subsystems, values, transaction);
+				if (diag + 1 < args.Length)
+					PutText("pxl_alarm_diag_" + code, PacketData.ParseSubsystems(string.Join("\0", args, diag + 1, args.Length - diag - 1)), values, transaction);
 
 				GetAlarm get = new GetAlarm();
 				get.DepartmentId = args[1];
@@ -164,6 +180,52 @@ namespace ProXServer
 				UpdateClientStatus status = new UpdateClientStatus();
 				status.AlarmData = AlarmData.GetAlarmData(transaction.DataStorage.ExecuteQuery(get, transaction))[0];
 				transaction.DataStorage.ExecuteQuery(status, transaction);
+				return null;
+			}
+
+			/// <summary>
+			/// The subsystems' packet text as (alarmid, ppos, pvalue) rows of the table.
+			/// </summary>
+			private static void PutText(string table, SubsystemData[] subsystems, Hashtable values, StorageTransaction transaction)
+			{
+				StringBuilder text = new StringBuilder();
+				foreach (SubsystemData sub in subsystems)
+					text.Append(sub.ToPacketString());
+				string[] pieces = DbUtil.Split(text.ToString(), PacketData.FieldSize);
+				for (int i = 0; i < pieces.Length; i++)
+				{
+					values["@ppos"] = i;
+					values["@pvalue"] = pieces[i];
+					transaction.DataStorage.ExecuteQuery("INSERT INTO " + table + " (alarmid, ppos, pvalue) VALUES (@alarmid, @ppos, @pvalue)",
+						DataSources.Live, transaction, "text", values);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Stores the version a client reports of a component, replacing its earlier row of
+		/// pxc_component_update (what GetAgentUpdate reads).
+		/// </summary>
+		private class PutComponentUpdate : Query
+		{
+			public string[] Record
+			{
+				get { return (string[])GetParameter("record"); }
+				set { SetParameter("record", value); }
+			}
+
+			public override DataSet Execute(StorageTransaction transaction)
+			{
+				string[] names = { "@clientid", "@departmentid", "@customerid", "@componentid", "@componentos", "@componenttype", "@xversion", "@lastfileid" };
+				Hashtable values = new Hashtable();
+				for (int i = 0; i < names.Length; i++)
+					values[names[i]] = Record[i];
+				values["@updated"] = DbUtil.ParseBool(Record[8]);
+				transaction.DataStorage.ExecuteQuery("DELETE FROM pxc_component_update WHERE componentid=@componentid AND clientid=@clientid AND departmentid=@departmentid",
+					DataSources.Configuration, transaction, "update", values);
+				transaction.DataStorage.ExecuteQuery("INSERT INTO pxc_component_update (componentid, clientid, departmentid, componenttype, componentos, xversion, customerid, lastfileid, updated) " +
+					"VALUES (@componentid, @clientid, @departmentid, @componenttype, @componentos, @xversion, @customerid, @lastfileid, @updated)",
+					DataSources.Configuration, transaction, "update", values);
 				return null;
 			}
 		}

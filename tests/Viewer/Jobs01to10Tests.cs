@@ -490,7 +490,7 @@ namespace Tests.Viewer
 		[Fact]
 		public void Job09AlarmHistoryAndShowIssues()
 		{
-			_f.LoadAgents("C|j9a|D1||Customer=J9|Computer=J9-ONE", "A|j9a|D1|T1|0|C|cpu0|u97||", "A|j9a|D1|T2|0|M|mem||");
+			_f.LoadAgents("C|j9a|D1||Customer=J9|Computer=J9-ONE", "A|j9a|D1|T1|0|C|cpu0|u97|||P|TOPCPU|?[J9-bob] excel.exe|62.5||", "A|j9a|D1|T2|0|M|mem||");
 			Assert.Empty(_f.Ui(delegate
 			{
 				_f.Main.RefreshGrid(true);
@@ -508,6 +508,9 @@ namespace Tests.Viewer
 				Assert.Equal("J9-ONE", ViewerFixture.Get<ComboBox>(issues, "clientListComboBox").Text);
 				ListBox.ObjectCollection found = ViewerFixture.Get<ListBox>(issues, "issuesListBox").Items;
 				Assert.Equal(new object[] { "1\tMemory Over-Utilization", "1\tCPU Over-Utilization" }, new ArrayList(found).ToArray());
+				ViewerFixture.Get<ListBox>(issues, "issuesListBox").SelectedIndex = 1;
+				Xceed.Chart.Core.Chart causes = ViewerFixture.Get<Xceed.Chart.ChartControl>(issues, "chartControl2").Charts[0];
+				Assert.Equal(" excel.exe", causes.Axis(Xceed.Chart.Core.StandardAxis.PrimaryX).Labels[0]);
 				issues.Close();
 			}));
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using MeldeTo.Util;
@@ -128,8 +127,6 @@ namespace Tests.Viewer
 		public void J11_ScheduledReportsAndScheduledTasks()
 		{
 			_f.LoadAgents("C|j11a|D1||Customer=J11Co|Computer=J11-A");
-			_f.Db.ExecuteQuery(new Sql("INSERT INTO pxc_report_type (typeid, description) VALUES (@id, 'J11 Inventory')", "j11inv"));
-			ViewerFixture.Set(_f.Pc, "_reportTypesCache", null);
 			TaskData task = new TaskData("J11Task", "D1", "MeldeTo.ProX.Scheduler.Task.J11");
 			task.PreferredSchedule = "0 1 * * *";
 			task.Parameters["Days"] = "days to keep";
@@ -173,7 +170,8 @@ namespace Tests.Viewer
 							grid.SelectedRows.Add(row);
 							row.Cells["Email"].Value = "boss@j11.example";
 						}
-					ViewerFixture.Call(d, "enableReport", grid.ContextMenu.MenuItems[3].MenuItems[0], EventArgs.Empty);
+					foreach (MenuItem report in grid.ContextMenu.MenuItems[3].MenuItems)
+						if (report.Text == "Computer Inventory") ViewerFixture.Call(d, "enableReport", report, EventArgs.Empty);
 					Click(d, "okButton");
 				}
 				else if (d is InputDialog)
@@ -193,7 +191,7 @@ namespace Tests.Viewer
 			});
 			Assert.True(dialogs.Count == 4 && Has(dialogs, "Remove Scheduled Task: "), Text(dialogs));
 			ScheduleData report = _f.Pc.GetCustomerReportSchedulesForCustomer("J11Co")[0];
-			Assert.Equal("j11inv", report.Parameters["ReportType"]);
+			Assert.Equal("ComputerInventory", report.Parameters["ReportType"]);
 			Assert.Equal("boss@j11.example", report.Parameters["To"]);
 			ReportDeliveryData delivery = Assert.Single(_f.Pc.GetReportDelivery("J11 Weekly", "D1", null));
 			Assert.Equal("J11Co", delivery.CustomerId);
@@ -301,34 +299,12 @@ namespace Tests.Viewer
 				Assert.Equal(MeldeTo.ProX.Common.Communication.UserRole.DepartmentManager, user.Role);
 		}
 
-		/// <summary>
-		/// Server-side rows no viewer form writes (what agents or the installation leave).
-		/// </summary>
-		private class Sql : Query
-		{
-			private string _sql;
-			private Hashtable _args = new Hashtable();
-
-			public Sql(string sql, string id)
-			{
-				_sql = sql;
-				_args["@id"] = id;
-			}
-
-			public override DataSet Execute(StorageTransaction transaction)
-			{
-				transaction.DataStorage.ExecuteQuery(_sql, DataSources.Configuration, transaction, "row", _args);
-				return null;
-			}
-		}
-
 		[Fact]
 		public void J14_AgentUpdatesAreScheduledAndLegacyUpdatesRequested()
 		{
 			_f.LoadAgents("C|j14a|D1||Customer=J14Co|Computer=J14-A", "C|j14gw|D1||Customer=J14Co|Computer=J14-GW",
-				"C|j14b|D1||Customer=J14Co|Computer=J14-B|Gateway ID=j14gw");
-			_f.Db.ExecuteQuery(new Sql("INSERT INTO pxc_component_update (componentid, clientid, departmentid, componentos, xversion, lastfileid, updated) VALUES ('agent', @id, 'D1', 'win', '1.6', '5', 1)", "j14a"));
-			string legacy = null, scheduled = null;
+				"C|j14b|D1||Customer=J14Co|Computer=J14-B|Gateway ID=j14gw", "V|j14a|D1|J14Co|agent|win|std|1.6|5|1", "K|agent|win|std|6|J14 fix");
+			string legacy = null, scheduled = null, available = null;
 			ArrayList dialogs = _f.Ui(delegate
 			{
 				Menu("manageUpdatesMenuItem_Click");
@@ -341,7 +317,11 @@ namespace Tests.Viewer
 						row.Selected = "J14-A".Equals(row.Cells[0].Value);
 					Click(d, "scheduleButton");
 					foreach (DataGridViewRow row in Get<DataGridView>(d, "updatesDataGridView").Rows)
-						if ("J14-A".Equals(row.Cells[0].Value)) scheduled = (string)row.Cells[6].Value;
+						if ("J14-A".Equals(row.Cells[0].Value))
+						{
+							available = (string)row.Cells[5].Value;
+							scheduled = (string)row.Cells[6].Value;
+						}
 					Click(d, "closeButton");
 				}
 				else if (d is UpdateForm2)
@@ -358,6 +338,7 @@ namespace Tests.Viewer
 			});
 			Assert.Equal(2, dialogs.Count);
 			Assert.Equal("Update Pending", legacy);
+			Assert.Equal("Yes", available);
 			Assert.NotEqual("", scheduled);
 			foreach (UpdateData u in _f.Pc.GetComponentUpdates("agent"))
 				if (u.ClientId == "j14a") Assert.True(u.UpdateScheduled);

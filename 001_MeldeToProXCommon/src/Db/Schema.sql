@@ -68,6 +68,11 @@ CREATE TABLE pxc_high_water_mark_nfr (departmentid varchar(255) NOT NULL, timest
 CREATE TABLE pxc_report (reportid int NOT NULL PRIMARY KEY, departmentid varchar(255) NOT NULL, reportname varchar(255), targetemail varchar(4000), creationtime varchar(14));
 CREATE TABLE pxc_report_params (reportid int NOT NULL, pname varchar(255) NOT NULL, pvalue varchar(4000));
 CREATE TABLE pxc_report_type (typeid varchar(255) NOT NULL PRIMARY KEY, description varchar(255));
+-- the reports of the program's Report menu, described by the menu's text
+INSERT INTO pxc_report_type (typeid, description) VALUES ('CriticalPatchesByComputer', 'Critical Patches by Computer');
+INSERT INTO pxc_report_type (typeid, description) VALUES ('PendingRequiredPatchByComputer', 'Pending KB Article Patches by Computer');
+INSERT INTO pxc_report_type (typeid, description) VALUES ('FailedPatchesByComputer', 'Failed Patches by Computer');
+INSERT INTO pxc_report_type (typeid, description) VALUES ('ComputerInventory', 'Computer Inventory');
 CREATE TABLE report_delivery (report_name varchar(255) NOT NULL, varid varchar(255) NOT NULL, customerid varchar(255) NOT NULL, email varchar(4000), enabled bit NOT NULL);
 CREATE TABLE report_delivery_names (name varchar(255) NOT NULL PRIMARY KEY);
 CREATE TABLE pxo_task (taskid varchar(255) NOT NULL, departmentid varchar(255) NOT NULL, description varchar(255), classname varchar(255), cron varchar(255), PRIMARY KEY (taskid, departmentid));
