@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using Xceed.Grid;
 using Xceed.Grid.Reporting;
 using Xunit;
@@ -73,11 +74,20 @@ namespace Tests.Reporting
 		}
 
 		[Fact]
-		public void HtmlExportHoldsTitlesAndCellsInOrder()
+		public void HtmlExportShowsItsDialogAndHoldsTitlesAndCellsInOrder()
 		{
 			string fileName = Path.Combine( m_directory, "grid.html" );
+			Report report = new Report( CreateGrid( 3 ) );
+			bool dialogShown = false;
+			report.GenerateReportProgression += ( sender, e ) =>
+			{
+				foreach( Form form in Application.OpenForms )
+					dialogShown |= form.Text == "Generating Report";
+			};
 
-			new Report( CreateGrid( 3 ) ).Export( fileName, ExportFormat.Html, true, false );
+			report.Export( fileName, ExportFormat.Html, true, true );
+
+			Assert.True( dialogShown );
 
 			MatchCollection cells = Regex.Matches( File.ReadAllText( fileName ), @"<div style=""[^""]*"" class=""f[0-9a-f]+"">([^<]*)</div>" );
 			List<string> texts = new List<string>();
