@@ -89,7 +89,9 @@ namespace MeldeTo.ProX.ProXiViewer
 
             // Basic credentials are registered for this exact URL only, so pointing the client at
             // another endpoint also needs a new CredentialCache entry.
-            string URL = "https://webservices.autotask.net/atservices/1.4/atws.asmx";
+            string URL = System.Configuration.ConfigurationManager.AppSettings["MeldeTo.ProX.ProXiViewer.net.autotask.webservices.ATWS"];
+            if (URL == null)
+                URL = "https://webservices.autotask.net/atservices/1.4/atws.asmx";
             NetworkCredential networkCredential = new NetworkCredential(_user, _pwd);
             CredentialCache credentialCache = new CredentialCache();
             credentialCache.Add(new Uri(URL), "Basic", networkCredential);

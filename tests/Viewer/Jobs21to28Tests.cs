@@ -39,7 +39,7 @@ namespace Tests.Viewer
 
 		/// <summary>
 		/// The stand-in's web services on a free loopback port (started once), with the robot
-		/// proxy's address setting pointed there.
+		/// proxy's and ATHelper's address settings pointed there.
 		/// </summary>
 		private string Web()
 		{
@@ -62,14 +62,15 @@ namespace Tests.Viewer
 				int port = ((IPEndPoint)free.LocalEndpoint).Port;
 				free.Stop();
 				new HttpHost(port);
-				// The robot proxy reads its address from the application settings, which Mono keeps in one
-				// collection once a web service proxy has been made.
+				// The robot proxy and ATHelper read their addresses from the application settings, which Mono
+				// keeps in one collection once a web service proxy has been made.
 				Activator.CreateInstance(typeof(ATWS));
 #pragma warning disable 618
 				NameValueCollection settings = ConfigurationSettings.AppSettings;
 #pragma warning restore 618
 				typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false, null);
 				settings["MeldeTo.ProX.Common.melbetoService.Service1"] = "http://127.0.0.1:" + port + "/robot";
+				settings["MeldeTo.ProX.ProXiViewer.net.autotask.webservices.ATWS"] = "http://127.0.0.1:" + port + "/atservices/1.4/atws.asmx";
 				_web = "http://127.0.0.1:" + port;
 				return _web;
 			}
@@ -483,11 +484,9 @@ namespace Tests.Viewer
 		[Fact]
 		public void Job34ATHelperLoadsAndWorksTicketsOnTheService()
 		{
-			string url = Web() + "/atservices/1.4/atws.asmx";
+			Web();
 			ATHelper helper = new ATHelper();
 			helper.Connect("tech@p8c.example", "pw");
-			object service = ViewerFixture.Get<object>(helper, "myservice");
-			service.GetType().GetProperty("Url").SetValue(service, url, null);
 			helper.LoadCache();
 			Assert.Equal(7L, helper.GetMyUserID());
 			Assert.Equal("1", helper.NewStatusID);
