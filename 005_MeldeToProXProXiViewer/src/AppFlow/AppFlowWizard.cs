@@ -148,6 +148,12 @@ namespace MeldeTo.ProX.ProXiViewer.AppFlow
 					return;
 				}
 			}
+			catch (IndexOutOfRangeException)
+			{
+				// The editors' GetConfig index their agent lists with -1 while an agent is not chosen.
+				ProXiUtil.ErrorDialog(this, "Incomplete Application Flow", "Please complete the settings of the application flow.");
+				return;
+			}
 			catch (Exception ex)
 			{
 				ProXiUtil.ErrorDialog(this, "Error Configuring Application Flow", ex);
