@@ -291,7 +291,7 @@ namespace Tests.Viewer
 			// The deleted row leaves at the window's next refresh.
 			_f.WaitFor(delegate { return !Clients().Contains("j4b ") && Clients().Contains("j4net "); });
 			Assert.Equal(3, dialogs.Count);
-			_f.Pc.FlushGridCache();
+			_f.Pc.FlushCaches();
 			Assert.Equal("J4Lab", _f.Pc.GetGridData("j4a", DbConnector.LocationColumn));
 			Assert.Equal("robot-j4", _f.Pc.GetGridData("j4a", DbConnector.FmitRobotIDColumn));
 			Assert.True(_f.Pc.IsVirtualClient("j4ins"));
@@ -634,7 +634,7 @@ namespace Tests.Viewer
 			});
 			Assert.StartsWith("Unable to create client e4dup. Maybe a client with such ID exists already.", (string)dialogs[1]);
 			Assert.True(stayed);
-			_f.Pc.FlushGridCache();
+			_f.Pc.FlushCaches();
 			Assert.Equal("E4-PC", _f.Pc.GetClientName("e4dup"));
 			Assert.False(_f.Pc.IsVirtualClient("e4dup"));
 		}

@@ -275,7 +275,7 @@ namespace Tests.Viewer
 			Assert.Equal(1, Blackouts("p8c-mm"));
 			// The row turns grey at the window's next refresh.
 			_f.WaitFor(delegate { return Row(Grid(_f.Main, "gridControl1"), DbConnector.ClientIdColumn, "p8c-mm").BackColor == System.Drawing.Color.DarkGray; });
-			_f.Pc.FlushGridCache();
+			_f.Pc.FlushCaches();
 			Assert.Equal("maint", _f.Pc.GetGridData("p8c-mm", DbConnector.SiloColumn));
 
 			_f.Ui(delegate
@@ -284,7 +284,7 @@ namespace Tests.Viewer
 				Popup("Maintenance Mode", "Manually Disable").PerformClick();
 			});
 			Assert.Equal(0, Blackouts("p8c-mm"));
-			_f.Pc.FlushGridCache();
+			_f.Pc.FlushCaches();
 			Assert.Equal("", _f.Pc.GetGridData("p8c-mm", DbConnector.SiloColumn));
 		}
 

@@ -193,14 +193,14 @@ namespace Tests.Viewer
 		}
 
 		/// <summary>
-		/// Feeds agent records (as in a --load file) and drops the connector's grid cache so the
-		/// next read sees them.
+		/// Feeds agent records (as in a --load file) and drops the connector's caches so the next
+		/// read sees them (under its lock, as the program does, so no grid refresh runs meanwhile).
 		/// </summary>
 		public void LoadAgents(params string[] records)
 		{
 			foreach (string record in records)
 				Load(record);
-			Pc.FlushGridCache();
+			Pc.FlushCaches();
 		}
 
 		/// <summary>
