@@ -97,6 +97,7 @@ namespace MeldeTo.ProX.ProXiViewer {
 		private Hashtable _currFlashedRows = new Hashtable();
 
 		private	AlarmData[]				_oneshot				= new AlarmData[] {};
+		private	AlarmData[]				_endedAlarms			= new AlarmData[] {};
 		private	DateTime				_lastOneShotSnapShotTaken	= DateTime.MinValue;
 		private int						ONESHOT_MINTHRESH			= 60;
 		private ArrayList				_oneshotAlarmList			= new ArrayList();

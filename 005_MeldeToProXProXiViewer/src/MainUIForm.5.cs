@@ -544,7 +544,7 @@ namespace MeldeTo.ProX.ProXiViewer
                     alarms = GetOneShotAlarms(clientIDs);
                     // The alarms that ended within the time frame follow the one-shot alarms.
                     ArrayList frameAlarms = new ArrayList(alarms);
-                    frameAlarms.AddRange(_pc.GetResolvedAlarm(null, null, UserManager.GetCustomerID(), start_time, DbUtil.NOT_SET, false));
+                    frameAlarms.AddRange(_endedAlarms);
                     alarms = (AlarmData[])frameAlarms.ToArray(typeof(AlarmData));
                 }
                 catch (Exception ex)
@@ -800,6 +800,8 @@ namespace MeldeTo.ProX.ProXiViewer
 					_oneshotReadJob = _pc.BeginGetAlarm(this, clientIDs, start_time, false, DbUtil.NOT_SET, DbUtil.NOT_SET, true, false, -1);
 					// The throttle timestamp is recorded only when a read actually starts.
 					_lastOneShotSnapShotTaken = datetime;
+					// The alarms that ended within the time frame are read with the same throttle.
+					_endedAlarms = _pc.GetResolvedAlarm(null, null, UserManager.GetCustomerID(), start_time, DbUtil.NOT_SET, false);
 				} else
 				{
 					MeldeTo.ProX.ProXiViewer.ProXiUtil.Print("**** OneShot ReadJob already in progress");
