@@ -20,11 +20,6 @@ namespace MeldeTo.ProX.ProXiViewer
 
 		/// <summary>Seconds between heartbeats on the connection.</summary>
 		private const int HEARTBEAT_RATE = 30;
-		/// <summary>
-		/// Seconds between the grid cache's background refreshes: the main window's timer polls
-		/// IsGridCacheUpdated at this rate, so the flag a refresh sets lasts until its next poll.
-		/// </summary>
-		private const int GRID_REFRESH_RATE = 5;
 		/// <summary>The default ("All") view has no name; its columns are kept under this key.</summary>
 		private const string DEFAULT_VIEW_KEY = "SelectedColumns";
 
@@ -45,7 +40,6 @@ namespace MeldeTo.ProX.ProXiViewer
 		{
 			_form = form;
 			_configuration = configuration;
-			GridRefreshRate = TimeSpan.FromSeconds(GRID_REFRESH_RATE);
 		}
 
 		public ProXiViewerConfiguration Configuration

@@ -13,7 +13,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
 		public static readonly string CUSTOMERID = "CustomerId";
 		public static readonly string REPORTTYPE = "ReportType";
-		public static readonly string YES = "YES";
-		public static readonly string NO = "NO";
+		public static readonly string YES = "Yes";
+		public static readonly string NO = "No";
 	}
 }

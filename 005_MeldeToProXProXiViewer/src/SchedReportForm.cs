@@ -247,28 +247,27 @@ namespace MeldeTo.ProX.ProXiViewer
 				foreach(string customer in customerList)
 				{
 					ScheduleData sched = null;
-					// Only the first schedule for this customer is used. A customer with several
-					// scheduled types therefore shows only one of them as YES.
+					ArrayList reportTypes = new ArrayList();
+					// Each schedule of this customer sets its type to YES; the first one gives the
+					// address and subject.
 					foreach(ScheduleData data in _scheduledReports)
 					{
 						string s_cus = (string)data.Parameters[ReportEngine.CUSTOMERID];
 						if(customer.Equals(s_cus))
 						{
-							sched = data;
-							break;
+							if(sched == null)
+								sched = data;
+							if(data.Parameters.ContainsKey(ReportEngine.REPORTTYPE))
+								reportTypes.Add(data.Parameters[ReportEngine.REPORTTYPE]);
 						}
 					}
 
-					string reportType = null;
 					string email = "";
 					// Customers with no schedule get an empty address and this default subject.
 					string subj = "ProactiveWatch Report";
 
 					if(sched != null)
 					{
-						if(sched.Parameters.ContainsKey(ReportEngine.REPORTTYPE))
-							reportType = (string)sched.Parameters[ReportEngine.REPORTTYPE];
-
 						email = (string)sched.Parameters["To"];
 						subj = (string)sched.Parameters["Subj"];
 					}
@@ -277,7 +276,7 @@ namespace MeldeTo.ProX.ProXiViewer
 					// customers still load.
 					try
 					{
-						AddRow(customer, reportType, email, subj);
+						AddRow(customer, reportTypes, email, subj);
 					}
 					catch(Exception e2)
 					{
@@ -299,20 +298,20 @@ namespace MeldeTo.ProX.ProXiViewer
 
 		}
 
-		private void AddRow(string customer, string reportType, string email, string subj)
+		private void AddRow(string customer, ArrayList reportTypes, string email, string subj)
 		{
 			DataRow dr = gridControl1.DataRows.AddNew();
 			dr.Cells["Customer ID"].Value = customer;
 			dr.Cells["Customer ID"].ReadOnly = true;
 
-			// Every report column starts as NO. Only the type found in the schedule is switched to
-			// YES, which gives saveForm a value to compare in each cell.
+			// Every report column starts as NO. Only the types found in the schedules are switched
+			// to YES, which gives saveForm a value to compare in each cell.
 			foreach(string reportid in _reportIds)
 			{
 				dr.Cells[reportid].Value = ReportEngine.NO;
 			}
 
-			if(reportType != null)
+			foreach(string reportType in reportTypes)
 				dr.Cells[reportType].Value = ReportEngine.YES;
 			dr.Cells["Email"].Value = email;
 			dr.Cells["Subject"].Value = subj;

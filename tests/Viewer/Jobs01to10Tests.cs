@@ -240,7 +240,7 @@ namespace Tests.Viewer
 		[Fact]
 		public void Job04FillCellsPropertiesInsertAddNetworkDeviceDelete()
 		{
-			_f.LoadAgents("C|j4a|D1||Customer=J4|Computer=J4-ONE", "C|j4b|D1||Customer=J4|Computer=J4-TWO");
+			_f.LoadAgents("C|j4a|D1||Customer=J4|Computer=J4-ONE", "C|j4b|D1||Customer=J4|Computer=J4-TWO", "C|j4c|D1||Customer=J4|Computer=J4-THREE");
 			Action<Form> answer = delegate(Form dialog)
 			{
 				if (dialog is GroupClientsForm)
@@ -285,11 +285,27 @@ namespace Tests.Viewer
 
 				ViewerFixture.Call(_f.Main, "addNetworkDeviceMenuItem_Click");
 
-				Select("gridControl1", "j4b");
+				// Two selected rows pause the grid.
+				Select("gridControl1", "j4b", "j4c");
+				ViewerFixture.Call(_f.Main, "gridControl1_Click");
 				ViewerFixture.Call(_f.Main, "deleteMenuItem_Click");
 			}, answer));
-			// The deleted row leaves at the window's next refresh.
-			_f.WaitFor(delegate { return !Clients().Contains("j4b ") && Clients().Contains("j4net "); });
+			// The deleted rows leave at the window's next refresh once the selection is one row,
+			// after the Alarms tab was looked at and refresh cycles ran while paused.
+			TabControl tabs = null;
+			_f.Ui(delegate
+			{
+				tabs = ViewerFixture.Get<TabControl>(_f.Main, "tabControl1");
+				tabs.SelectedIndex = 1;
+			});
+			System.Threading.Thread.Sleep(5000);
+			_f.Ui(delegate
+			{
+				tabs.SelectedIndex = 0;
+				Select("gridControl1", "j4a");
+				ViewerFixture.Call(_f.Main, "gridControl1_Click");
+			});
+			_f.WaitFor(delegate { return !Clients().Contains("j4b ") && !Clients().Contains("j4c ") && Clients().Contains("j4net "); });
 			Assert.Equal(3, dialogs.Count);
 			_f.Pc.FlushCaches();
 			Assert.Equal("J4Lab", _f.Pc.GetGridData("j4a", DbConnector.LocationColumn));
@@ -392,6 +408,12 @@ namespace Tests.Viewer
 							row.Cells["Threshold"].EnterEdit();
 							row.GridControl.Controls[0].Text = "abc";
 							row.EndEdit();
+							// So is a number too large for the timeframe's type.
+							object timeframe = row.Cells["Timeframe (s)"].Value;
+							row.Cells["Timeframe (s)"].EnterEdit();
+							row.GridControl.Controls[0].Text = "99999999999";
+							row.EndEdit();
+							Assert.Equal(timeframe, row.Cells["Timeframe (s)"].Value);
 						}
 					}
 					ViewerFixture.Click(dialog, "okButton");

@@ -131,8 +131,11 @@ namespace Tests.Viewer
 			task.PreferredSchedule = "0 1 * * *";
 			task.Parameters["Days"] = "days to keep";
 			Assert.True(_f.Pc.SaveTask(task));
+			string reopened = null;
 			ArrayList dialogs = _f.Ui(delegate
 			{
+				Menu("schedRepMenuItem_Click");
+				// Reopened, both chosen types show Yes, and Ok keeps them.
 				Menu("schedRepMenuItem_Click");
 				Menu("managedScheduledReportMenuItem_Click");
 				ManageScheduledReportsForm reports = Open<ManageScheduledReportsForm>();
@@ -167,11 +170,15 @@ namespace Tests.Viewer
 					foreach (GridRow row in grid.DataRows)
 						if ("J11Co".Equals(row.Cells["Customer ID"].Value))
 						{
+							if ("boss@j11.example".Equals(row.Cells["Email"].Value))
+								reopened = row.Cells["ComputerInventory"].Value + " " + row.Cells["FailedPatchesByComputer"].Value;
 							grid.SelectedRows.Add(row);
 							row.Cells["Email"].Value = "boss@j11.example";
+							// As chosen in the cell's own drop-down.
+							row.Cells["FailedPatchesByComputer"].Value = "Yes";
 						}
 					foreach (MenuItem report in grid.ContextMenu.MenuItems[3].MenuItems)
-						if (report.Text == "Computer Inventory") ViewerFixture.Call(d, "enableReport", report, EventArgs.Empty);
+						if (report.Text == "Computer Inventory" && reopened == null) ViewerFixture.Call(d, "enableReport", report, EventArgs.Empty);
 					Click(d, "okButton");
 				}
 				else if (d is InputDialog)
@@ -189,10 +196,16 @@ namespace Tests.Viewer
 				else
 					d.DialogResult = DialogResult.OK;
 			});
-			Assert.True(dialogs.Count == 4 && Has(dialogs, "Remove Scheduled Task: "), Text(dialogs));
-			ScheduleData report = _f.Pc.GetCustomerReportSchedulesForCustomer("J11Co")[0];
-			Assert.Equal("ComputerInventory", report.Parameters["ReportType"]);
-			Assert.Equal("boss@j11.example", report.Parameters["To"]);
+			Assert.True(dialogs.Count == 5 && Has(dialogs, "Remove Scheduled Task: "), Text(dialogs));
+			Assert.Equal("Yes Yes", reopened);
+			ArrayList types = new ArrayList();
+			foreach (ScheduleData report in _f.Pc.GetCustomerReportSchedulesForCustomer("J11Co"))
+			{
+				types.Add(report.Parameters["ReportType"]);
+				Assert.Equal("boss@j11.example", report.Parameters["To"]);
+			}
+			types.Sort();
+			Assert.Equal(new object[] { "ComputerInventory", "FailedPatchesByComputer" }, types.ToArray());
 			ReportDeliveryData delivery = Assert.Single(_f.Pc.GetReportDelivery("J11 Weekly", "D1", null));
 			Assert.Equal("J11Co", delivery.CustomerId);
 			Assert.True(delivery.Enabled);
@@ -303,7 +316,7 @@ namespace Tests.Viewer
 		public void J14_AgentUpdatesAreScheduledAndLegacyUpdatesRequested()
 		{
 			_f.LoadAgents("C|j14a|D1||Customer=J14Co|Computer=J14-A", "C|j14gw|D1||Customer=J14Co|Computer=J14-GW",
-				"C|j14b|D1||Customer=J14Co|Computer=J14-B|Gateway ID=j14gw", "V|j14a|D1|J14Co|agent|win|std|1.6|5|1", "K|agent|win|std|6|J14 fix");
+				"C|j14b|D1||Customer=J14Co|Computer=J14-B|Gateway ID=j14gw", "V|j14a|D1|J14Co|agent|win|std|1.6|5|1", "K|agent|win|std|4|J14 old", "K|agent|win|std|6|J14 fix");
 			string legacy = null, scheduled = null, available = null;
 			ArrayList dialogs = _f.Ui(delegate
 			{

@@ -343,7 +343,10 @@ namespace MeldeTo.ProX.Common.Db
 							{
 								Hashtable freshClientData = GetGridCacheData(false);
 
-								_gridCacheUpdated = freshClientData.Count > 0;
+								// The flag stays set until a read resets it, so a cycle that
+								// brings nothing keeps a change nobody has read yet.
+								if (freshClientData.Count > 0)
+									_gridCacheUpdated = true;
 								foreach (string key in freshClientData.Keys) 
 								{
 									// Refreshed clients replace their cached entries. The cached
