@@ -25,7 +25,8 @@ namespace ProXServer
 	/// "Label=value" metadata), 'A' alarm (client, department, time stamp, environmental 0/1,
 	/// subsystem records, then after an empty field the diagnostics' subsystem records), 'S'
 	/// status, 'T' trend, 'G' event log, 'F' profile, 'U' Windows updates, each in the form its
-	/// data class parses; 'K' update package (component, OS, type, file id, notes) and 'V'
+	/// data class parses; 'K' update package (component, OS, type, file id, notes; it replaces the
+	/// earlier package of the same component, OS and type) and 'V'
 	/// component version (client, department, customer, component, OS, type, version, file id,
 	/// updated 0/1).
 	/// </summary>
@@ -109,7 +110,7 @@ namespace ProXServer
 					break;
 				case 'K':
 					string[] patch = p.GetStrings();
-					AddPatch package = new AddPatch();
+					ReplacePatch package = new ReplacePatch();
 					package.Patch = new PatchFileData(patch[3], 0, patch[0], patch[1], patch[2], null, patch[4]);
 					_db.ExecuteQuery(package);
 					break;
@@ -206,6 +207,32 @@ namespace ProXServer
 		/// Stores the version a client reports of a component, replacing its earlier row of
 		/// pxc_component_update (what GetAgentUpdate reads).
 		/// </summary>
+		/// <summary>
+		/// Replaces the earlier package of the same component, OS and agent type, then adds the new
+		/// one through AddPatch: pxc_last_patch holds the latest package of each.
+		/// </summary>
+		private class ReplacePatch : Query
+		{
+			public PatchData Patch
+			{
+				get { return (PatchData)GetParameter("patch"); }
+				set { SetParameter("patch", value); }
+			}
+
+			public override DataSet Execute(StorageTransaction transaction)
+			{
+				Hashtable values = new Hashtable();
+				values["@componentid"] = Patch.ComponentId;
+				values["@ostype"] = Patch.ComponentOs;
+				values["@agttype"] = Patch.ComponentType;
+				transaction.DataStorage.ExecuteQuery("DELETE FROM pxc_last_patch WHERE componentid=@componentid AND ostype=@ostype AND agttype=@agttype",
+					DataSources.Configuration, transaction, "update", values);
+				AddPatch add = new AddPatch();
+				add.Patch = Patch;
+				return add.Execute(transaction);
+			}
+		}
+
 		private class PutComponentUpdate : Query
 		{
 			public string[] Record

@@ -1384,6 +1384,10 @@ namespace Xceed.Grid
 					{
 						commit = false;
 					}
+					catch( OverflowException )
+					{
+						commit = false;
+					}
 				}
 				if( commit )
 					cell.Value = value;
