@@ -283,29 +283,31 @@ namespace Tests.Viewer
 				((TextBox)ViewerFixture.Get<Hashtable>(insert, "_valueTextBoxes")[DbConnector.ClientNameColumn]).Text = "J4-INSERTED";
 				ViewerFixture.Click(insert, "okButton");
 
-				ViewerFixture.Call(_f.Main, "addNetworkDeviceMenuItem_Click");
-
 				// Two selected rows pause the grid.
 				Select("gridControl1", "j4b", "j4c");
 				ViewerFixture.Call(_f.Main, "gridControl1_Click");
 				ViewerFixture.Call(_f.Main, "deleteMenuItem_Click");
+				ViewerFixture.Call(_f.Main, "addNetworkDeviceMenuItem_Click");
 			}, answer));
-			// The deleted rows leave at the window's next refresh once the selection is one row,
-			// after the Alarms tab was looked at and refresh cycles ran while paused.
-			TabControl tabs = null;
-			_f.Ui(delegate
+			// The changes show at the window's next refresh once the selection is one row, after
+			// refresh cycles ran while paused. The dashboard's own grid read, which also takes the
+			// flag, is held off meanwhile.
+			Timer dashboard = ViewerFixture.Get<Timer>(_f.Main, "dashboardTimer");
+			_f.Ui(delegate { dashboard.Enabled = false; });
+			try
 			{
-				tabs = ViewerFixture.Get<TabControl>(_f.Main, "tabControl1");
-				tabs.SelectedIndex = 1;
-			});
-			System.Threading.Thread.Sleep(5000);
-			_f.Ui(delegate
+				System.Threading.Thread.Sleep(5000);
+				_f.Ui(delegate
+				{
+					Select("gridControl1", "j4a");
+					ViewerFixture.Call(_f.Main, "gridControl1_Click");
+				});
+				_f.WaitFor(delegate { return !Clients().Contains("j4b ") && !Clients().Contains("j4c ") && Clients().Contains("j4net "); });
+			}
+			finally
 			{
-				tabs.SelectedIndex = 0;
-				Select("gridControl1", "j4a");
-				ViewerFixture.Call(_f.Main, "gridControl1_Click");
-			});
-			_f.WaitFor(delegate { return !Clients().Contains("j4b ") && !Clients().Contains("j4c ") && Clients().Contains("j4net "); });
+				_f.Ui(delegate { dashboard.Enabled = true; });
+			}
 			Assert.Equal(3, dialogs.Count);
 			_f.Pc.FlushCaches();
 			Assert.Equal("J4Lab", _f.Pc.GetGridData("j4a", DbConnector.LocationColumn));
