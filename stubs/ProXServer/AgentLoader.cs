@@ -204,10 +204,6 @@ namespace ProXServer
 		}
 
 		/// <summary>
-		/// Stores the version a client reports of a component, replacing its earlier row of
-		/// pxc_component_update (what GetAgentUpdate reads).
-		/// </summary>
-		/// <summary>
 		/// Replaces the earlier package of the same component, OS and agent type, then adds the new
 		/// one through AddPatch: pxc_last_patch holds the latest package of each.
 		/// </summary>
@@ -233,6 +229,10 @@ namespace ProXServer
 			}
 		}
 
+		/// <summary>
+		/// Stores the version a client reports of a component, replacing its earlier row of
+		/// pxc_component_update (what GetAgentUpdate reads).
+		/// </summary>
 		private class PutComponentUpdate : Query
 		{
 			public string[] Record
