@@ -643,6 +643,11 @@ namespace MeldeTo.ProX.ProXiViewer
 
 				string[][] data;
 
+				// The read below resets the connector's "grid updated" flag, so a change it
+				// flags is handed on to the main grid's next tick.
+				if (!_pause && _pc.IsGridCacheUpdated())
+					refreshGridNow = true;
+
 				// Limited users are always filtered by their own limit. The trailing flags differ
 				// by view: network, computers, or other.
 				if (UserManager.ViewIsLimited())

@@ -667,7 +667,7 @@ namespace MeldeTo.ProX.ProXiViewer {
 
         /// <summary>
         /// Pausing stops change-driven reloads in the timer and shows a paused background image on
-        /// the grid.
+        /// the grid. Un-pausing asks for one refresh, since a change may have come meanwhile.
         /// </summary>
         private void pauseCheckTool_CheckedChanged(object sender, EventArgs e) {
             _pause = pauseCheckTool.Checked;
@@ -675,6 +675,7 @@ namespace MeldeTo.ProX.ProXiViewer {
                 gridControl1.BackgroundImage = Resource1.paused2;
             } else {
                 gridControl1.BackgroundImage = null;
+                refreshGridNow = true;
             }
         }
 

@@ -185,6 +185,15 @@ namespace Tests.Viewer
 			// An alarm that reaches the server while the window runs shows with no user action.
 			_f.Load("A|j2a|D1|T21|0|C|cpu0|u97||");
 			WaitForCell("j2a", DbConnector.CpuAlarmIndicatorColumn, DbConnector.AlarmRed);
+			// Also one whose flag a dashboard read took before the main timer's poll.
+			_f.Load("A|j2a|D1|T23|0|M|mem|p95||");
+			_f.Ui(delegate
+			{
+				while (!_f.Pc.IsGridCacheUpdated())
+					System.Threading.Thread.Sleep(100);
+				ViewerFixture.Call(_f.Main, "dashboardTimer_Tick");
+			});
+			WaitForCell("j2a", DbConnector.MemoryAlarmIndicatorColumn, DbConnector.AlarmRed);
 			// One that ended within the Events time frame shows as recovered.
 			_f.LoadAgents("A|j2b|D1|T22|0|M|mem|p92||", "S|j2b|D1|T22|29991231235959|29991231235959|M|mem||");
 			_f.Ui(delegate { ViewerFixture.Call(_f.Main, "SelectView", "Last hour"); });
@@ -289,25 +298,17 @@ namespace Tests.Viewer
 				ViewerFixture.Call(_f.Main, "deleteMenuItem_Click");
 				ViewerFixture.Call(_f.Main, "addNetworkDeviceMenuItem_Click");
 			}, answer));
-			// The changes show at the window's next refresh once the selection is one row, after
-			// refresh cycles ran while paused. The dashboard's own grid read, which also takes the
-			// flag, is held off meanwhile.
-			Timer dashboard = ViewerFixture.Get<Timer>(_f.Main, "dashboardTimer");
-			_f.Ui(delegate { dashboard.Enabled = false; });
-			try
+			// An alarm comes while paused, and refresh cycles and a dashboard read (which takes the
+			// "grid updated" flag) run; all the changes show once the selection is one row.
+			_f.Load("A|j4a|D1|T41|0|C|cpu0|u97||");
+			System.Threading.Thread.Sleep(5000);
+			_f.Ui(delegate
 			{
-				System.Threading.Thread.Sleep(5000);
-				_f.Ui(delegate
-				{
-					Select("gridControl1", "j4a");
-					ViewerFixture.Call(_f.Main, "gridControl1_Click");
-				});
-				_f.WaitFor(delegate { return !Clients().Contains("j4b ") && !Clients().Contains("j4c ") && Clients().Contains("j4net "); });
-			}
-			finally
-			{
-				_f.Ui(delegate { dashboard.Enabled = true; });
-			}
+				ViewerFixture.Call(_f.Main, "dashboardTimer_Tick");
+				Select("gridControl1", "j4a");
+				ViewerFixture.Call(_f.Main, "gridControl1_Click");
+			});
+			_f.WaitFor(delegate { return !Clients().Contains("j4b ") && !Clients().Contains("j4c ") && Clients().Contains("j4net ") && DbConnector.AlarmRed.Equals(Cell("j4a", DbConnector.CpuAlarmIndicatorColumn)); });
 			Assert.Equal(3, dialogs.Count);
 			_f.Pc.FlushCaches();
 			Assert.Equal("J4Lab", _f.Pc.GetGridData("j4a", DbConnector.LocationColumn));
