@@ -189,7 +189,7 @@ namespace Tests.Viewer
 			_f.Load("A|j2a|D1|T23|0|M|mem|p95||");
 			_f.Ui(delegate
 			{
-				while (!_f.Pc.IsGridCacheUpdated())
+				for (DateTime end = DateTime.Now.AddSeconds(20); !_f.Pc.IsGridCacheUpdated() && DateTime.Now < end; )
 					System.Threading.Thread.Sleep(100);
 				ViewerFixture.Call(_f.Main, "dashboardTimer_Tick");
 			});
