@@ -171,7 +171,11 @@ namespace MeldeTo.ProX.Common.Communication
 
 				Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.IP);
 				IPHostEntry dns = Dns.GetHostEntry(host);
-				IPEndPoint remoteEndPoint = new IPEndPoint(dns.AddressList[0], port);
+				// The socket is IPv4, so the first IPv4 address is taken where the name has one.
+				IPAddress address = dns.AddressList[0];
+				foreach (IPAddress a in dns.AddressList)
+					if (a.AddressFamily == AddressFamily.InterNetwork) { address = a; break; }
+				IPEndPoint remoteEndPoint = new IPEndPoint(address, port);
 				socket.Connect(remoteEndPoint);
 
 				SetSocket(socket);
