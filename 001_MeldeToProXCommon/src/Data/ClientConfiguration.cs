@@ -1653,8 +1653,8 @@ namespace MeldeTo.ProX.Common.Data{
 					if( sep == -1 ) throw new ArgumentException( "Invalid name/value pair: " + line );
 					string n = line.Substring(0, sep).Trim();
 					string v = string.Empty;
-					if( sep + 1 < lines[i].Length ) {
-						v = lines[i].Substring(sep+1).Trim();
+					if( sep + 1 < line.Length ) {
+						v = line.Substring(sep+1).Trim();
 					}
 					retVal[n] = new NameValuePairWithHint( n, v, Hint.Parse( hint ) ); 
 					hint = null;
@@ -2064,13 +2064,13 @@ namespace MeldeTo.ProX.Common.Data{
 					result.Append( PhysicalMemoryAlarmsThreshold ).Append( FieldSeparator );
 					result.Append( PhysicalMemoryAlarmsTimeframe ).Append( LineSeparator );
 					result.Append( "A4:" ).Append( IsVirtualMemoryAlarmsEnabled ? "1" : "0" ).Append( FieldSeparator );
-					result.Append( VirtualMemoryAlarmsThreshold ).Append( FieldSeparator );
+					result.Append( VirtualMemoryAlarmsThreshold.ToString( System.Globalization.NumberFormatInfo.InvariantInfo ) ).Append( FieldSeparator );
 					result.Append( VirtualMemoryAlarmsTimeframe ).Append( LineSeparator );
 					result.Append( "A5:" ).Append( IsTemperatureAlarmsEnabled ? "1" : "0" ).Append( FieldSeparator );
-					result.Append( TemperatureAlarmsThreshold ).Append( FieldSeparator );
+					result.Append( TemperatureAlarmsThreshold.ToString( System.Globalization.NumberFormatInfo.InvariantInfo ) ).Append( FieldSeparator );
 					result.Append( TemperatureAlarmsTimeframe ).Append( LineSeparator );
 					result.Append( "A6:" ).Append( IsCpuAlarmsEnabled ? "1" : "0" ).Append( FieldSeparator );
-					result.Append( CpuAlarmsThreshold ).Append( FieldSeparator );
+					result.Append( CpuAlarmsThreshold.ToString( System.Globalization.NumberFormatInfo.InvariantInfo ) ).Append( FieldSeparator );
 					result.Append( CpuAlarmsTimeframe ).Append( LineSeparator );
 					result.Append( "As:" ).Append( IsThreadAlarmsEnabled ? "1" : "0" ).Append( FieldSeparator );
 					result.Append( ThreadAlarmsThreshold ).Append( FieldSeparator );
@@ -2085,10 +2085,10 @@ namespace MeldeTo.ProX.Common.Data{
 					result.Append( ProcessHandleAlarmsThreshold ).Append( FieldSeparator );
 					result.Append( ProcessHandleAlarmsTimeframe ).Append( LineSeparator );
 					result.Append( "AU:" ).Append( IsProcessCpuAlarmsEnabled ? "1" : "0" ).Append( FieldSeparator );
-					result.Append( ProcessCpuAlarmsThreshold ).Append( FieldSeparator );
+					result.Append( ProcessCpuAlarmsThreshold.ToString( System.Globalization.NumberFormatInfo.InvariantInfo ) ).Append( FieldSeparator );
 					result.Append( ProcessCpuAlarmsTimeframe ).Append( LineSeparator );
 					result.Append( "AY:" ).Append( IsProcessMemoryAlarmsEnabled ? "1" : "0" ).Append( FieldSeparator );
-					result.Append( ProcessMemoryAlarmsThreshold ).Append( FieldSeparator );
+					result.Append( ProcessMemoryAlarmsThreshold.ToString( System.Globalization.NumberFormatInfo.InvariantInfo ) ).Append( FieldSeparator );
 					result.Append( ProcessMemoryAlarmsTimeframe ).Append( LineSeparator );
 					result.Append( "D0:" ).Append( IsDiagnosticEnabled ? "1" : "0" ).Append( LineSeparator );
 					result.Append( "A7:" ).Append( IsNetworkConnectivityAlarmsEnabled ? "1" : "0" ).Append( FieldSeparator );
@@ -2156,6 +2156,16 @@ namespace MeldeTo.ProX.Common.Data{
 		private void Parse( byte[] bytes ) {
 			try {
 				string cfg = Encoding.ASCII.GetString(bytes);
+				// The update identifier section is written after all extension blocks, so it is
+				// read and cut off first.
+				int guidSep = cfg.IndexOf(UpdateGuidSeparator);
+				if( guidSep != -1 ) {
+					if( _windowsUpdateGuids == null ) _windowsUpdateGuids = new List<string>();
+					foreach( string guid in cfg.Substring( guidSep + UpdateGuidSeparator.Length ).Split( LineSeparator ) ) {
+						if( guid.Trim().Length > 0 ) _windowsUpdateGuids.Add( guid.Trim() );
+					}
+					cfg = cfg.Substring( 0, guidSep );
+				}
 				// Extensions are cleared before reading, so every block comes from the parsed
 				// text. List fields are not cleared, so rows are added to whatever the lists
 				// already hold.
