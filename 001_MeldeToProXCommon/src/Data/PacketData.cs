@@ -193,7 +193,7 @@ namespace MeldeTo.ProX.Common.Data
 					type = (SubsystemType)typeString[0];
 				else
 				{
-					object map = mappings[typeString];
+					object map = mappings == null ? null : mappings[typeString];
 					type = map == null ? SubsystemType.Unknown : (SubsystemType)map;
 				}
 
