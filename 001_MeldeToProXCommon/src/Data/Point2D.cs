@@ -132,9 +132,9 @@ namespace MeldeTo.ProX.Common.Data
 				if(x[i] < 0 || y[i] < 0) {
 				} else {
 					// Each axis is scaled by its maximum, so a point at (maxX, maxY) gets distance
-					// sqrt(2) ≈ 1.414; a maximum of 0 gives division by zero.
-					double normX = x[i]/maxX;
-					double normY = y[i]/maxY;
+					// sqrt(2) ≈ 1.414; an axis whose maximum is 0 contributes 0.
+					double normX = maxX == 0 ? 0 : x[i]/maxX;
+					double normY = maxY == 0 ? 0 : y[i]/maxY;
 					dist[i] = Math.Sqrt( normX*normX + normY*normY );
 					_trend.AddSample(dist[i]);
 					totalX += x[i];
@@ -147,7 +147,7 @@ namespace MeldeTo.ProX.Common.Data
 				// Deviation is a z-score of the distance: with average 0.8 and standard deviation
 				// 0.2, distance 1.2 gives 2.0. Skipped points keep distance 0 and are scored from
 				// it too.
-				Point2D p = new Point2D(key[i], x[i], y[i], (dist[i]-_trend.Average)/_trend.StandardDeviation, x[i]/totalX*100, y[i]/totalY*100 );
+				Point2D p = new Point2D(key[i], x[i], y[i], (dist[i]-_trend.Average)/_trend.StandardDeviation, totalX == 0 ? 0 : x[i]/totalX*100, totalY == 0 ? 0 : y[i]/totalY*100 );
 				_points.Add( p );
 			}
 
