@@ -273,17 +273,17 @@ namespace MeldeTo.ProX.Common.Data {
             buffer.Append("VF:").Append(Version).Append(ClientConfiguration.LineSeparator);
             
             buffer.Append("VG:").Append(DetectExcessiveInSerialPackets ? "1" : "0").Append(ClientConfiguration.LineSeparator);
-            // The thresholds are written with the current culture, while Parse reads them with the
-            // invariant culture. On a locale that uses a comma as the decimal separator, a value
-            // such as 70.5 is written as "70,5" and will not parse back.
-            buffer.Append("VH:").Append(ExcessiveInSerialPacketsThreshold).Append(ClientConfiguration.LineSeparator);
+            // The thresholds are written with the invariant culture, the same one Parse reads them
+            // with. On a locale that uses a comma as the decimal separator, a value such as 70.5 is
+            // still written as "70.5" and parses back.
+            buffer.Append("VH:").Append(ExcessiveInSerialPacketsThreshold.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)).Append(ClientConfiguration.LineSeparator);
             buffer.Append("VI:").Append(DetectExcessiveOutSerialPackets ? "1" : "0").Append(ClientConfiguration.LineSeparator);
-            buffer.Append("VJ:").Append(ExcessiveOutSerialPacketsThreshold).Append(ClientConfiguration.LineSeparator);
+            buffer.Append("VJ:").Append(ExcessiveOutSerialPacketsThreshold.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)).Append(ClientConfiguration.LineSeparator);
 
             buffer.Append("VK:").Append(DetectExcessiveInEthernetPackets ? "1" : "0").Append(ClientConfiguration.LineSeparator);
-            buffer.Append("VL:").Append(ExcessiveInEthernetPacketsThreshold).Append(ClientConfiguration.LineSeparator);
+            buffer.Append("VL:").Append(ExcessiveInEthernetPacketsThreshold.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)).Append(ClientConfiguration.LineSeparator);
             buffer.Append("VM:").Append(DetectExcessiveOutEthernetPackets ? "1" : "0").Append(ClientConfiguration.LineSeparator);
-            buffer.Append("VN:").Append(ExcessiveOutEthernetPacketsThreshold).Append(ClientConfiguration.LineSeparator);
+            buffer.Append("VN:").Append(ExcessiveOutEthernetPacketsThreshold.ToString(System.Globalization.NumberFormatInfo.InvariantInfo)).Append(ClientConfiguration.LineSeparator);
             
             buffer.Append("VO:").Append(DetectConnectedDevicesChanges ? "1" : "0").Append(ClientConfiguration.LineSeparator);
             buffer.Append("VP:").Append(DetectProfileChanges ? "1" : "0").Append(ClientConfiguration.LineSeparator);
