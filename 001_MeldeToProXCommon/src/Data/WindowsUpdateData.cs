@@ -29,9 +29,9 @@ namespace MeldeTo.ProX.Common.Data
         public WindowsUpdateData(Packet pkt)
         {
             String[] strings = pkt.GetStrings();
-            // Six strings is the minimum: client, department, customer, two fields skipped here,
+            // Five strings is the minimum: client, department, customer, two fields skipped here,
             // then zero or more update lines.
-            if (strings.Length < 6)
+            if (strings.Length < 5)
                 throw new ArgumentException("Malformed windows update packet", "pkt");
 
             _clientId = strings[0];
