@@ -35,6 +35,8 @@ namespace MeldeTo.ProX.Common.Db.Client {
 				sb.Append("SELECT * FROM pxc_status ");
 				sb.Append(GetWhereClause(whereClause));
 				DataSet ds = transaction.DataStorage.ExecuteQuery(sb.ToString(), _dataSource, transaction, "status");
+				if (deptCode == -1)
+					return ds;
 				//custom status
 				sb = new StringBuilder();
 				// The same where clause is reused here because this table carries the same
