@@ -17,8 +17,9 @@ namespace MeldeTo.ProX.Common.Db {
 		public UserData[] GetAssignableUsers() {
 			UserData user = GetUser();
 			UserData[] users = GetUsers(DepartmentId, false);
-			// GetUser() can return null when the lookup or the rights check fails, so
-			// user.CustomerId throws in that case.
+			// GetUser() can return null when the lookup or the rights check fails, so no
+			// user is assignable in that case.
+			if (user == null) return new UserData[0];
 			if (user.CustomerId == null || user.CustomerId.Equals(String.Empty)) {
 				return users;
 			} else {
