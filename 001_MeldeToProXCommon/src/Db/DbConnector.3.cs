@@ -559,6 +559,22 @@ namespace MeldeTo.ProX.Common.Db
 		}
 
 		/// <summary>
+		/// Loads the grid cache if needed and picks the clients that match the filter and
+		/// customer, under the lock the background refresh writes the cache under. NOT_SET and
+		/// activeOnly false select every cached client that matches; time limits are applied by
+		/// the alarm query instead.
+		/// </summary>
+		private Hashtable GetCachedClients(string filterBy, string filterValue, string customerId)
+		{
+			ShowLocker();
+			lock (this)
+			{
+				InitGridCache(false);
+				return GetFilteredClients(DbUtil.NOT_SET, filterBy, filterValue, customerId, false);
+			}
+		}
+
+		/// <summary>
 		/// Returns all alarm messages for clients that belong to a customer and its branches.
 		/// </summary>
 		/// <param name="fromTime">The lower bound for the active alarms time interval.</param>
@@ -569,11 +585,7 @@ namespace MeldeTo.ProX.Common.Db
 			try 
 			{
 				BeginDataTransfer();
-				InitGridCache(false);
-
-				// NOT_SET and activeOnly false select every cached client that matches the filter
-				// and customer. Time limits are applied by the alarm query instead.
-				Hashtable clientData = GetFilteredClients(DbUtil.NOT_SET, filterBy, filterValue, customerId, false);
+				Hashtable clientData = GetCachedClients(filterBy, filterValue, customerId);
 				// No matching clients means an empty result without querying alarms.
 				if (clientData.Count == 0) 
 				{
@@ -594,9 +606,7 @@ namespace MeldeTo.ProX.Common.Db
 			try 
 			{
 				BeginDataTransfer();
-				InitGridCache(false);
-
-				Hashtable clientData = GetFilteredClients(DbUtil.NOT_SET, filterBy, filterValue, customerId, false);
+				Hashtable clientData = GetCachedClients(filterBy, filterValue, customerId);
 				if (clientData.Count == 0)
 				{
 					return new AlarmData[0];
@@ -616,9 +626,7 @@ namespace MeldeTo.ProX.Common.Db
 			try 
 			{
 				BeginDataTransfer();
-				InitGridCache(false);
-
-				Hashtable clientData = GetFilteredClients(DbUtil.NOT_SET, filterBy, filterValue, customerId, false);
+				Hashtable clientData = GetCachedClients(filterBy, filterValue, customerId);
 				if (clientData.Count == 0)
 				{
 					return new object[0];
@@ -712,9 +720,7 @@ namespace MeldeTo.ProX.Common.Db
 			try 
 			{
 				BeginDataTransfer();
-				InitGridCache(false);
-
-				Hashtable clientData = GetFilteredClients(DbUtil.NOT_SET, filterBy, filterValue, customerId, false);
+				Hashtable clientData = GetCachedClients(filterBy, filterValue, customerId);
 				if (clientData.Count == 0)
 				{
 					return new AlarmData[0];
@@ -734,9 +740,7 @@ namespace MeldeTo.ProX.Common.Db
 			try 
 			{
 				BeginDataTransfer();
-				InitGridCache(false);
-
-				Hashtable clientData = GetFilteredClients(DbUtil.NOT_SET, filterBy, filterValue, customerId, false);
+				Hashtable clientData = GetCachedClients(filterBy, filterValue, customerId);
 				if (clientData.Count == 0) 
 				{
 					return new AlarmData[0];
