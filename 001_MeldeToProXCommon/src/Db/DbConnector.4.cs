@@ -62,11 +62,13 @@ namespace MeldeTo.ProX.Common.Db
 		}
 
 		/// <summary>
-		/// Unlike the other writers here, this one takes no lock and shows no locker, so it can run
-		/// alongside a locked operation on the same connector.
+		/// Like the other writers here, this one takes the connector lock and shows the locker.
 		/// </summary>
 		public bool AssignAlarm(string userId, AlarmData alarm)
 		{
+			ShowLocker();
+			lock (this)
+			{
 			try
 			{
 				BeginDataTransfer();
@@ -87,6 +89,7 @@ namespace MeldeTo.ProX.Common.Db
 			finally
 			{
 				EndDataTransfer();
+			}
 			}
 		}
 
@@ -631,8 +634,9 @@ namespace MeldeTo.ProX.Common.Db
 			ShowLocker();
 			lock (this)
 			{
-				// Does not initialise the cache first; it throws if the cache has not been loaded
-				// or was just flushed. The clone is shallow, so the templates inside are shared.
+				// The cache is loaded first if it has not been loaded or was just flushed. The
+				// clone is shallow, so the templates inside are shared.
+				InitClientConfigurationCache();
 				return (Hashtable)this._clientConfigurations.Clone();
 			}
 		}
