@@ -274,10 +274,11 @@ namespace MeldeTo.ProX.Common.Db {
       #endregion
       #region Profile
       /// <summary>
-      /// This method does not take the lock, unlike the other repository readers.
+      /// This method takes the lock, like the other repository readers.
       /// </summary>
       public MeldeTo.ProX.Common.Data.ProfileData[] GetProfile(IList devices) {
-         try {
+         ShowLocker();
+         lock (this) try {
             BeginDataTransfer();
             //we need to identify which of the required profiles are already in the cache and which we need to query for
             ArrayList rv = new ArrayList();
