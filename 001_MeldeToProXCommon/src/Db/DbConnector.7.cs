@@ -50,6 +50,11 @@ namespace MeldeTo.ProX.Common.Db
                 return processes;
             }
 
+            if (resultString.Length < 36)
+            {
+                return processes;
+            }
+
             // Strip out the header and footer
             resultString = resultString.Substring(19, resultString.Length - 36);
 
@@ -262,6 +267,11 @@ namespace MeldeTo.ProX.Common.Db
                 return users;
             }
 
+            if (resultString.Length < 36)
+            {
+                return users;
+            }
+
             // Strip out the header and footer
             resultString = resultString.Substring(19, resultString.Length - 36);
             
@@ -321,6 +331,10 @@ namespace MeldeTo.ProX.Common.Db
             
             // Remove the header to "iPhone Perf"            
             int endIndex = resultString.IndexOf("iPhone Perf|End") - 18;
+            if (endIndex < 0)
+            {
+                return perf;
+            }
             resultString = resultString.Substring(18, endIndex);
 
             string[] rows = resultString.Split(new char[] { '\n' });
@@ -565,10 +579,14 @@ namespace MeldeTo.ProX.Common.Db
                         {
                             continue;
                         }
-                        // FileId values are compared as strings, so the order is textual, not
-                        // numeric: "10".CompareTo("9") is negative. An update is flagged only when
-                        // the stored patch sorts strictly after its own file.
-                        updates[i].UpdateAvailable = (patch.FileId.CompareTo(updates[i].FileId) > 0);
+                        // FileId values are compared numerically when both parse as numbers, and
+                        // as strings otherwise. An update is flagged only when the stored patch
+                        // sorts strictly after its own file.
+                        long patchFileId, updateFileId;
+                        if (long.TryParse(patch.FileId, out patchFileId) && long.TryParse(updates[i].FileId, out updateFileId))
+                            updates[i].UpdateAvailable = (patchFileId > updateFileId);
+                        else
+                            updates[i].UpdateAvailable = (patch.FileId.CompareTo(updates[i].FileId) > 0);
                     }
 
                     return updates;
