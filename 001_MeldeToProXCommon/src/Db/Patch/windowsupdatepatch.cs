@@ -85,9 +85,10 @@ namespace MeldeTo.ProX.Common.Db.Patch {
           queryatts.Add("clientid='" + DbUtil.Encode(ClientId) + "' ");
         if (HasParameter("customerid") && CustomerId.Length > 0)
           queryatts.Add("customer='" + DbUtil.Encode(CustomerId) + "' ");
-        // Only NotSpecified skips the status filter; the status is matched by its enum name.
+        // Only NotSpecified skips the status filter; the status is matched by its enum name,
+        // except NotReviewed, which is stored as an empty status.
         if (Status != MeldeTo.ProX.Common.Data.StatusType.NotSpecified)
-          queryatts.Add("status='" + DbUtil.Encode("" + Status) + "' ");
+          queryatts.Add("status='" + (Status == MeldeTo.ProX.Common.Data.StatusType.NotReviewed ? "" : DbUtil.Encode("" + Status)) + "' ");
         if (HasParameter("getrequired") && GetRequired == true)
           queryatts.Add("required=1 ");
         if (HasParameter("Guid") && Guid.Length > 0)
