@@ -34,13 +34,16 @@ namespace MeldeTo.ProX.Common.Db.Task
 
             // If the task doesn't exist, insert it
             GetTask qry = new GetTask();
-            // The existence check keys on task and department together, while the update below
-            // matches on taskid alone.
+            // The existence check keys on task and department together, as does the update below.
             qry.TaskId = TaskData.TaskId;
             qry.DepartmentId = TaskData.DepartmentId;
             DataSet ds = transaction.DataStorage.ExecuteQuery(qry, transaction);
-            // Tables[0] is assumed to exist even when nothing matches; zero rows means insert.
-            if (ds.Tables[0].Rows.Count == 0)
+            // Tables[0] is assumed to exist even when nothing matches. GetTask also returns the
+            // tasks shared by all departments, so only a row of this department means update.
+            bool exists = false;
+            foreach (DataRow row in ds.Tables[0].Rows)
+                if (object.Equals(row["departmentid"], TaskData.DepartmentId)) exists = true;
+            if (!exists)
             {
                 buf = new StringBuilder();
                 buf.Append("INSERT INTO pxo_task (taskid, departmentid, description, classname, cron) VALUES (");
@@ -61,7 +64,8 @@ namespace MeldeTo.ProX.Common.Db.Task
                 buf.Append("description='").Append(DbUtil.Encode(TaskData.Description)).Append("', ");
                 buf.Append("classname='").Append(DbUtil.Encode(TaskData.ClassName)).Append("', ");
                 buf.Append("cron='").Append(DbUtil.Encode(TaskData.PreferredSchedule)).Append("' ");
-                buf.Append("WHERE taskid='").Append(DbUtil.Encode(TaskData.TaskId)).Append("'");
+                buf.Append("WHERE taskid='").Append(DbUtil.Encode(TaskData.TaskId)).Append("' ");
+                buf.Append("AND departmentid='").Append(DbUtil.Encode(TaskData.DepartmentId)).Append("'");
                 
                 transaction.DataStorage.ExecuteQuery(buf.ToString(), _dataSource, transaction);
 
