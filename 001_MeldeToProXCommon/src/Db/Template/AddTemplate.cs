@@ -153,7 +153,7 @@ namespace MeldeTo.ProX.Common.Db.Template
                 {
                     // An exact match alone starts numbering at 1, but a suffixed name with a
                     // higher number found later still raises the index.
-                    index = 1;
+                    if( index < 1 ) index = 1;
                 }
                 else if( name.StartsWith( TemplateId, StringComparison.CurrentCultureIgnoreCase ) && name.EndsWith( ")" ) )
                 {
