@@ -93,6 +93,10 @@ namespace MeldeTo.ProX.Common.Util {
                 return false;
             }
 
+            if (md == null) {
+                return false;
+            }
+
             return _mask.Equals(md._mask);
         }
 
