@@ -624,15 +624,13 @@ namespace MeldeTo.ProX.Common.Util {
         }
 
         /// <summary>
-        /// Counts Sunday-started calendar rows from the row holding the 1st, so the result can
-        /// exceed the date's occurrence number; e.g. the first Monday after a Saturday 1st gives 1,
-        /// not 0.
+        /// Returns the zero-based occurrence of the date's weekday within its month; e.g. the
+        /// first Monday after a Saturday 1st gives 0.
         /// </summary>
         private static int GetWeekOfMonth(DateTime d) {
             DateTime firstOfMonth = new DateTime(d.Year, d.Month, 1, d.Hour, d.Minute, d.Second);
 
-            return _gregorianCalendar.GetWeekOfYear(d, CalendarWeekRule.FirstDay, DayOfWeek.Sunday) -
-                _gregorianCalendar.GetWeekOfYear(firstOfMonth, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
+            return (d.Day - firstOfMonth.Day) / 7;
         }
 
         private static int GetDayOfWeekNumeric(DayOfWeek d) {
