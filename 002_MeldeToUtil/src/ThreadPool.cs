@@ -52,6 +52,7 @@ namespace MeldeTo.Util
 			//start check alive thread
 			_checkAliveThread = new Thread(new ThreadStart(this.DoCheckAlive));
 			_checkAliveThread.Name = "Threadpool check alive thread";
+			_checkAliveThread.IsBackground = true;
 			_checkAliveThread.Start();
 	
 			//start preemption thread
@@ -60,6 +61,7 @@ namespace MeldeTo.Util
 			{
 				_preemptionThread = new Thread(new ThreadStart(this.DoPreemption));
 				_preemptionThread.Name = "Threadpool preemption thread";
+				_preemptionThread.IsBackground = true;
 				_preemptionThread.Start();
 			}
 		}
