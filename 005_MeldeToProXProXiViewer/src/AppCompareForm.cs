@@ -115,8 +115,8 @@ namespace MeldeTo.ProX.ProXiViewer
 					}
 					else
 					{
-						goldenServerComboBox.Items.Add(_goldenServer);
-						goldenServerComboBox.SelectedIndex = goldenServerComboBox.Items.Count -1;
+						index = goldenServerComboBox.Items.Add(_goldenServer);
+						goldenServerComboBox.SelectedIndex = index;
 					}
 				}
 			}
@@ -424,9 +424,9 @@ namespace MeldeTo.ProX.ProXiViewer
 						if (diffOnlyCheckBox.Checked)
 						{
 							string appver = pdata[i].GetApplicationVersion(appname);
-							bool write = false;
+							bool write = i > 0;
 							// A name is first met on the earliest client in pdata that has it, so
-							// clients before i lack it and only the clients after i need checking.
+							// clients before i lack it and the row is always written when i is above zero.
 							// A row is written as soon as one later client lacks the name or has
 							// another version; if all later clients match, the row is skipped as
 							// identical.
