@@ -1255,12 +1255,14 @@ namespace MeldeTo.ProX.ProXiViewer
 
 				this.GetData();
 				this.RefreshGraphs();
-
-				this.Cursor = Cursors.Default;
 			}
 			catch(Exception exc)
 			{
 				ProXiUtil.ErrorDialog(this, "Error Refreshing Graphs", exc);
+			}
+			finally
+			{
+				this.Cursor = Cursors.Default;
 			}
 		}
 
@@ -1351,12 +1353,21 @@ namespace MeldeTo.ProX.ProXiViewer
 
 			// Every change of selection fetches again, because the stored data only covers the
 			// previous range.
-			this.Cursor = Cursors.WaitCursor;
+			try
+			{
+				this.Cursor = Cursors.WaitCursor;
 
-			this.GetData();
-			this.RefreshGraphs();
-
-			this.Cursor = Cursors.Default;
+				this.GetData();
+				this.RefreshGraphs();
+			}
+			catch(Exception exc)
+			{
+				ProXiUtil.ErrorDialog(this, "Error Refreshing Graphs", exc);
+			}
+			finally
+			{
+				this.Cursor = Cursors.Default;
+			}
 		}
 
 		private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
