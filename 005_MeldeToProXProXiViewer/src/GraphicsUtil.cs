@@ -166,10 +166,10 @@ namespace MeldeTo.ProX.ProXiViewer
 				int lx = (i-1) * inc_x;
 				// Values are percentages; 50 on a 100-pixel panel plots at y = 50, measured from
 				// the top.
-				int ly = height - System.Convert.ToInt32( (System.Convert.ToDouble( prev ) / (float)100 * box_height ) );
+				int ly = height - System.Convert.ToInt32( (System.Convert.ToDouble( prev, NumberFormatInfo.InvariantInfo ) / (float)100 * box_height ) );
 
 				int cx = i * inc_x;
-				int cy = height - System.Convert.ToInt32( (System.Convert.ToDouble( cur ) / (float)100 * box_height ) );
+				int cy = height - System.Convert.ToInt32( (System.Convert.ToDouble( cur, NumberFormatInfo.InvariantInfo ) / (float)100 * box_height ) );
 
 				gr.DrawLine(lg, lx, ly, cx, cy);
 			}
