@@ -221,8 +221,10 @@ namespace MeldeTo.ProX.ProXiViewer
 				{
 					if (MessageBox.Show(this, "An error was encountered while attempting to retrieve alarms and diagnostics for the given time range. Elapsed time was " + System.DateTime.Now.Subtract(startTime) + ". The system could be temporarily busy. Attempt to retry alarm retrieval?",  "Warning", MessageBoxButtons.RetryCancel)==DialogResult.Retry)
 					  continue;              // fetching alarm data may take a long time, we will allow the user to retry as many times as desired.
-					// On Cancel, _alarms and _diags are not replaced, so the next steps in
-					// LoadDeviceSpecific work on whatever was loaded before.
+					// On Cancel, _alarms and _diags are emptied, so the next steps in
+					// LoadDeviceSpecific show no issues for this device and range.
+					_alarms = new MeldeTo.ProX.Common.Data.AlarmData[0];
+					_diags = new MeldeTo.ProX.Common.Data.DiagnosticData[0];
 					return;                  // otherwise, exit 
 				}
 				break; // we have managed to get the alarms, exit the loop
@@ -1321,6 +1323,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
 		private void issuesListBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (issuesListBox.SelectedIndex < 0) return;
 			string s = (string) issuesListBox.Items[issuesListBox.SelectedIndex];
 			// ss[1] is the issue name built by LoadIssuesListBox.
 			string [] ss = s.Split('\t');
