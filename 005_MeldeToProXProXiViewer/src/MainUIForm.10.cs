@@ -542,6 +542,10 @@ namespace MeldeTo.ProX.ProXiViewer
 				{
 					extName = idf.GetResult().Trim();
 				}
+				else
+				{
+					return;
+				}
 
 				ExtensionDefinition extDef = _pc.RegisterExtensionFromFile(extConfigPath);
                 if (extDef != null)
