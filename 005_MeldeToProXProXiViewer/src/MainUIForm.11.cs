@@ -74,7 +74,7 @@ namespace MeldeTo.ProX.ProXiViewer
 				// replaces both. "ip:" replaces only the IP and keeps the default port. An empty
 				// or whitespace-only value keeps both defaults.
 				string rcReflectorOverride = _pc.GetGridData(targetClientID,DbConnector.FMITRCPWDColumn);
-				if (!String.IsNullOrEmpty(rcReflectorOverride.Trim()))
+				if (rcReflectorOverride != null && !String.IsNullOrEmpty(rcReflectorOverride.Trim()))
 				{
 					int separatorIndex = rcReflectorOverride.IndexOf(':');
 					if (separatorIndex < 0)
@@ -157,6 +157,7 @@ namespace MeldeTo.ProX.ProXiViewer
 					p.StartInfo.CreateNoWindow = true;
 					p.StartInfo.RedirectStandardOutput = true;
 					p.Start();
+					p.BeginOutputReadLine();
 					// The one-second wait is the only launch check. A client that fails later
 					// counts as launched.
 					Thread.Sleep(1000);
@@ -206,7 +207,8 @@ namespace MeldeTo.ProX.ProXiViewer
 
 				// The relay is stopped before the server is told the session ended. The finally
 				// block calls Kill again, and the resulting exception is caught and logged there.
-				p.Kill();
+				if (!p.HasExited)
+					p.Kill();
 				_pc.StopRemoteControl(fmitID, sessionName, "", renrarenUserId, renrarenPassword);
 
 
