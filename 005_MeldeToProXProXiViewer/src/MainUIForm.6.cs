@@ -119,9 +119,10 @@ namespace MeldeTo.ProX.ProXiViewer
                         thishash = new Hashtable();
                     thishash[colname] = v;
                     _prevState[clientid] = thishash;
-                    // These handlers are added without first being removed, unlike the
-                    // hot-tracking ones, so each repaint of a red or red-green cell adds another
-                    // subscription.
+                    // Removing before adding keeps one subscription per cell, however often a red
+                    // or red-green cell is repainted.
+                    cell.MouseEnter -= gridControl1Cell_MouseEnter;
+                    cell.MouseLeave -= gridControl1Cell_MouseExit;
                     cell.MouseEnter += gridControl1Cell_MouseEnter;
                     cell.MouseLeave += gridControl1Cell_MouseExit;
                 }
@@ -129,6 +130,8 @@ namespace MeldeTo.ProX.ProXiViewer
                 {   cell.ForeColor = Color.LightGreen;
                     cell.BackColor = Color.LightGreen;
                     cell.Value = DbConnector.AlarmRedGreen;
+                    cell.MouseEnter -= gridControl1Cell_MouseEnter;
+                    cell.MouseLeave -= gridControl1Cell_MouseExit;
                     cell.MouseEnter += gridControl1Cell_MouseEnter;
                     cell.MouseLeave += gridControl1Cell_MouseExit;
                 }
@@ -208,8 +211,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
                 // Staleness is measured from whichever is more recent, the update time or the last
                 // alarm time. For example, an update 5 hours ago with an alarm 1 hour ago gives 1
-                // hour. If the alarm time fails to parse, the exception skips the colouring and
-                // also the maintenance check below.
+                // hour. An alarm time that is not a 14-character stamp is ignored.
                 try
                 {   if (updateTime.Length == 14)
                     {   DateTime t0;
@@ -219,11 +221,13 @@ namespace MeldeTo.ProX.ProXiViewer
                         TimeSpan ts = t1.Subtract(t0);
 
                         // see if the silo reported last alarm is more recent than updatetime.
-                        DateTime t2 = DbUtil.ParseDate(lastAlarmTime);
-                        t2 = _pc.ServerToLocalTime(t2);
-                        TimeSpan ts2 = t1.Subtract(t2);
-                        if (ts2.Ticks < ts.Ticks)
-                            ts = ts2;
+                        if (lastAlarmTime != null && lastAlarmTime.Length == 14)
+                        {   DateTime t2 = DbUtil.ParseDate(lastAlarmTime);
+                            t2 = _pc.ServerToLocalTime(t2);
+                            TimeSpan ts2 = t1.Subtract(t2);
+                            if (ts2.Ticks < ts.Ticks)
+                                ts = ts2;
+                        }
                         
                         if (ts.TotalHours > UPDATETIMETOLERANCE)
                         {   cell.ForeColor = Color.DarkGray;
