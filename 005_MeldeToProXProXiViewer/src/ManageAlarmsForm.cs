@@ -481,7 +481,7 @@ namespace MeldeTo.ProX.ProXiViewer {
         }
 
         private void excludeClonePopupMenu_Click(object sender, EventArgs e) {
-            if (gridControl2.SelectedRows.Count != 1) {
+            if (gridControl2.SelectedRows.Count != 1 || !(gridControl2.SelectedRows[0] is DataRow)) {
                 _excludeClonePopupMenuItem.Enabled = false;
                 return;
             }
@@ -529,7 +529,7 @@ namespace MeldeTo.ProX.ProXiViewer {
         #region Mark As Normal Context Menu
 
         private void markNormalClonePopupMenu_Click(object sender, EventArgs e) {
-            if (gridControl3.SelectedRows.Count != 1) {
+            if (gridControl3.SelectedRows.Count != 1 || !(gridControl3.SelectedRows[0] is DataRow)) {
                 _markNormalClonePopupMenuItem.Enabled = false;
                 return;
             }
@@ -559,10 +559,10 @@ namespace MeldeTo.ProX.ProXiViewer {
             DialogResult result = MessageBox.Show(this, "Delete the selected Marked as Normal patterns?", "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
             if (result == DialogResult.OK) {
                 ArrayList toRemoveRows = new ArrayList();
-                // Unlike the Exclusions tab, every non-null selected row is collected, and the
-                // cast in the next loop assumes each one is a DataRow.
+                // As on the Exclusions tab, only DataRow selections are collected, so the cast in
+                // the next loop is safe.
                 foreach (Row row in gridControl3.SelectedRows) {
-                    if (row != null)
+                    if (row is DataRow)
                         toRemoveRows.Add(row);
                 }
                 foreach (DataRow dataRow in toRemoveRows) {
@@ -957,6 +957,7 @@ namespace MeldeTo.ProX.ProXiViewer {
         }
 
         private void LoadExcludesData() {
+            _excludeHash.Clear();
             #region Populate Hash of Excludes => bool table for each template that has that exclude
             // for each CONTAINER
             foreach (string template in baseTemplates) {
@@ -1217,9 +1218,8 @@ namespace MeldeTo.ProX.ProXiViewer {
                 try {
                     refBo = GetReferenceBo(bo);
                     Hashtable serverStates = null;
-                    // Blackouts that match on department, type, object, time, day, before, after
-                    // and period share one grid row. Instance, detail and the values are not
-                    // compared.
+                    // Blackouts that match on department, type, object, instance, detail, values,
+                    // time, day, before, after and period share one grid row.
                     serverStates = FindBoEntryInHash(_boHash, refBo);
                     bool isnew = false;
                     if (serverStates == null) {
@@ -1310,6 +1310,10 @@ namespace MeldeTo.ProX.ProXiViewer {
                 if (bo.DepartmentId.Equals(refBo.DepartmentId)
                     && bo.Type.Equals(refBo.Type)
                     && bo.Object.Equals(refBo.Object)
+                    && object.Equals(bo.Instance, refBo.Instance)
+                    && bo.Detail.Equals(refBo.Detail)
+                    && object.Equals(bo.OldValue, refBo.OldValue)
+                    && object.Equals(bo.NewValue, refBo.NewValue)
                     && bo.ReferenceTime.Equals(refBo.ReferenceTime)
                     && bo.DayOfWeek.Equals(refBo.DayOfWeek)
                     && bo.Before.Equals(refBo.Before)
@@ -1737,6 +1741,7 @@ namespace MeldeTo.ProX.ProXiViewer {
         /// </summary>
         private bool SaveForm() {
             Cursor = Cursors.WaitCursor;
+            bool result = true;
             // Save the list of exlude entries for each template.
 			bool allowCreate = !UserManager.IsCustomer() && !UserManager.ViewIsLimited();
             int startColumn = _excludeFixedColumnIndex + 1; 
@@ -1756,6 +1761,7 @@ namespace MeldeTo.ProX.ProXiViewer {
                     continue;
                 }
                 ArrayList excludedEntriesNew = new ArrayList();
+                bool entryFailed = false;
                 foreach (object o in gridControl2.DataRows) {
                     Row row = (Row)o;
                     try {
@@ -1773,7 +1779,7 @@ namespace MeldeTo.ProX.ProXiViewer {
                             string oldValue = (string)dataRow.Cells["Old"].Value;
                             string newValue = (string)dataRow.Cells["New"].Value;
                             // The Detail text must parse as a SubsystemDetail name. Otherwise the
-                            // exception is caught below and the row is left out of this template.
+                            // exception is caught below and this template is not rewritten.
                             SubsystemDetail ip = (SubsystemDetail)System.Enum.Parse(typeof(SubsystemDetail), detail);
 
                             ExcludedEntryNew excludedEntryNew = new ExcludedEntryNew(type, obj, instance, ip, newValue, oldValue, false);
@@ -1782,6 +1788,7 @@ namespace MeldeTo.ProX.ProXiViewer {
                     }
                     catch (Exception exc) {
                         ProXiUtil.Print(exc);
+                        entryFailed = true;
                     }
                 }
                 // A template is rewritten only when its set of entries differs. Either a grid
@@ -1791,9 +1798,18 @@ namespace MeldeTo.ProX.ProXiViewer {
                     if(!config.ExcludedItemsNew.Contains(ee1)) dirty = true;
                 }
                 if(excludedEntriesNew.Count != config.ExcludedItemsNew.Count) dirty = true;
-                if (dirty) {
+                if (entryFailed) {
+                    MessageBox.Show(this, "Could not read all exclude entries for Monitoring Template: " + templateName + ". The template was not saved.");
+                    result = false;
+                }
+                else if (dirty) {
+                    ArrayList previousEntries = config.ExcludedItemsNew;
                     config.ExcludedItemsNew = excludedEntriesNew;
-                    _pc.UpdateConfigurationGroup(templateName, config);        // only write back changed template
+                    if (!_pc.UpdateConfigurationGroup(templateName, config)) {        // only write back changed template
+                        config.ExcludedItemsNew = previousEntries;
+                        MessageBox.Show(this, "Error saving exclude entries to Monitoring Template: " + templateName);
+                        result = false;
+                    }
                 }
                 else {
                     Console.WriteLine("No change in excludes: " + templateName);
@@ -1866,8 +1882,10 @@ namespace MeldeTo.ProX.ProXiViewer {
             // Rules are applied once, after all adds and removes, so the server sees the final set
             // of entries.
             _pc.ApplyBlackoutRules();
+            LoadBlackoutData();
+            ShowHideMarkedAsNormalColumns();
             this.Cursor = Cursors.Default;
-            return true;
+            return result;
         }
 
 
