@@ -367,6 +367,7 @@ namespace MeldeTo.ProX.ProXiViewer {
 			int numApproved = 0;
 			int numDeclined = 0;
 			int numIgnored = 0;
+			if (patches != null)
 			foreach (WindowsUpdatePatchData p in patches) {
 				if (p.Status == StatusType.NotReviewed) numReviewed += 1;
 				if (p.Status == StatusType.Approved) numApproved += 1;
