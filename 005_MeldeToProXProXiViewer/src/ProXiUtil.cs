@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -531,14 +532,14 @@ namespace MeldeTo.ProX.ProXiViewer
             sb.Append("function GetMap()").Append("\n");
             sb.Append("{").Append("\n");
             sb.Append("map = new VEMap('myMap');").Append("\n");
-            sb.Append("map.LoadMap(new VELatLong(").Append(initialLat).Append(",").Append(initialLong);
+            sb.Append("map.LoadMap(new VELatLong(").Append(initialLat.ToString(CultureInfo.InvariantCulture)).Append(",").Append(initialLong.ToString(CultureInfo.InvariantCulture));
             sb.Append("),").Append(zoom).Append(", 'r', false);").Append("\n");
             int cnt = 1;
             // Every entry in pins must be a PinRecord. Pin IDs start at 1 and follow list order.
             foreach( PinRecord pin in pins ) {
                 sb.Append("var pinID = ").Append(cnt).Append(";\n");
                 sb.Append("var pin = new VEPushpin(pinID, ").Append("\n");
-                sb.Append("new VELatLong(").Append(pin.Latitude).Append(",").Append(pin.Longitude).Append("),").Append("\n");
+                sb.Append("new VELatLong(").Append(Convert.ToString(pin.Latitude, CultureInfo.InvariantCulture)).Append(",").Append(Convert.ToString(pin.Longitude, CultureInfo.InvariantCulture)).Append("),").Append("\n");
                 // Every pin text field goes through ToJsStringContent, because it sits inside
                 // single quotes in generated script.
                 sb.Append("'").Append(ToJsStringContent(pin.ImageURL)).Append("',").Append("\n");
