@@ -133,7 +133,7 @@ namespace MeldeTo.ProX.ProXiViewer
 						// can be shown as selected; the list is sorted, so the new item's index is
 						// looked up again.
 						goldenServerComboBox.Items.Add(_goldenServer);
-						goldenServerComboBox.SelectedIndex = goldenServerComboBox.Items.Count - 1;
+						goldenServerComboBox.SelectedIndex = goldenServerComboBox.Items.IndexOf(_goldenServer);
 					}
 				}
 			}	
@@ -279,9 +279,10 @@ namespace MeldeTo.ProX.ProXiViewer
 						if (diffOnlyCheckBox.Checked)
 						{
 							string apphh = pdata[i].GetApplicationVersion(aKey);
-							bool found=false;
-							// Only servers after i are checked, since earlier ones did not list
-							// this key. A server lacking the key counts as a difference.
+							// Earlier servers did not list this key, so for i > 0 the row is already
+							// a difference; later servers are checked. A server lacking the key
+							// counts as a difference.
+							bool found = i > 0;
 							for (int j=i+1; j<pdata.Length; j++)
 							{
 								string apphh1 = pdata[j].GetApplicationVersion(aKey);
