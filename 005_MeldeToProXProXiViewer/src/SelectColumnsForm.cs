@@ -850,10 +850,10 @@ namespace MeldeTo.ProX.ProXiViewer
 				//we are good to go, but we might initiate a false positive drag if the mouse
 				//only jittered an insignificant amount
 				if((Math.Abs(e.X - _dragDownX) <= SystemInformation.DragSize.Width/2) &&
-					(Math.Abs(e.Y - _dragDownY) == 0))
+					(Math.Abs(e.Y - _dragDownY) <= SystemInformation.DragSize.Height/2))
 				{
-					//the mouse moved too little to consider this a valid drag
-					cancelDragDrop();
+					//the mouse moved too little to consider this a valid drag; the starting point
+					//is kept, so the distance counts from where the button went down
 					return;
 				}
 				
@@ -871,6 +871,7 @@ namespace MeldeTo.ProX.ProXiViewer
 					// afterwards and stops further moves from starting another drag until MouseUp
 					// or a non-left move resets it.
 					selectedListBox.DoDragDrop(selectedListBox.Items[indx], DragDropEffects.Copy);
+					_dragDropSrcIdx = -1;
 					_inDrag = true;
 				}
 				
