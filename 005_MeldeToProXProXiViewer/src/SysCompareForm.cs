@@ -103,7 +103,7 @@ namespace MeldeTo.ProX.ProXiViewer
 				else
 				{
 					goldenServerComboBox.Items.Add(_goldenServer);
-					goldenServerComboBox.SelectedIndex = goldenServerComboBox.Items.Count - 1;
+					goldenServerComboBox.SelectedIndex = goldenServerComboBox.Items.IndexOf(_goldenServer);
 				}
 			}
 		}
@@ -402,9 +402,9 @@ namespace MeldeTo.ProX.ProXiViewer
 							}
 						}
 					
-						// A key first seen in the last profile is missing from all others, so it
+						// A key first seen after the first profile is missing from earlier ones, so it
 						// always counts as a difference.
-						if (p+1 == pdata.Length)
+						if (p > 0 || p+1 == pdata.Length)
 						{
 							noDifferences = true;
 						}
