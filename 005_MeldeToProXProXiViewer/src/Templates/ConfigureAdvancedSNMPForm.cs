@@ -529,6 +529,12 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
                             r.Cells[4].ErrorText = "Empty messages are not allowed.";
                             return false;
                         }
+                        if (message.IndexOf('|') >= 0)
+                        {
+                            MessageBox.Show(this, "Messages cannot contain the '|' character.", "Invalid Entry");
+                            r.Cells[4].ErrorText = "Messages cannot contain the '|' character.";
+                            return false;
+                        }
                         if (String.IsNullOrEmpty(thresh.Trim()))
                         {
                             MessageBox.Show(this, "Threshold values cannot be blank.", "Invalid Entry");
@@ -598,8 +604,8 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
                         r.Cells[4].ErrorText = null;
 
                         // Each rule is written back as five fields joined by '|' and ended by
-                        // '\n', the same layout LoadForm parses, so a '|' typed into a message
-                        // splits it into extra fields and the rule is dropped on the next load.
+                        // '\n', the same layout LoadForm parses; messages containing '|' are
+                        // rejected above, so each rule keeps exactly five fields.
                         alarmText += "" + r.Cells[0].Value + "|" + r.Cells[1].Value + "|" + r.Cells[2].Value + "|" + r.Cells[3].Value + "|" + r.Cells[4].Value + "\n";
                     }
                     // The alarm text is stored before the name/value rows are checked, so a later
