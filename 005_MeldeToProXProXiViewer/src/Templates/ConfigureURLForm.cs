@@ -136,7 +136,9 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
 
 						urlsToRemove.Add(_urls[pos]);
 					}
-
+				}
+				foreach (String url in urls)
+				{
 					urlListBox.Items.Remove(url);
 				}
 				// Entries are removed from _urls by reference, after the list box loop has
