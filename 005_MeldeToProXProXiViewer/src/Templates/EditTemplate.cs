@@ -478,6 +478,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
         /// ReloadConfiguration ignores such changes anyway.
         /// </summary>
         private void BuildContextMenus() {
+            if( _cfg == null ) return;
             ContextMenu menu = new ContextMenu();
 
             MenuItem menuItem = new MenuItem("Enable", new EventHandler(popupEnable));
@@ -646,7 +647,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
             LoadConfiguration();
 
             // If the configuration is null, the form stays empty. BuildContextMenus still runs
-            // next and reads _cfg.IsBase.
+            // next but builds no menu.
             if (_cfg == null)
             {
                 ProXiUtil.Error("Config is NULL.", null);
