@@ -268,6 +268,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 			Xceed.Chart.Core.RadarAxis radarAxis = (Xceed.Chart.Core.RadarAxis)chart.Axis(Xceed.Chart.Core.StandardAxis.Radar);
 
 			// Add axes labels to the RadarAxis.
+			radarAxis.RadarLabels.Clear();
 			radarAxis.RadarLabels.Add("Offline");
 			radarAxis.RadarLabels.Add("Latency");
 			radarAxis.RadarLabels.Add("Rebooted");
@@ -332,6 +333,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 
 			radarAxis = (Xceed.Chart.Core.RadarAxis)chart.Axis(Xceed.Chart.Core.StandardAxis.Radar);
 
+			radarAxis.RadarLabels.Clear();
 			radarAxis.RadarLabels.Add("CPU");
 			radarAxis.RadarLabels.Add("Memory");
 			radarAxis.RadarLabels.Add("Disk");
@@ -385,6 +387,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 
 			radarAxis = (Xceed.Chart.Core.RadarAxis)chart.Axis(Xceed.Chart.Core.StandardAxis.Radar);
 
+			radarAxis.RadarLabels.Clear();
 			radarAxis.RadarLabels.Add("Application");
 			radarAxis.RadarLabels.Add("Profile");
 			radarAxis.RadarLabels.Add("Other");
