@@ -556,6 +556,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 		private bool initialized = false;
 		private LoadingPanel loadingPanel = new LoadingPanel();
 		private bool running = false;
+		private volatile int generation = 0;
 		private ProXiConnector _pc = null;
 		private string robotId = null;
 		private string username = null;
@@ -718,10 +719,11 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 		/// Implemented as part of the ICollector interface. Loops through getting data and updating it
 		/// </summary>
 		public void CollectData() {
+			int myGeneration = generation;
 			running = true;
-			// The loop runs until StopCollecting clears running. The flag is checked once per
-			// pass, so stopping can take up to one five-second sleep to take effect.
-			while(running) {
+			// The loop runs until StopCollecting clears running or moves the generation on. The
+			// check is made once per pass, so stopping can take up to one five-second sleep to take effect.
+			while(running && myGeneration == generation) {
 				try {
 					perfHash = _pc.GetRobotPerformance(robotId, username, password);
 					UpdateScreenData();			
@@ -738,6 +740,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 		/// </summary>
 		public void StopCollecting() {
 			running = false;
+			generation++;
 			// Clearing initialized makes the next StartCollecting show the loading screen again.
 			initialized = false;
 		}
