@@ -4,6 +4,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
+using System.Globalization;
 using MeldeTo.ProX.Common.Db;
 using MeldeTo.ProX.ProXiViewer.Threading;
 
@@ -19,7 +20,8 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		private bool initialized = false;
 		private LoadingPanel loadingPanel = new LoadingPanel();
 
-		private bool running = false;
+		private volatile bool running = false;
+		private volatile int generation = 0;
 
 		private ProXiConnector _pc = null;
 
@@ -172,12 +174,12 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 							((Xceed.Grid.CellRow)dataRow).Cells["ImageName"].Tag = key;
 							((Xceed.Grid.CellRow)dataRow).Cells["UserName"].Value = user;
 							// An unparsable or null value leaves 0, e.g. "12.5" gives 12.5 and
-							// "n/a" gives 0. The parse uses the current culture.
+							// "n/a" gives 0. The parse uses the invariant culture.
 							double cpuPercent = 0;
-							Double.TryParse(cpu, out cpuPercent);
+							Double.TryParse(cpu, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out cpuPercent);
 							((Xceed.Grid.CellRow)dataRow).Cells["CPU"].Value = cpuPercent;
 							double memKilobytes = 0;
-							Double.TryParse(memUsage, out memKilobytes);
+							Double.TryParse(memUsage, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out memKilobytes);
 							((Xceed.Grid.CellRow)dataRow).Cells["MemUsage"].Value = memKilobytes;
 							dataRow.CanBeSelected = true;
 							dataRow.CanBeCurrent = true;
@@ -233,8 +235,9 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		/// </summary>
 		public void CollectData()
 		{
+			int myGeneration = generation;
 			running = true;
-			while(running)
+			while(running && myGeneration == generation)
 			{
 				try
 				{
@@ -256,6 +259,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		public void StopCollecting()
 		{
 			running = false;
+			generation++;
 			initialized = false;
 		}
 
