@@ -160,7 +160,7 @@ namespace MeldeTo.ProX.ProXiViewer
 			((AxisScaleValue)chart2.Axis(StandardAxis.PrimaryX).DateTimeScale).RoundToTickMax = false;
 			((AxisScaleValue)chart2.Axis(StandardAxis.PrimaryX).DateTimeScale).RoundToTickMin = false;
 			chart2.Axis(StandardAxis.PrimaryX).ValueFormatting.Format = Xceed.Chart.Utilities.ValueFormat.Custom;
-			chart2.Axis(StandardAxis.PrimaryX).ValueFormatting.CustomFormat = "MM/dd hh:mm";
+			chart2.Axis(StandardAxis.PrimaryX).ValueFormatting.CustomFormat = "MM/dd HH:mm";
 
 			// Staggering alternates the tick labels across two rows so the long date-time text
 			// does not overlap.
