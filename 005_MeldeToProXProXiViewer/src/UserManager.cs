@@ -110,7 +110,7 @@ namespace MeldeTo.ProX.ProXiViewer {
             // The hash is built once and kept until SetUser or ClearAllowedSystemsCache. The
             // customer id and restriction read above are applied only on that first build.
             if (_allowedSystems == null) {
-                _allowedSystems = new Hashtable();
+                Hashtable allowedSystems = new Hashtable();
                 string filterValue = LimitFilter();
                 string filterBy    = LimitFilterBy();
                 // A filter column given as "By Site" is queried as "Site".
@@ -135,8 +135,9 @@ namespace MeldeTo.ProX.ProXiViewer {
                         if (cust == null || !cust.Equals(customerId)) mayAdd = false;
                     }
                     // Hashtable.Add throws ArgumentException if the data repeats a client id.
-                    if (mayAdd) _allowedSystems.Add(client, type);
+                    if (mayAdd) allowedSystems.Add(client, type);
                 }
+                _allowedSystems = allowedSystems;
             }
             return _allowedSystems;
         }
