@@ -139,6 +139,7 @@ using MeldeTo.ProX.Common.Db;
             // This call is outside the try block, so a failure here reaches the constructor
             // instead of being printed.
             MeldeTo.ProX.Common.Data.LiveTrendData[] ltda = _pc.GetLiveTrend(_clientids);
+            this.gridControl1.BeginInit();
             try {
                 this.gridControl1.DataRows.Clear();
                 foreach(MeldeTo.ProX.Common.Data.LiveTrendData ltd in ltda) {
