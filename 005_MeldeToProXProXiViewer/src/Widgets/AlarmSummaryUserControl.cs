@@ -590,7 +590,7 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets  {
 			ArrayList names = new ArrayList();
 			ArrayList computerNames = new ArrayList();
 			// Relies on UpdateData having supplied _gridData and _colIdx.
-			for (int i=0; i < (_gridData.Length); i++) {
+			for (int i=0; _gridData != null && i < (_gridData.Length); i++) {
 				if (_gridData[i][_colIdx].Equals("2")) {
 					// Column 0 and column 1 are collected as parallel lists for the dialog.
 					names.Add(_gridData[i][0]);
