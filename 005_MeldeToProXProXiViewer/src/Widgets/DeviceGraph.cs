@@ -97,6 +97,7 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets {
 			g0.DrawImage(bmp, -scrollX, -scrollY);
 			
 			g1.Dispose();
+			bmp.Dispose();
 					
 		}
 		
