@@ -59,7 +59,7 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets
             e.Graphics.DrawString(this.label1.Text, this.label1.Font, Brushes.Black, 20, 3);
             e.Graphics.DrawLine(Pens.DarkGray, 0, 0, Width - 1, 0);
 
-            if (!_grid.Visible)
+            if (_grid == null || !_grid.Visible)
                 e.Graphics.DrawLine(Pens.Gray, 0, Height - 1, Width - 1, Height - 1);
         }
     }
