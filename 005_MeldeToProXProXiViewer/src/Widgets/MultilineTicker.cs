@@ -8,7 +8,8 @@ using System.Windows.Forms;
 namespace MeldeTo.ProX.ProXiViewer.Widgets {
     /// <summary>
     /// Scrolls one topic's message upward at a time under a coloured title bar, then moves on to
-    /// the next topic. Drawing runs on its own thread into a back buffer under _glock.
+    /// the next topic. Its own thread times the scrolling; each draw into a back buffer under
+    /// _glock runs on the UI thread.
     /// </summary>
     public class MultilineTicker : PictureBox {
 
@@ -41,6 +42,7 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets {
             _g=null;
             // The thread is only created here; nothing scrolls until Start() is called.
             _t=new Thread(new ThreadStart(run));
+            _t.IsBackground=true;
         }
 
         /// <summary>
@@ -208,22 +210,29 @@ namespace MeldeTo.ProX.ProXiViewer.Widgets {
         }
 
         private void paint(object sender, PaintEventArgs e) {
-            if(_g!=null && _backbuffer!=null)
-                _g.DrawImage(_backbuffer,0,0);       
+            lock(_glock) {
+                if(_g!=null && _backbuffer!=null)
+                    _g.DrawImage(_backbuffer,0,0);       
+            }
         }
 
         /// <summary>
         /// Moves 1 pixel per 75 ms tick, about 13 pixels a second, while visible. When hidden it
-        /// polls once a second. The loop never ends.
+        /// polls once a second. The loop ends once the control is disposed.
         /// </summary>
         public void run() {
-            while(true) {
+            while(!IsDisposed) {
                 if(Visible) {
                     float per=1;
                     if(per>0) {
                         _y-=per; //Scroll Pixel Per Second
                     }
-                    draw();
+                    try {
+                        if(IsHandleCreated) BeginInvoke(new MethodInvoker(draw));
+                    }
+                    catch(InvalidOperationException) {
+                        // handle went away; the loop condition decides whether to go on
+                    }
                     Thread.Sleep(75);
                 }
                 else 
