@@ -27,9 +27,8 @@ namespace Xceed.Grid.Reporting
 			}
 			set
 			{
-				// This checks the stored field, not the incoming value, so null can be assigned
-				// here. After that, IsEncryptionPasswordDefined and later sets throw.
-				if (this.m_encryptionPassword == null)
+				// Null is rejected so that IsEncryptionPasswordDefined can rely on a non-null field.
+				if (value == null)
 				{
 					throw new ArgumentNullException("EncryptionPassword");
 				}
