@@ -444,6 +444,9 @@ namespace Xceed.Grid.Reporting
          if( fileName.Length == 0 )
             throw new ArgumentException( "A filename must be specified.", "fileName" );
 
+         if( ( overwrite == false ) && ( System.IO.File.Exists( fileName ) == true ) )
+            throw new System.IO.IOException( "The specified file already exists." );
+
          try
          {
             this.ResetReportProgression();
