@@ -459,7 +459,7 @@ namespace Xceed.Grid.Reporting
             bottomBorder = null;
           }
         }
-        else
+        if( bottomBorder == null )
         {
           object value = m_properties.GetValue( m_rowLocation, PropertyManager.BottomBorder );
           if( value != null ) bottomBorder = (ReportLine)value;
