@@ -1238,6 +1238,7 @@ namespace Xceed.Grid.Reporting
             Column column = null;
             bool columnVisible = true;
             PropertyManager oldProperties = m_currentRowProperties;
+            int firstCellIndex = elements.Count;
 
             for( int i = 0; i < columnCount; ++i )
             {
@@ -1292,10 +1293,9 @@ namespace Xceed.Grid.Reporting
                         columnVisible = ( value == PropertyManager.TrueValue );
                     }
 
-                    // elements.Count == 0 marks the first emitted cell, so only that cell gets the
-                    // group side margin. This assumes elements holds no page break yet, otherwise
-                    // no cell counts as first.
-                    elements.Add( CreateCell( cell, cellRow, columnVisible, ( elements.Count == 0 ) ) );
+                    // elements.Count == firstCellIndex marks the first emitted cell, so only that cell gets the
+                    // group side margin. Page breaks added before the cells are not counted.
+                    elements.Add( CreateCell( cell, cellRow, columnVisible, ( elements.Count == firstCellIndex ) ) );
                 }
             }
 
