@@ -226,7 +226,7 @@ namespace Xceed.Reporting.Paper
       }
       set
       {
-        this.RenderCount = 1;
+        this.RenderCount = value ? 1 : -1;
       }
     }
 
