@@ -97,7 +97,7 @@ namespace Xceed.Reporting.Paper
       object result = null;
       fieldIndex = this.GetFieldIndex( fieldName, fieldIndex, dataSource );
 
-      if( fieldIndex >= 0 )
+      if( ( fieldIndex >= 0 ) && ( dataSource != null ) && ( dataSource.IsReaderReady() ) )
       {
         IDataReader reader = dataSource.Reader;
         result = reader.GetValue( fieldIndex );
