@@ -303,12 +303,12 @@ namespace Xceed.Reporting.Paper
 
 			public void Remove( object value )
 			{
-				// IndexOf returns a position relative to the row, yet it is used here as an index
-				// into the master list.
+				// IndexOf returns a position relative to the row, so it is shifted by StartIndex
+				// to address the master list.
 				int index = this.IndexOf( value );
 				if( index >= 0 )
 				{
-					this.MasterList.RemoveAt( index );
+					this.MasterList.RemoveAt( index + this.StartIndexInternal );
 				}
 			}
 
@@ -656,7 +656,7 @@ namespace Xceed.Reporting.Paper
 				// Walk back from the last index down to just past the last row's EndIndex. Going
 				// backwards keeps RemoveAt from shifting the indices not yet visited. Example:
 				// Count 10 and EndIndex 6 remove indices 9, 8 and 7.
-				for( int ii = lastSubList.EndIndex, newIndex = sourceList.Count - 1; newIndex > ii; --newIndex )
+				for( int ii = ( lastSubList != null ) ? lastSubList.EndIndex : -1, newIndex = sourceList.Count - 1; newIndex > ii; --newIndex )
 				{
 					ILayoutable unusedChild = (ILayoutable)sourceList[ newIndex ];
 					sourceList.RemoveAt( newIndex );
