@@ -254,6 +254,7 @@ namespace Xceed.Reporting.Paper
       this.FilenameExpressionScheduleInternal = ExpressionSchedule.EveryPage;
 
       this.PreserveAspectRatioExpressionScheduleInternal = ExpressionSchedule.EveryPage;
+      this.PreserveAspectRatioOnHorizontalAxisExpressionScheduleInternal = ExpressionSchedule.EveryPage;
       this.PreserveAspectRatioOnVerticalAxisExpressionSchedule = ExpressionSchedule.EveryPage;
     }
 
