@@ -81,6 +81,7 @@ namespace Xceed.Reporting.Paper
       protected ColorExpression           ColorExpressionInternal;
       protected ExpressionSchedule        ColorExpressionScheduleInternal;
       protected Brush                     BrushInternal;
+      private bool                        BrushOwnedInternal;
       protected BrushExpression           BrushExpressionInternal;
       protected ExpressionSchedule        BrushExpressionScheduleInternal;
       protected SingleExpression          FontSizeExpressionInternal;
@@ -178,10 +179,12 @@ namespace Xceed.Reporting.Paper
         FontColorInternal = color;
         FontInternal      = font;
         BrushInternal     = new SolidBrush( FontColorInternal );
+        BrushOwnedInternal = true;
 
         // These go through the property setters so the values are packed into Flags.
-        // ClipPartialLine is not set here, so its bit keeps whatever value Element left in Flags.
+        // ClipPartialLine is set here so its bit matches its declared default.
         HorizontalAlignment = StringAlignment.Near;
+        ClipPartialLine     = true;
         VerticalAlignment   = StringAlignment.Near;
         Trimming            = StringTrimming.EllipsisWord;
         WordWrap            = true;
@@ -423,12 +426,14 @@ namespace Xceed.Reporting.Paper
           return FontColorInternal;
         }
         // The old brush is disposed before it is replaced so each color change does not leave a
-        // GDI+ brush behind. This also disposes a brush that was assigned through Brush.
+        // GDI+ brush behind. A brush that was assigned through Brush is not disposed here.
         set
         {
           FontColorInternal = value;
-          BrushInternal.Dispose();
+          if( BrushOwnedInternal && BrushInternal != null )
+            BrushInternal.Dispose();
           BrushInternal = new SolidBrush(FontColorInternal);
+          BrushOwnedInternal = true;
         }
       }
 
@@ -462,6 +467,7 @@ namespace Xceed.Reporting.Paper
         set
         {
           BrushInternal = value;
+          BrushOwnedInternal = false;
         }
       }
 
