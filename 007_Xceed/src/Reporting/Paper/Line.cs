@@ -47,7 +47,7 @@ namespace Xceed.Reporting.Paper
    
       /// <summary>
       /// A null pen falls back to a new 1-pixel black pen. The pen schedule starts at EveryPage,
-      /// although the PenExpressionSchedule attribute names OnSetup as its default.
+      /// which the PenExpressionSchedule attribute also names as its default.
       /// </summary>
       private void Initialize( Pen pen )
       {
@@ -88,7 +88,7 @@ namespace Xceed.Reporting.Paper
         set { PenExpressionInternal = value; }
       }
 
-      [DefaultValueAttribute( ExpressionSchedule.OnSetup )]
+      [DefaultValueAttribute( ExpressionSchedule.EveryPage )]
       [EditorBrowsableAttribute( EditorBrowsableState.Advanced )]
       public ExpressionSchedule PenExpressionSchedule
       {
