@@ -10,8 +10,8 @@ namespace Xceed.Reporting.Paper
   internal class PageBorderCollection : CollectionBase
   {
     /// <summary>
-    /// Running counts used to locate zone boundaries; Remove does not decrement them, so they can
-    /// drift above the real zone sizes.
+    /// Running counts used to locate zone boundaries; Remove decrements the count of the zone the
+    /// removed item was in.
     /// </summary>
     protected int HeaderFooterBorderCount;
     protected int StandardBorderCount;
@@ -140,14 +140,22 @@ namespace Xceed.Reporting.Paper
     }
 
     /// <summary>
-    /// Removal leaves both counters unchanged, so later insert indices keep counting the removed
-    /// item.
+    /// Removal decrements the counter of the zone the item was in, so later insert indices no
+    /// longer count the removed item.
     /// </summary>
     public void Remove(Border item)
     {
       if( item != null )
       {
-        this.List.Remove( item );
+        int index = this.List.IndexOf( item );
+        if( index >= 0 )
+        {
+          if( index < this.StandardBorderCount )
+            this.StandardBorderCount--;
+          else if( index >= this.List.Count - this.HeaderFooterBorderCount )
+            this.HeaderFooterBorderCount--;
+          this.List.RemoveAt( index );
+        }
       }
     }
 
