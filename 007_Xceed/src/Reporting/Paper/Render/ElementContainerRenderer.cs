@@ -69,10 +69,9 @@ namespace Xceed.Reporting.Paper.Render
         // cut off is allowed only if it does not resolve in adding new rows/columns - otherwise new cells will have to be added to this layout
         // and new row/column detection must not be cut off. This prevents eg infinite loops in Many-To-Many reports
         Axis expandAxis = this.LayoutableInternal.Area.Layouter.ToAxis();
-        // This stays false on every path, so the base cut-off handling never runs for an
-        // intermediate group. The branches below only clear the space needed along the expand
-        // axis.
-        bool allowCutoff = false;
+        // Cleared by the branches below when the request would add a new row or column. Those
+        // branches also clear the space needed along the expand axis.
+        bool allowCutoff = true;
 
         if( expandAxis == Axis.Horizontal )
         {
@@ -558,6 +557,8 @@ namespace Xceed.Reporting.Paper.Render
         this.IntermediateSetOfRenderers.CleanupRender( environment );
         this.IntermediateSetOfRenderers = null;
       }
+
+      m_effectiveSetOfRenderers = this.MainSetOfRenderers;
 
       base.CleanupRender( environment );
     }
