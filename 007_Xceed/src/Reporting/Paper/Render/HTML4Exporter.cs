@@ -233,7 +233,7 @@ namespace Xceed.Reporting.Paper.Render {
 			if ( wrapMode != System.Drawing.Drawing2D.WrapMode.Clamp )
 				this.BodyWriter.WriteLine( string.Format( System.Globalization.CultureInfo.InvariantCulture, "<div style=\"{0}\" class=\"imgbox\"><div style=\"{1}\" class=\"img i{2:x}\"></div></div>", this.MakeAbsolutePositionStyleString( this.Bounds ), this.MakeAbsolutePositionStyleString( targetBounds ), key ) );
 			else
-				this.BodyWriter.WriteLine( string.Format( System.Globalization.CultureInfo.InvariantCulture, "<div style=\"{0}\" class=\"imgbox\"><img src=\"{1}\" alt=\"{2}\" {4} style=\"{3}\" class=\"img\"></div>", this.MakeAbsolutePositionStyleString( this.Bounds ), filenameOnly, this.Text, this.MakeAbsolutePositionStyleString( targetBounds.Location ), this.MakeSizeHtmlString( targetBounds.Size ) ) );
+				this.BodyWriter.WriteLine( string.Format( System.Globalization.CultureInfo.InvariantCulture, "<div style=\"{0}\" class=\"imgbox\"><img src=\"{1}\" alt=\"{2}\" {4} style=\"{3}\" class=\"img\"></div>", this.MakeAbsolutePositionStyleString( this.Bounds ), filenameOnly, System.Net.WebUtility.HtmlEncode( this.Text ), this.MakeAbsolutePositionStyleString( targetBounds.Location ), this.MakeSizeHtmlString( targetBounds.Size ) ) );
 		}
 
 		public override void ExportFill() {
