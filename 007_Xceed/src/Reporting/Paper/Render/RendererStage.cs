@@ -10,8 +10,8 @@ namespace Xceed.Reporting.Paper.Render
     Cleanup = 16,
     None = 0,
     /// <summary>
-    /// All leaves out the Render bit, so a check against All does not match Render.
+    /// All combines every stage bit, so a check against All matches each stage.
     /// </summary>
-    All = Setup | Prepare | End | Cleanup
+    All = Setup | Prepare | Render | End | Cleanup
   }
 }
