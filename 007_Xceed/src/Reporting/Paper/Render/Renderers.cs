@@ -1130,9 +1130,10 @@ namespace Xceed.Reporting.Paper.Render
 
 			if( item != null )
 			{
-				// The scan runs backwards while the item compares lower, then clamps at 0. An
-				// empty list inserts at 0.
+				// The scan runs backwards while the item compares lower, then inserts after the
+				// element it stopped on. An empty list inserts at 0.
 				for( ; ( i >= 0 ) && ( comparer.Compare( item, this.List[i] ) < 0 ); i-- );
+				i++;
 				if( i < 0 )
 					i = 0;
 
