@@ -34,9 +34,9 @@ namespace Xceed.Reporting.Paper
 				{
 					this.Sequences = sequences;
 					this.SequenceIndex = sequenceIndex;
-					// The inner position is captured now; a null enumerator here throws, so a
-					// snapshot must be taken after MoveNext has created one.
-					this.PositionedSequenceEnumerator = enumerator.GetCurrentPosition();
+					// The inner position is captured now; a null enumerator gives a null inner
+					// position, meaning no sequence was entered yet.
+					this.PositionedSequenceEnumerator = ( enumerator != null ) ? enumerator.GetCurrentPosition() : null;
 				}
 			}
 
@@ -218,12 +218,13 @@ namespace Xceed.Reporting.Paper
 
 
 		/// <summary>
-		/// CurrentSequenceInternal is left as it was, so later adds still go to the removed
-		/// sequence and not to Sequences; IList.Clear instead starts a fresh default sequence.
+		/// CurrentSequenceInternal is cleared too, so no later add goes to a removed sequence;
+		/// IList.Clear instead starts a fresh default sequence.
 		/// </summary>
 		public void ClearAll()
 		{
 			this.Sequences.Clear();
+			this.CurrentSequenceInternal = null;
 		}
 		#endregion Constructors
 
