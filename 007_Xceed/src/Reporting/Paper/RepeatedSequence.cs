@@ -66,9 +66,9 @@ namespace Xceed.Reporting.Paper
 				PositionedEnumerator.Position positionData = position as PositionedEnumerator.Position;
 				if( positionData == null )
 					throw new InvalidCastException();
-				// The given position is used as is, not copied, so advancing this enumerator also
-				// changes that position.
-				this.m_data = positionData;
+				// The given position is copied, so advancing this enumerator does not change
+				// that position.
+				this.m_data = new PositionedEnumerator.Position( positionData );
 			}
 			#endregion Constructors
 
