@@ -35,6 +35,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		private LoadingPanel loadingPanel = new LoadingPanel();
 		
 		private bool running = false ;
+		private volatile int generation = 0 ;
 		private ProXiConnector _pc = null ;
 		private string robotId = null ;
 		public string RobotId
@@ -217,8 +218,9 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		//================================================================
 		public void CollectData()
 		{
+			int myGeneration = this.generation ;
 			this.running = true ;
-			while (this.running)
+			while (this.running && myGeneration == this.generation)
 			{
 				try
 				{
@@ -244,6 +246,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		public void StopCollecting()
 		{	
 			this.running = false ;
+			this.generation++ ;
 			this.initialized = false ;
 			
 			return ;
