@@ -670,24 +670,24 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 				ArrayList cpu = (ArrayList)perfHash["PVC"];
 				ArrayList mem = (ArrayList)perfHash["PVM"];
 				// Draw the boxes
-				double maxCPU = Convert.ToDouble((string)perfHash["CPU"]);
+				double maxCPU = Convert.ToDouble((string)perfHash["CPU"], System.Globalization.NumberFormatInfo.InvariantInfo);
 				foreach(object o in cpu) {
 					string s = (string)o;
-					double d = Convert.ToDouble(s);
+					double d = Convert.ToDouble(s, System.Globalization.NumberFormatInfo.InvariantInfo);
 					if(d > maxCPU)
 						maxCPU = d;
 				}
 				// The bound is rounded to two decimals before it is passed as text. For example,
 				// 72.456 becomes "72.46".
-				string maxVal = "" + Math.Round(maxCPU, 2);
-				double maxMem = Convert.ToDouble((string)perfHash["MEM"]);
+				string maxVal = Math.Round(maxCPU, 2).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
+				double maxMem = Convert.ToDouble((string)perfHash["MEM"], System.Globalization.NumberFormatInfo.InvariantInfo);
 				foreach(object o in mem) {
 					string s = (string)o;
-					double d = Convert.ToDouble(s);
+					double d = Convert.ToDouble(s, System.Globalization.NumberFormatInfo.InvariantInfo);
 					if(d > maxMem)
 						maxMem = d;
 				}
-				string maxVal2 = "" + Math.Round(maxMem, 2);
+				string maxVal2 = Math.Round(maxMem, 2).ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
 				GraphicsUtil.DrawMultiGauge( cpuPanel, (string)perfHash["CPU"], "0", "0", maxVal, "0", true);
 				GraphicsUtil.DrawMultiGauge( memPanel, (string)perfHash["MEM"], "0", "0", maxVal2, "0", true);
 				// Draw the Graphs
