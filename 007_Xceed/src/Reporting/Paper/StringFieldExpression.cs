@@ -44,7 +44,7 @@ namespace Xceed.Reporting.Paper {
 			// The resolved index is stored back so later errors and reads report the index
 			// actually used.
 			int fieldIndex = this.GetFieldIndex(this.FieldName, this.FieldIndex, this.DataSource);
-			if (fieldIndex >= 0) {
+			if ((fieldIndex >= 0) && (this.DataSource != null) && (this.DataSource.IsReaderReady())) {
 				this.FieldIndex = fieldIndex;
 				var reader = this.DataSource.Reader;
 
