@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Globalization;
 using System.IO;
+using System.Net;
 using System.Text;
 using System.ComponentModel;
 
@@ -82,19 +83,19 @@ namespace Xceed.Reporting.Paper.Print
         HTMLWriter.WriteLine( "<meta name=\"Generator\" content=\"{0}\">", this.Generator );
 
       if( this.IsAuthorDefined == true )
-        HTMLWriter.WriteLine( "<meta name=\"Author\" content=\"{0}\">", this.Author );
+        HTMLWriter.WriteLine( "<meta name=\"Author\" content=\"{0}\">", WebUtility.HtmlEncode( this.Author ) );
 
       if( this.IsDescriptionDefined == true )
-        HTMLWriter.WriteLine( "<meta name=\"Description\" content=\"{0}\">", this.Description );
+        HTMLWriter.WriteLine( "<meta name=\"Description\" content=\"{0}\">", WebUtility.HtmlEncode( this.Description ) );
 
       if( this.IsKeywordsDefined == true )
-        HTMLWriter.WriteLine( "<meta name=\"Keywords\" content=\"{0}\">", this.Keywords );
+        HTMLWriter.WriteLine( "<meta name=\"Keywords\" content=\"{0}\">", WebUtility.HtmlEncode( this.Keywords ) );
 
       // The creation stamp is UTC in the sortable "u" pattern (yyyy-MM-dd HH:mm:ssZ) with
       // invariant culture, so it does not vary with the machine's locale.
       HTMLWriter.WriteLine( "<meta name=\"Created\" content=\"{0}\">", DateTime.Now.ToUniversalTime().ToString( "u", CultureInfo.InvariantCulture ) );
 
-      HTMLWriter.WriteLine( "<title>{0}</title>", DocumentName );
+      HTMLWriter.WriteLine( "<title>{0}</title>", WebUtility.HtmlEncode( DocumentName ) );
       HTMLWriter.WriteLine( "<style type=\"text/css\">" );
 
       // The style rules sit inside an HTML comment so browsers that do not know the style element
