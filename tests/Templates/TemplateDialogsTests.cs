@@ -108,5 +108,27 @@ namespace Tests.Templates
 			Assert.StartsWith("Invalid Format: The entry must be given as Host, port", (string)dialogs[1]);
 			Assert.Equal("citrix1", ((IcaPortEntry)Assert.Single(cfg.IcaPorts)).Host);
 		}
+
+		[Fact]
+		public void RemovingSeveralUrlsRemovesTheSelectedOnes()
+		{
+			ClientConfiguration cfg = ClientConfiguration.GetEmptyConfiguration();
+			foreach (string name in new string[] { "T6-A", "T6-B", "T6-C" })
+				cfg.Urls.Add(new UrlEntry(name, "http://" + name + ".example/", 60, 300, 2000, "", false, "", false));
+			_f.Ui(delegate
+			{
+				ConfigureURLForm form = new ConfigureURLForm(cfg);
+				form.Show();
+				ListBox list = ViewerFixture.Get<ListBox>(form, "urlListBox");
+				list.SelectedIndices.Add(0);
+				list.SelectedIndices.Add(1);
+				ViewerFixture.Click(form, "removeURLButton");
+				ViewerFixture.Click(form, "okButton");
+			}, delegate(Form dialog)
+			{
+				dialog.DialogResult = DialogResult.OK;
+			});
+			Assert.Equal("T6-C", ((UrlEntry)Assert.Single(cfg.Urls)).Name);
+		}
 	}
 }

@@ -488,6 +488,25 @@ namespace Tests.Viewer
 				if (b.ClientId == "j7a")
 					marked = b;
 			Assert.Equal("j7disk", marked.Name);
+
+			// A second pattern that differs only in its instance stays a pattern of its own when
+			// Manage Alarms is saved.
+			Assert.True(_f.Pc.SaveBlackout(new BlackoutData(marked.ClientId, marked.DepartmentId, marked.Type, marked.Object, "j7second",
+				marked.Detail, marked.NewValue, marked.OldValue, false, marked.ReferenceTime, marked.DayOfWeek, marked.Before, marked.After, marked.Period)));
+			_f.Ui(delegate
+			{
+				ViewerFixture.Call(_f.Main, "manageAlarmsMenuItem_Click");
+				ViewerFixture.Click(Opened<ManageAlarmsForm>(), "okButton");
+			}, delegate(Form dialog)
+			{
+				dialog.DialogResult = DialogResult.OK;
+			});
+			ArrayList instances = new ArrayList();
+			foreach (BlackoutData b in _f.Pc.GetBlackouts())
+				if (b.ClientId == "j7a")
+					instances.Add(b.Instance);
+			Assert.Equal(2, instances.Count);
+			Assert.Contains("j7second", (string[])instances.ToArray(typeof(string)));
 		}
 
 		private AlarmData ActiveAlarm(string clientId)

@@ -218,8 +218,11 @@ namespace Tests.Viewer
 		public void J12_ProfileSnapshotIsCreatedMadeDefaultAndCompared()
 		{
 			_f.LoadAgents("C|j12a|D1||Customer=J12Co|Computer=J12-A", "C|j12b|D1||Customer=J12Co|Computer=J12-B",
-				"F|j12a|D1||" + Now(1) + "|A|Editor|v1.0||", "F|j12b|D1||" + Now(1) + "|A|Editor|v2.0||");
+				"F|j12a|D1||" + Now(1) + "|A|Editor|v1.0||", "F|j12b|D1||" + Now(1) + "|A|Editor|v2.0||",
+				"C|j12c|D1||Customer=J12Co|Computer=J12-C", "C|j12d|D1||Customer=J12Co|Computer=J12-D",
+				"F|j12c|D1||" + Now(1) + "|A|Viewer|v3.0||", "F|j12d|D1||" + Now(1) + "|A|Viewer|v3.0||");
 			string name = null;
+			bool viewerListed = false;
 			ArrayList dialogs = _f.Ui(delegate
 			{
 				Select("j12a", "j12b");
@@ -233,8 +236,16 @@ namespace Tests.Viewer
 				Assert.Equal(3, grid.Columns.Count);
 				Assert.Equal(System.Drawing.Color.Gold, grid.Columns["J12 Gold"].BackColor);
 				compare.Close();
+				// An application that the first computer lacks is a difference, even where all the
+				// later ones agree on its version.
+				Select("j12a", "j12c", "j12d");
 				Menu("appCompareMenuItem_Click");
-				Open<AppCompareForm>().Close();
+				AppCompareForm apps = Open<AppCompareForm>();
+				Get<CheckBox>(apps, "diffOnlyCheckBox").Checked = true;
+				foreach (GridRow row in Get<GridControl>(apps, "gridControl1").DataRows)
+					viewerListed |= "Viewer".Equals(row.Cells["attrib"].Value);
+				apps.Close();
+				Select("j12a");
 				Menu("manageGoldenServerMenuItem_Click");
 				Menu("pubAppCompareMenuItem_Click");
 				Open<PubAppCompareForm>().Close();
@@ -266,6 +277,7 @@ namespace Tests.Viewer
 			Assert.True(dialogs.Count == 7 && Has(dialogs, ": 2 of 2 Profile Snapshots created successfully.")
 				&& Has(dialogs, "Profile Snapshot named 'J12 Gold' created successfully."), Text(dialogs));
 			Assert.Equal("J12-A", name);
+			Assert.True(viewerListed);
 			Assert.Equal("J12 Gold", _f.Pc.GetGoldenServer("j12a"));
 			Assert.DoesNotContain("J12 Gold", _f.Pc.GetGoldenServerIds(null));
 		}
@@ -316,8 +328,10 @@ namespace Tests.Viewer
 		public void J14_AgentUpdatesAreScheduledAndLegacyUpdatesRequested()
 		{
 			_f.LoadAgents("C|j14a|D1||Customer=J14Co|Computer=J14-A", "C|j14gw|D1||Customer=J14Co|Computer=J14-GW",
-				"C|j14b|D1||Customer=J14Co|Computer=J14-B|Gateway ID=j14gw", "V|j14a|D1|J14Co|agent|win|std|1.6|5|1", "K|agent|win|std|4|J14 old", "K|agent|win|std|6|J14 fix");
-			string legacy = null, scheduled = null, available = null;
+				"C|j14b|D1||Customer=J14Co|Computer=J14-B|Gateway ID=j14gw", "V|j14a|D1|J14Co|agent|win|std|1.6|5|1", "K|agent|win|std|4|J14 old", "K|agent|win|std|6|J14 fix",
+				// File ids are numbers: package 10 is newer than the computer's file 9.
+				"C|j14c|D1||Customer=J14Co|Computer=J14-C", "V|j14c|D1|J14Co|agent|win|srv|1.6|9|1", "K|agent|win|srv|10|J14 server fix");
+			string legacy = null, scheduled = null, available = null, availableToServer = null;
 			ArrayList dialogs = _f.Ui(delegate
 			{
 				Menu("manageUpdatesMenuItem_Click");
@@ -335,6 +349,8 @@ namespace Tests.Viewer
 							available = (string)row.Cells[5].Value;
 							scheduled = (string)row.Cells[6].Value;
 						}
+						else if ("J14-C".Equals(row.Cells[0].Value))
+							availableToServer = (string)row.Cells[5].Value;
 					Click(d, "closeButton");
 				}
 				else if (d is UpdateForm2)
@@ -352,6 +368,7 @@ namespace Tests.Viewer
 			Assert.Equal(2, dialogs.Count);
 			Assert.Equal("Update Pending", legacy);
 			Assert.Equal("Yes", available);
+			Assert.Equal("Yes", availableToServer);
 			Assert.NotEqual("", scheduled);
 			foreach (UpdateData u in _f.Pc.GetComponentUpdates("agent"))
 				if (u.ClientId == "j14a") Assert.True(u.UpdateScheduled);

@@ -320,6 +320,11 @@ namespace Tests.Viewer
 			Assert.Contains("Approved/P8C-P1/P8CP/(1) Critical/Security/Yes/Always/0", (string[])rows.ToArray(typeof(string)));
 			Assert.Contains("Approved/P8C-P2/P8CP/(1) Critical/Security/Yes/Always/1", (string[])rows.ToArray(typeof(string)));
 			Assert.StartsWith("Approve Patches:", (string)Assert.Single(dialogs));
+
+			// A computer that reports no updates any more (all installed) drops its patch rows.
+			_f.LoadAgents("U|p8c-p2|D1|P8CP|x|x");
+			Assert.Empty(_f.Pc.GetWindowsUpdatePatches("D1", null, "p8c-p2", StatusType.All, false));
+			Assert.Single(_f.Pc.GetWindowsUpdatePatches("D1", null, "p8c-p1", StatusType.All, false));
 		}
 
 		[Fact]
