@@ -22,7 +22,7 @@ namespace MeldeTo.ProX.Common.Communication
 		internal static readonly byte[] _cypher = Encoding.UTF8.GetBytes("CYPHER_KEY_PLACEHOLDER");
 
 		private object _semaphore = new object();
-		protected NetworkStream ae = null;
+		protected NetworkStream _networkStream = null;
 
 		private Socket _skt = null;
 		private bool _closed = true;
@@ -48,11 +48,11 @@ namespace MeldeTo.ProX.Common.Communication
 		{
 			get
 			{
-				return ae.ReadTimeout;
+				return _networkStream.ReadTimeout;
 			}
 			set
 			{
-				ae.ReadTimeout = value;
+				_networkStream.ReadTimeout = value;
 			}
 		}
 
@@ -60,11 +60,11 @@ namespace MeldeTo.ProX.Common.Communication
 		{
 			get
 			{
-				return ae.WriteTimeout;
+				return _networkStream.WriteTimeout;
 			}
 			set
 			{
-				ae.WriteTimeout = value;
+				_networkStream.WriteTimeout = value;
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace MeldeTo.ProX.Common.Communication
 			}
 		}
 
-		public IPAddress LocaEndlPoint
+		public IPAddress LocalEndPoint
 		{
 			get
 			{
@@ -120,7 +120,7 @@ namespace MeldeTo.ProX.Common.Communication
 
 		public ProXNetworkStream()
 		{
-			DateTime now = _lastWriteTime = _lastReadTime = _lastActivityTime = DateTime.Now;
+			_lastWriteTime = _lastReadTime = _lastActivityTime = DateTime.Now;
 		}
 
 		public ProXNetworkStream(Socket socket) : this()
@@ -145,9 +145,9 @@ namespace MeldeTo.ProX.Common.Communication
 			socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.Debug, 1);
 			socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Linger, new LingerOption(false, 0));
 			socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 1);
-			ae = new NetworkStream(socket, FileAccess.ReadWrite, true);
-			ae.ReadTimeout = 1000;
-			ae.WriteTimeout = 30000;
+			_networkStream = new NetworkStream(socket, FileAccess.ReadWrite, true);
+			_networkStream.ReadTimeout = 1000;
+			_networkStream.WriteTimeout = 30000;
 
 			IPEndPoint remote = (IPEndPoint)socket.RemoteEndPoint;
 			_remoteEndPoint = remote.Address;
@@ -200,8 +200,8 @@ namespace MeldeTo.ProX.Common.Communication
 				if (! _closed) {
 					try
 					{
-						if (ae != null)
-							ae.Close();
+						if (_networkStream != null)
+							_networkStream.Close();
 					}catch{}
 					try
 					{
@@ -213,7 +213,7 @@ namespace MeldeTo.ProX.Common.Communication
 			}
 			finally
 			{
-				ae = null;
+				_networkStream = null;
 				_skt = null;
 				_closed = true;
 				if (! force) Monitor.Exit(_semaphore);
@@ -232,7 +232,7 @@ namespace MeldeTo.ProX.Common.Communication
 						throw new ProXProtocolException("I/O error reading data, maybe socket closed.");
 					case 0:
 						_pollPending = true;
-						ae.BeginRead(_header, 0, _header.Length, new AsyncCallback(OnReceived), null);
+						_networkStream.BeginRead(_header, 0, _header.Length, new AsyncCallback(OnReceived), null);
 						break;
 					default:
 						return true;
@@ -246,7 +246,7 @@ namespace MeldeTo.ProX.Common.Communication
 			{
 				try
 				{
-					_headerLength = ae.EndRead(ar);
+					_headerLength = _networkStream.EndRead(ar);
 				} catch(Exception)
 				{
 					_headerLength = -1;
@@ -266,10 +266,10 @@ namespace MeldeTo.ProX.Common.Communication
 		{
 			lock(_semaphore)
 			{
-				int first_prep = 0;
+				int waitCount = 0;
 				while (! Poll())
 				{
-					if (first_prep++ > 1)
+					if (waitCount++ > 1)
 						throw new Exception("Tight loop in reading");
 					Monitor.Wait(_semaphore);
 				}
@@ -278,7 +278,6 @@ namespace MeldeTo.ProX.Common.Communication
 				bool last = false;
 				byte command = (byte)'E';
 
-				DateTime startTime = DateTime.Now;
 		
 				while (! last)
 				{
@@ -344,7 +343,7 @@ namespace MeldeTo.ProX.Common.Communication
 		{
 			while(length > 0)
 			{
-				int nRead = ae.Read(buffer, offset, length);
+				int nRead = _networkStream.Read(buffer, offset, length);
 				if (nRead == 0)
 				{
 					throw new ProXProtocolException("Socket closed");
@@ -356,7 +355,6 @@ namespace MeldeTo.ProX.Common.Communication
 
 		public void Write(Packet pkt)
 		{
-			DateTime startTime = DateTime.Now;
 
 			if (LogTraffic && pkt.Command != (byte)'.')
 			{
@@ -380,16 +378,16 @@ namespace MeldeTo.ProX.Common.Communication
 					buffer[1] = (byte)(length >> 8);
 					buffer[2] = (byte)(length % 256);
 
-					ae.Write(buffer, 0, buffer.Length);
+					_networkStream.Write(buffer, 0, buffer.Length);
 
 					Authenticator.EncodePacket(data, offset, length);
 					
-					ae.Write(data, offset, length);
+					_networkStream.Write(data, offset, length);
 
 					offset += length;
 				} while (offset < pkt.Length || length == 4095);
 
-				ae.Flush();
+				_networkStream.Flush();
 
 				_lastActivityTime = _lastWriteTime = DateTime.Now;
 				_lastWrittenPacket = pkt;
