@@ -115,15 +115,15 @@ namespace MeldeTo.ProX.ProXiViewer {
                     // The selection is captured before the refresh because RefreshGrid rebuilds
                     // the rows and loses it.
                     ArrayList selectedDevices = GetSelectedDevices();
-                    bool what;
+                    bool rebuilt;
                     // With the top option checked the grid is scrolled back to the top and the
                     // earlier selection is not restored.
                     if (topCheckTool.Checked) {
-                        what = RefreshGrid(false, true);
+                        rebuilt = RefreshGrid(false, true);
                         gridControl1.FirstVisibleRow = null;
                     } else {
-                        what = RefreshGrid(false);
-                        if (what) {
+                        rebuilt = RefreshGrid(false);
+                        if (rebuilt) {
                             if (!topCheckTool.Checked) {
                                 // Restores focus to the first previously selected client still
                                 // found in the grid; later ones are skipped.
@@ -170,8 +170,8 @@ namespace MeldeTo.ProX.ProXiViewer {
                 if (connected && refreshGridNow) {
                     refreshGridNow = false;
                     ArrayList selectedDevices = GetSelectedDevices();
-                    bool what = RefreshGrid(false, false);
-                    if (what) {
+                    bool rebuilt = RefreshGrid(false, false);
+                    if (rebuilt) {
                         if (!topCheckTool.Checked) {
                             foreach (Object o in selectedDevices) {
                                 string name = (string)o;
@@ -362,8 +362,8 @@ namespace MeldeTo.ProX.ProXiViewer {
             MeldeTo.Util.SyslogClient.LocalSyslog.Log("RESETTING STATE!!!!! - Reset Button Pressed");
             _prevState.Clear();
             ArrayList selectedDevices = GetSelectedDevices();
-            bool frc = RefreshGrid(false);
-            if (frc) {
+            bool rebuilt = RefreshGrid(false);
+            if (rebuilt) {
                 foreach (string device in selectedDevices) {
                     if (FindInGrid(device)) {
                         break;
@@ -427,9 +427,9 @@ namespace MeldeTo.ProX.ProXiViewer {
         /// Returns the client ids of all data rows in the grid, not just the selected ones.
         /// </summary>
         public ArrayList GetCurrentClientsList() {
-            Xceed.Grid.Collections.DataRowList srs = gridControl1.DataRows;
+            Xceed.Grid.Collections.DataRowList dataRows = gridControl1.DataRows;
             ArrayList al = new ArrayList();
-            foreach (Xceed.Grid.Row row in srs) {
+            foreach (Xceed.Grid.Row row in dataRows) {
                 if (row is Xceed.Grid.CellRow) {
                     Xceed.Grid.CellRow cellRow = (Xceed.Grid.CellRow)row;
                     Xceed.Grid.Cell cell = cellRow.Cells[GetClientIDColumnIndex(gridControl1)];
@@ -577,12 +577,12 @@ namespace MeldeTo.ProX.ProXiViewer {
             ArrayList al = GetSelectedDevices();
             if (al.Count == 1) {
                 try {
-                    UserImpactAnalysisForm btgf = new UserImpactAnalysisForm(_pc, (string)al[0], 
+                    UserImpactAnalysisForm impactForm = new UserImpactAnalysisForm(_pc, (string)al[0], 
                         "User Impact Analysis: ", 
                         Common.Data.SubsystemType.ST_BAR4IMPACTUSER,
                         "# Users (Active Sessions)", "ACT",
                         @"http://www.vendor.example/olhelp/Analysis%20Tools/multiuserimpact.html");
-                    btgf.Show();
+                    impactForm.Show();
                 } catch (Exception ex) {
                     ProXiUtil.ErrorDialog(this, "Error in User Impact Analysis Form", ex);
                 }
@@ -594,12 +594,12 @@ namespace MeldeTo.ProX.ProXiViewer {
             ArrayList al = GetSelectedDevices();
             if (al.Count == 1) {
                 try {
-                    UserImpactAnalysisForm btgf = new UserImpactAnalysisForm(_pc, (string)al[0], 
+                    UserImpactAnalysisForm impactForm = new UserImpactAnalysisForm(_pc, (string)al[0], 
                         "Process Impact Analysis: ", 
                         Common.Data.SubsystemType.ST_BAR3IMPACTPROC,
                         "# Processes", string.Empty, 
                         @"http://www.vendor.example/olhelp/Analysis%20Tools/processimpact.html");
-                    btgf.Show();
+                    impactForm.Show();
                 } catch (Exception ex) {
                     ProXiUtil.ErrorDialog(this, "Error in Process Impact Analysis Form", ex);
                 }
@@ -612,8 +612,8 @@ namespace MeldeTo.ProX.ProXiViewer {
             ArrayList al = GetSelectedDevices();
             if (al.Count == 1) {
                 try {
-                    ImpactAnalysisGraphForm btgf = new ImpactAnalysisGraphForm(_pc, (string) al[0]);
-                    btgf.Show();
+                    ImpactAnalysisGraphForm impactForm = new ImpactAnalysisGraphForm(_pc, (string) al[0]);
+                    impactForm.Show();
                 } catch (Exception ex) {
                     ProXiUtil.ErrorDialog(this, "Error in Multi-Metric Analysis Form", ex);
                 }

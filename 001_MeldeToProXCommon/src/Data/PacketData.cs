@@ -2094,15 +2094,15 @@ namespace MeldeTo.ProX.Common.Data
 		public string[] GetCustomSnmpDevices ()
 		{
 			Hashtable allDevices = GetData(SubsystemType.SnmpDevices);
-			ArrayList peldaVoices = new ArrayList(allDevices.Count);
+			ArrayList customDevices = new ArrayList(allDevices.Count);
 			Hashtable devices;
 			foreach (string deviceIp in allDevices.Keys)
 			{
 				devices = (Hashtable)allDevices[deviceIp];
 				if (devices.ContainsKey(SubsystemField.CustomAlarmMessage))
-					peldaVoices.Add(deviceIp);
+					customDevices.Add(deviceIp);
 			}
-			return (string[])peldaVoices.ToArray(typeof(string));
+			return (string[])customDevices.ToArray(typeof(string));
 		}
 		#endregion
 		
