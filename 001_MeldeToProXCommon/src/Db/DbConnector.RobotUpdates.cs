@@ -971,11 +971,11 @@ namespace MeldeTo.ProX.Common.Db
                 {
                     BeginDataTransfer();
 
-                    GetPatch gau = new GetPatch();
+                    GetPatch getPatch = new GetPatch();
                     // A null componentId leaves the query's own ComponentId untouched.
-                    if (componentId != null) gau.ComponentId = componentId;
+                    if (componentId != null) getPatch.ComponentId = componentId;
 
-                    return PatchData.GetPatchData(Repository.ExecuteQuery(gau));
+                    return PatchData.GetPatchData(Repository.ExecuteQuery(getPatch));
                 }
                 catch (Exception e)
                 {

@@ -552,8 +552,8 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
                         if (compare.Equals("=") || compare.Equals(">=") || compare.Equals("<=") ||
                             compare.Equals(">") || compare.Equals("<") || compare.Equals("!="))
                         {
-                            double foo;
-                            if (!double.TryParse(thresh, out foo))
+                            double thresholdValue;
+                            if (!double.TryParse(thresh, out thresholdValue))
                             {
                                 MessageBox.Show(this, "Threshold must be a number when using " + compare + ".", "Invalid Entry");
                                 r.Cells[3].ErrorText = "Threshold must be a number when using " + compare + ".";
@@ -574,21 +574,21 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
                                 return false;
                             }
 
-                            string[] foo = thresh.Split(',');
-                            if (foo.Length != 2)
+                            string[] range = thresh.Split(',');
+                            if (range.Length != 2)
                             {
                                 MessageBox.Show(this, "Threshold must be specified in #,# (i.e., \"1,5\") when using " + compare + ".", "Invalid Entry");
                                 r.Cells[3].ErrorText = "Threshold must be specified in #,# (i.e., \"1,5\") when using " + compare + ".";
                                 return false;
                             }
                             double temp;
-                            if (!double.TryParse(foo[0], out temp))
+                            if (!double.TryParse(range[0], out temp))
                             {
                                 MessageBox.Show(this, "Threshold must be specified in #,# (i.e., \"1,5\") when using " + compare + ".", "Invalid Entry");
                                 r.Cells[3].ErrorText = "Threshold must be specified in #,# (i.e., \"1,5\") when using " + compare + ".";
                                 return false;
                             }
-                            if (!double.TryParse(foo[1], out temp))
+                            if (!double.TryParse(range[1], out temp))
                             {
                                 MessageBox.Show(this, "Threshold must be specified in #,# (i.e., \"1,5\") when using " + compare + ".", "Invalid Entry");
                                 r.Cells[3].ErrorText = "Threshold must be specified in #,# (i.e., \"1,5\") when using " + compare + ".";

@@ -101,16 +101,16 @@ namespace MeldeTo.ProX.Common.Data
             _customerId = DbUtil.Parse(flow["customerid"]);
 
             _params = new Hashtable();
-            DataRow the;
+            DataRow paramRow;
             String k, v;
             // Parameters come from child rows through the relation named "ApplicationFlowParam",
             // which must exist in the row's DataSet or GetChildRows throws.
-            DataRow[] rr = flow.GetChildRows("ApplicationFlowParam");
-            for (int i = 0; i < rr.Length; i++)
+            DataRow[] paramRows = flow.GetChildRows("ApplicationFlowParam");
+            for (int i = 0; i < paramRows.Length; i++)
             {
-                the = rr[i];
-                k = DbUtil.Parse(the["pname"]);
-                v = DbUtil.Parse(the["pvalue"]);
+                paramRow = paramRows[i];
+                k = DbUtil.Parse(paramRow["pname"]);
+                v = DbUtil.Parse(paramRow["pvalue"]);
                 // Hashtable.Add throws ArgumentException when two parameter rows share the same
                 // pname.
                 _params.Add(k, v);
