@@ -291,13 +291,13 @@ namespace MeldeTo.ProX.ProXiViewer
 
 				gridControl2.FixedHeaderRows.Clear();
 				gridControl2.FixedHeaderRows.Add(new GroupByRow());
-				SlantLabelRow hader1Row = new SlantLabelRow();
-				hader1Row.Angle = 46;
-				hader1Row.Height = 160;
-				hader1Row.Font = FONT_SLANTROW;
-				_slantRow = hader1Row;
+				SlantLabelRow header1Row = new SlantLabelRow();
+				header1Row.Angle = 46;
+				header1Row.Height = 160;
+				header1Row.Font = FONT_SLANTROW;
+				_slantRow = header1Row;
 
-				gridControl2.FixedHeaderRows.Add(hader1Row);
+				gridControl2.FixedHeaderRows.Add(header1Row);
 
 				ColumnManagerRow columnManagerRow = new ColumnManagerRow();
 				columnManagerRow.Height = 15;

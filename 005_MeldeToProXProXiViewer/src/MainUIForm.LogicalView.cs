@@ -491,7 +491,7 @@ namespace MeldeTo.ProX.ProXiViewer
             _treeHierarchy.Clear();
         }
         
-        private ArrayList GetLogicalCateogries()
+        private ArrayList GetLogicalCategories()
         {
             ArrayList groupTypes = new ArrayList();
 
@@ -522,7 +522,7 @@ namespace MeldeTo.ProX.ProXiViewer
         {
             if (!_pc.Connected) return;
 
-            ArrayList groupingTypes = GetLogicalCateogries();
+            ArrayList groupingTypes = GetLogicalCategories();
 
             // Row layout sent to GetGridData: 0 client id, 1-2 network and WAN alarm, 3 LAN ping
             // alarm, 4-14 system alarm indicators, 15 client name, 16 connectivity, 17 onward

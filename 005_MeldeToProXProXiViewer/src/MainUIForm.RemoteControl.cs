@@ -746,7 +746,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
 				Hashtable limiters = new Hashtable();
                 var curItemR = (Node)curItem;
-				ArrayList colNames = GetLogicalCateogries();
+				ArrayList colNames = GetLogicalCategories();
 				// A node's depth below the root selects its category column: depth 1 maps to
 				// colNames[0], and so on. Walking up the tree gives one limiter per ancestor
 				// level.

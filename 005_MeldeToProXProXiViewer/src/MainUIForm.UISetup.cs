@@ -484,8 +484,8 @@ namespace MeldeTo.ProX.ProXiViewer
 			cm.MenuItems.Add("-");
 
             MenuItem mmm = new MenuItem("Maintenance Mode");
-            mmm.MenuItems.Add("Manually Enable", new EventHandler(popupSystemGrid_MaintenaceMode));
-            mmm.MenuItems.Add("Manually Disable", new EventHandler(popupSystemGrid_MaintenaceMode));
+            mmm.MenuItems.Add("Manually Enable", new EventHandler(popupSystemGrid_MaintenanceMode));
+            mmm.MenuItems.Add("Manually Disable", new EventHandler(popupSystemGrid_MaintenanceMode));
             cm.MenuItems.Add(mmm);
 
 			_fillCellsPopupMenuItem = new MenuItem("Fill Cells...", new EventHandler(popupSystemGrid));     
@@ -555,7 +555,7 @@ namespace MeldeTo.ProX.ProXiViewer
             _remoteCommandMI.Enabled = RemoteCommandEnabled();
         }
 
-        private void popupSystemGrid_MaintenaceMode(object sender, EventArgs e)
+        private void popupSystemGrid_MaintenanceMode(object sender, EventArgs e)
         {
             MenuItem item = (MenuItem)sender;
             string itemText = item.Text;

@@ -20,7 +20,7 @@ namespace MeldeTo.ProX.Common.Communication {
 		public static readonly byte ReleasedProtocolVersion;
 		public static readonly byte ProtocolVersion;
 
-		public static readonly int MaxDataSetLenght;
+		public static readonly int MaxDataSetLength;
 
 		//Singletons, used as constants
 		public static readonly Packet HB;
@@ -58,7 +58,7 @@ namespace MeldeTo.ProX.Common.Communication {
 			ReleasedProtocolVersion = 56;
 			ProtocolVersion = 57;
 
-			MaxDataSetLenght = 2048;
+			MaxDataSetLength = 2048;
 			HB =   new Packet('.');
 			ACK =  new Packet('O');
 			PING = new Packet('P');
@@ -119,7 +119,7 @@ namespace MeldeTo.ProX.Common.Communication {
 			ds.WriteXml(ms, XmlWriteMode.WriteSchema);
 
 			byte[] dsString = ms.ToArray();
-			if(dsString.Length > MaxDataSetLenght) {
+			if(dsString.Length > MaxDataSetLength) {
 				dsString = QuickCompression.Compress(dsString, CompressionMethod.Deflated, CompressionLevel.Lowest);
 				Initialize((byte)'Y', dsString);
 			} else {    // smaller than 2k, no need to compress

@@ -331,7 +331,7 @@ namespace MeldeTo.ProX.Common.Data
 		/// <summary>
 		/// Type values above 1000 count as custom. CustomSubsystems uses the same rule.
 		/// </summary>
-		public bool HasCoustomSubsystems
+		public bool HasCustomSubsystems
 		{
 			get
 			{

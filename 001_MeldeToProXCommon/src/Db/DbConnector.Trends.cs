@@ -544,7 +544,7 @@ namespace MeldeTo.ProX.Common.Db {
                Hashtable rv = new Hashtable(trendData.Length);
                for(int i = 0; i < trendData.Length; i ++ ) {
                   // With extensionOnly set, rows without custom subsystems are left out.
-                  if (extensionOnly && !trendData[i].HasCoustomSubsystems) {
+                  if (extensionOnly && !trendData[i].HasCustomSubsystems) {
                      //skip this element as we want data for custom elements only
                   } else
                      rv[trendData[i].UpdateTime] = trendData[i];
