@@ -445,7 +445,7 @@ namespace MeldeTo.ProX.ProXiViewer
 							}
 
 								
-							string[] cg = _pc.GetClientConfigurationGroups((string)clientId);
+							string[] cg = _pc.GetClientConfigurationGroups(clientId);
 							foreach(String p in cg)
 							{
 								// Every assigned group name is written into the column with that

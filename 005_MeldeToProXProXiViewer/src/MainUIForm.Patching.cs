@@ -362,15 +362,15 @@ namespace MeldeTo.ProX.ProXiViewer
                     DataRow row = patchingGridControl.DataRows.AddNew();
                     entriesLoaded++;
 
-                    ((CellRow)row).Cells["Title"].Value = patch.Title;
+                    row.Cells["Title"].Value = patch.Title;
                     if (patch.IsRequired)
                     {
-                        ((CellRow)row).Cells["Required"].Value = "YES";
-                        ((CellRow)row).Cells["Required"].ForeColor = Color.Red;
+                        row.Cells["Required"].Value = "YES";
+                        row.Cells["Required"].ForeColor = Color.Red;
                     }
                     else
                     {
-                        ((CellRow)row).Cells["Required"].Value = "no";
+                        row.Cells["Required"].Value = "no";
                     }
 
                     string Reboot = "";
@@ -381,10 +381,10 @@ namespace MeldeTo.ProX.ProXiViewer
                         case RebootType.REQUIRE: Reboot = "Requires restart"; break;
                     }
 
-                    ((CellRow)row).Cells["Reboot"].Value = Reboot;
-                    ((CellRow)row).Cells["Exclusive"].Value = patch.IsExclusive ? "YES" : "no";
-                    ((CellRow)row).Cells["Category"].Value = patch.Category;
-                    ((CellRow)row).Cells["Severity"].Value = ProXiUtil.GetPatchSeverityString(patch.Severity);
+                    row.Cells["Reboot"].Value = Reboot;
+                    row.Cells["Exclusive"].Value = patch.IsExclusive ? "YES" : "no";
+                    row.Cells["Category"].Value = patch.Category;
+                    row.Cells["Severity"].Value = ProXiUtil.GetPatchSeverityString(patch.Severity);
 
                     // Rows are display-only. Status changes go through the Approve, Decline and
                     // Ignore commands.
@@ -401,10 +401,10 @@ namespace MeldeTo.ProX.ProXiViewer
                     // and nothing else gives a total of 3, which shows plain "Declined".
                     int totalCount = notReviewedCount + declinedCount + approvedCount;
 
-                    ((CellRow)row).Cells["NumApproved"].Value = "" + approvedCount;
-                    ((CellRow)row).Cells["NumIgnored"].Value = "" + ignoredCount;
-                    ((CellRow)row).Cells["NumDeclined"].Value = "" + declinedCount;
-                    ((CellRow)row).Cells["NumFailed"].Value = "" + patch.FailedComputerCount;
+                    row.Cells["NumApproved"].Value = "" + approvedCount;
+                    row.Cells["NumIgnored"].Value = "" + ignoredCount;
+                    row.Cells["NumDeclined"].Value = "" + declinedCount;
+                    row.Cells["NumFailed"].Value = "" + patch.FailedComputerCount;
 
                     // Any failure turns the whole row red, regardless of its status.
                     if (patch.Failures > 0)
@@ -437,15 +437,15 @@ namespace MeldeTo.ProX.ProXiViewer
                     }
                     else
                     {
-                        ((CellRow)row).Cells["Status"].Font = bold;
-                        ((CellRow)row).Cells["Title"].Font = bold;
+                        row.Cells["Status"].Font = bold;
+                        row.Cells["Title"].Font = bold;
                     }
 
-                    ((CellRow)row).Cells["Status"].Value = status;
-                    ((CellRow)row).Cells["GUID"].Value = patch.Guid;
+                    row.Cells["Status"].Value = status;
+                    row.Cells["GUID"].Value = patch.Guid;
 
-                    ((DataRow)row).DoubleClick += new EventHandler(patchingTableRow_DoubleClick);
-                    ((CellRow)row).EndEdit();
+                    row.DoubleClick += new EventHandler(patchingTableRow_DoubleClick);
+                    row.EndEdit();
                 }
             }
             catch (Exception e)

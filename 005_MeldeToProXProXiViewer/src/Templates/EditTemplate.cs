@@ -522,7 +522,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
                         CellRow cellRow = (CellRow) row;
                         cellRow.Cells["Enabled"].Value = YES;
 
-                        _prevSelection.Add((String) ((CellRow) cellRow).Cells[HIDDEN_ALRTYPEID].Value);     // the alarm type id of the row is stored in HIDDEN_ALRTYPEID cell
+                        _prevSelection.Add((String) cellRow.Cells[HIDDEN_ALRTYPEID].Value);     // the alarm type id of the row is stored in HIDDEN_ALRTYPEID cell
                     }
                 }
             } finally {
@@ -547,7 +547,7 @@ namespace MeldeTo.ProX.ProXiViewer.Templates
                         CellRow cellRow = (CellRow) row;   // the selected rows contain the rows highlighted
                         cellRow.Cells["Enabled"].Value = NO;
 
-                        _prevSelection.Add((String) ((CellRow) cellRow).Cells[HIDDEN_ALRTYPEID].Value);     // the alarm type id of the row is stored in HIDDEN_ALRTYPEID cell
+                        _prevSelection.Add((String) cellRow.Cells[HIDDEN_ALRTYPEID].Value);     // the alarm type id of the row is stored in HIDDEN_ALRTYPEID cell
                     }
                 }
             } finally {

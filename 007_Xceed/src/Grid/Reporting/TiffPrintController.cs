@@ -117,12 +117,12 @@ namespace Xceed.Grid.Reporting
         {
           m_masterBitmap = TIFFImage;
           m_encoderParams.Param[ 0 ] = new EncoderParameter( m_encoder, (long)EncoderValue.MultiFrame );
-          m_masterBitmap.Save( m_fileName, TiffCodec, (EncoderParameters)m_encoderParams );
+          m_masterBitmap.Save( m_fileName, TiffCodec, m_encoderParams );
         }
         else
         {
           m_encoderParams.Param[ 0 ] = new EncoderParameter( m_encoder, (long)EncoderValue.FrameDimensionPage );
-          m_masterBitmap.SaveAdd( TIFFImage, (EncoderParameters)m_encoderParams );
+          m_masterBitmap.SaveAdd( TIFFImage, m_encoderParams );
           TIFFImage.Dispose();
         }
       }

@@ -165,7 +165,7 @@ namespace Xceed.Utils.Streams
 			if (m_innerStream != null)
 			{
 				CheckIfDisposed();
-				m_innerStream.SetLength((long)value);
+				m_innerStream.SetLength(value);
 			}
 		}
 		
@@ -185,7 +185,7 @@ namespace Xceed.Utils.Streams
 			
 			// Throws NullReferenceException if there is no inner stream, because CanRead is false
 			// only in that case and was already checked above.
-			int bytesRead = m_innerStream.Read(buffer, offset, (int)count);
+			int bytesRead = m_innerStream.Read(buffer, offset, count);
 			
 			if (bytesRead > 0)
 			{
