@@ -377,8 +377,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"GreaterThan\">" + date.ToString("MM/dd/yyyy") + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             if (response.EntityResults.Length > 0)
             {
                 foreach (Entity e in response.EntityResults)
@@ -419,8 +418,7 @@ namespace MeldeTo.ProX.ProXiViewer
             // GreaterThan 0 and exclude it.
             query = "<queryxml><entity>Role</entity>" +
                 "<query><field>id<expression op=\"GreaterThan\">-1</expression></field></query></queryxml>";
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             foreach (Entity e in response.EntityResults)
             {
                 Role role = (Role)e;
@@ -433,8 +431,7 @@ namespace MeldeTo.ProX.ProXiViewer
             String query;
             query = "<queryxml><entity>AllocationCode</entity>" +
                 "<query><field>id<expression op=\"GreaterThan\">-1</expression></field></query></queryxml>";
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             foreach (Entity e in response.EntityResults)
             {
                 AllocationCode ac = (AllocationCode)e;
@@ -447,8 +444,7 @@ namespace MeldeTo.ProX.ProXiViewer
             String query;
             query = "<queryxml><entity>Resource</entity>" +
                 "<query><field>id<expression op=\"GreaterThan\">0</expression></field></query></queryxml>";
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             foreach (Entity e in response.EntityResults)
             {
                 Resource r = (Resource)e;
@@ -467,8 +463,7 @@ namespace MeldeTo.ProX.ProXiViewer
             String query;
             query = "<queryxml><entity>Account</entity>" +
                 "<query> <condition> <field>id<expression op=\"GreaterThan\">0</expression></field> </condition></query></queryxml>";
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
 
             if (response.EntityResults.Length > 0)
             {
@@ -495,8 +490,7 @@ namespace MeldeTo.ProX.ProXiViewer
                     "<query> <condition> <field>id<expression op=\"GreaterThan\">" + lastContactID + "</expression>" +
                     "</field> </condition></query></queryxml>";
 
-                ATWSResponse response = new ATWSResponse();
-                response = myservice.query(query);
+                ATWSResponse response = myservice.query(query);
 
                 if (response.EntityResults.Length > 0)
                 {
@@ -545,8 +539,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 
                 "</query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             if (response.EntityResults.Length > 0)
             {
                 foreach (Entity e in response.EntityResults)
@@ -938,8 +931,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"Equals\">" + ticketnumber + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             if (response.EntityResults.Length == 1)
             {
                 Ticket e = (Ticket)response.EntityResults[0];
@@ -1187,8 +1179,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 
                 "</query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             if (response.EntityResults.Length > 0)
             {
                 foreach (Entity e in response.EntityResults)
@@ -1211,8 +1202,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"Equals\">" + SecurityElement.Escape(ticketid) + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             StringBuilder sb = new StringBuilder();
             if (response.EntityResults.Length > 0)
             {
@@ -1239,8 +1229,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"Equals\">" + SecurityElement.Escape(ticketid) + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             StringBuilder sb = new StringBuilder();
             if (response.EntityResults.Length > 0)
             {
@@ -1287,8 +1276,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"Equals\">" + SecurityElement.Escape(ticketid) + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             List<TicketNote> list = new List<TicketNote>();
             if (response.EntityResults.Length > 0)
             {
@@ -1311,8 +1299,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"Equals\">" + SecurityElement.Escape(ticketid) + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             List<TimeEntry> list = new List<TimeEntry>();
             if (response.EntityResults.Length > 0)
             {
@@ -1339,8 +1326,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"Contains\">" + SecurityElement.Escape(queryString) + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             if (response.EntityResults.Length > 0)
             {
                 foreach (Entity e in response.EntityResults)
@@ -1370,8 +1356,7 @@ namespace MeldeTo.ProX.ProXiViewer
                 "<expression op=\"Contains\">" + SecurityElement.Escape(queryString) + "</expression>" +
                 "</field> </condition></query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             if (response.EntityResults.Length > 0)
             {
                 foreach (Entity e in response.EntityResults)
@@ -1453,8 +1438,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
                 query +="</query></queryxml>";
 
-            ATWSResponse response = new ATWSResponse();
-            response = myservice.query(query);
+            ATWSResponse response = myservice.query(query);
             if (response.EntityResults.Length > 0)
             {
                 foreach (Entity e in response.EntityResults)

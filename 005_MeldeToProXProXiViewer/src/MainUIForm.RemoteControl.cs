@@ -168,10 +168,7 @@ namespace MeldeTo.ProX.ProXiViewer
 				Console.WriteLine("Reflector Launched on port: "+localReflectorPort);
 
 				//launch vnc viewer
-				string vncpwd="";
-
-
-				vncpwd = fmitRCPassword;
+				string vncpwd = fmitRCPassword;
 
 				// The viewer reaches the relay through localhost on the port the loop settled on.
 				// The password line is written only when a password is known.
@@ -290,8 +287,7 @@ namespace MeldeTo.ProX.ProXiViewer
 				string encryptProgramPath = "pwvncpwd.exe";
 
 				string pwordarg = QuoteArgument(clearpwd);
-				Process p = null;
-				p = new Process();
+				Process p = new Process();
 				p.StartInfo.FileName = encryptProgramPath;
 				p.StartInfo.Arguments = pwordarg;
 				p.StartInfo.UseShellExecute = false;

@@ -1191,19 +1191,16 @@ namespace MeldeTo.ProX.ProXiViewer {
             BlackoutData[] blackouts = _pc.GetBlackouts();
             ArrayList bl = new ArrayList();
             foreach (BlackoutData bo in blackouts) {
-                BlackoutData bod = (BlackoutData)bo;
-                if (UserManager.ViewIsLimited() && !UserManager.CanViewSystem(bod.ClientId)) continue;
+                if (UserManager.ViewIsLimited() && !UserManager.CanViewSystem(bo.ClientId)) continue;
                 // Blackouts for clients with no column in this grid are dropped, so SaveForm never
                 // removes entries it could not show.
-                if (Array.IndexOf(_markNormalClientIDs, bod.ClientId) < 0) continue;
-                bl.Add(bod);
+                if (Array.IndexOf(_markNormalClientIDs, bo.ClientId) < 0) continue;
+                bl.Add(bo);
             }
-            blackouts = null;
             blackouts = new BlackoutData[bl.Count];
             int i = 0;
             foreach (object o in bl) {
-                BlackoutData bod = (BlackoutData)o;
-                blackouts[i] = bod;
+                blackouts[i] = (BlackoutData)o;
                 i++;
             }
             return blackouts;
@@ -1217,10 +1214,9 @@ namespace MeldeTo.ProX.ProXiViewer {
                 BlackoutData refBo = null; ;
                 try {
                     refBo = GetReferenceBo(bo);
-                    Hashtable serverStates = null;
                     // Blackouts that match on department, type, object, instance, detail, values,
                     // time, day, before, after and period share one grid row.
-                    serverStates = FindBoEntryInHash(_boHash, refBo);
+                    Hashtable serverStates = FindBoEntryInHash(_boHash, refBo);
                     bool isnew = false;
                     if (serverStates == null) {
                         serverStates = new Hashtable();

@@ -707,9 +707,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
         public static void ExecuteCommand(String cmd, String cmdlineargs) {
             try {
-                ProcessStartInfo psi = null;
-
-                psi = new ProcessStartInfo( cmd, cmdlineargs );
+                ProcessStartInfo psi = new ProcessStartInfo( cmd, cmdlineargs );
                 // With ErrorDialog off, Windows shows no dialog of its own when the start fails;
                 // the exception is logged and rethrown to the caller instead. The started process
                 // is not waited on.

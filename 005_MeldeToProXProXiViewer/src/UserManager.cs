@@ -18,7 +18,6 @@ namespace MeldeTo.ProX.ProXiViewer {
             _allowedSystems = null;
             _allowedSystemsList = null;
             _user = null;
-            _pc = null;
             _pc = pc;
             _user = _pc.GetUser();
         }
