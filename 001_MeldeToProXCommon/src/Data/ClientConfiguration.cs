@@ -1577,16 +1577,16 @@ namespace MeldeTo.ProX.Common.Data{
 		/// Stored layout: the name/value text, a newline, the configuration separator, then the
 		/// free-form text. SplitExtensionConfiguration depends on this layout.
 		/// </summary>
-		public void SetExtensionConfiguration( string extensionId, string blockId, Hashtable nv, string ff ) {
-			StringBuilder sb = new StringBuilder( NamevaluesToString(nv) );
+		public void SetExtensionConfiguration( string extensionId, string blockId, Hashtable nameValues, string freeForm ) {
+			StringBuilder sb = new StringBuilder( NamevaluesToString(nameValues) );
 			sb.Append( '\n' ).Append( ExtensionData.ConfigurationSeparator );
-			sb.Append( ff );
+			sb.Append( freeForm );
 			SetExtensionConfiguration(extensionId, blockId, sb.ToString());
 		}
-		public void SetExtensionConfiguration( string extensionId, string blockId, string nv, string ff ) {
-			StringBuilder sb = new StringBuilder( nv.Trim() );
+		public void SetExtensionConfiguration( string extensionId, string blockId, string nameValues, string freeForm ) {
+			StringBuilder sb = new StringBuilder( nameValues.Trim() );
 			sb.Append( '\n' ).Append( ExtensionData.ConfigurationSeparator );
-			sb.Append( ff );
+			sb.Append( freeForm );
 			SetExtensionConfiguration(extensionId, blockId, sb.ToString());
 		}
 
@@ -1594,14 +1594,14 @@ namespace MeldeTo.ProX.Common.Data{
 		/// Replaces only the name/value part and keeps the existing free-form text. This also works
 		/// when the block is missing.
 		/// </summary>
-		public void SetExtensionConfigurationNameValues( string extensionId, string blockId, Hashtable nv ) {
+		public void SetExtensionConfigurationNameValues( string extensionId, string blockId, Hashtable nameValues ) {
 			string[] pieces = SplitExtensionConfiguration( GetExtensionConfiguration(extensionId, blockId) );
-			SetExtensionConfiguration( extensionId, blockId, nv, pieces[1] );
+			SetExtensionConfiguration( extensionId, blockId, nameValues, pieces[1] );
 		}
 
-		public void SetExtensionConfigurationFreeForm( string extensionId, string blockId, string ff ) {
+		public void SetExtensionConfigurationFreeForm( string extensionId, string blockId, string freeForm ) {
 			string[] pieces = SplitExtensionConfiguration(GetExtensionConfiguration(extensionId, blockId));
-			SetExtensionConfiguration( extensionId, blockId, pieces[0], ff );
+			SetExtensionConfiguration( extensionId, blockId, pieces[0], freeForm );
 		}
 
 		public void RemoveExtensionConfiguration( string extensionId, string blockId ) {
