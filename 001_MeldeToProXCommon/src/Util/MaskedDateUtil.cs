@@ -56,8 +56,6 @@ namespace MeldeTo.ProX.Common.Util {
 
         private static readonly TimeSpan _oneDay = new TimeSpan(1, 0, 0, 0);
 
-        private static readonly GregorianCalendar _gregorianCalendar = new GregorianCalendar(GregorianCalendarTypes.USEnglish);
-
         private static string GetMonth(string d) {
             return GetMonth(int.Parse(d, NumberFormatInfo.InvariantInfo));
         }
@@ -628,9 +626,7 @@ namespace MeldeTo.ProX.Common.Util {
         /// first Monday after a Saturday 1st gives 0.
         /// </summary>
         private static int GetWeekOfMonth(DateTime d) {
-            DateTime firstOfMonth = new DateTime(d.Year, d.Month, 1, d.Hour, d.Minute, d.Second);
-
-            return (d.Day - firstOfMonth.Day) / 7;
+            return (d.Day - 1) / 7;
         }
 
         private static int GetDayOfWeekNumeric(DayOfWeek d) {
