@@ -1801,9 +1801,9 @@ namespace MeldeTo.ProX.ProXiViewer {
                 else if (dirty) {
                     ArrayList previousEntries = config.ExcludedItemsNew;
                     config.ExcludedItemsNew = excludedEntriesNew;
+                    // A failed write has already been reported by the connector.
                     if (!_pc.UpdateConfigurationGroup(templateName, config)) {        // only write back changed template
                         config.ExcludedItemsNew = previousEntries;
-                        MessageBox.Show(this, "Error saving exclude entries to Monitoring Template: " + templateName);
                         result = false;
                     }
                 }
