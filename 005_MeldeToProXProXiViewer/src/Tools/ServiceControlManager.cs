@@ -42,7 +42,6 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		private System.ComponentModel.IContainer components=null;
 		private bool initialized = false;
 		private LoadingPanel loadingPanel = new LoadingPanel();
-		private bool running = false;
 		private volatile int generation = 0;
 		private ProXiConnector _pc = null;
 		private string robotId = null;
@@ -396,10 +395,9 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
         public void CollectData()
         {
             int myGeneration = this.generation;
-            this.running = true;
-            // Polls every 5000 ms until StopCollecting clears running or moves the generation on.
-            // The stop takes effect only after the current fetch and sleep finish.
-            while (this.running && myGeneration == this.generation)
+            // Polls every 5000 ms until StopCollecting moves the generation on. The stop takes
+            // effect only after the current fetch and sleep finish.
+            while (myGeneration == this.generation)
             {
                 try
                 {
@@ -416,7 +414,6 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 
         public void StopCollecting()
         {
-            this.running = false;
             this.generation++;
             // Resetting initialized makes the next StartCollecting show the loading panel again.
             this.initialized = false;

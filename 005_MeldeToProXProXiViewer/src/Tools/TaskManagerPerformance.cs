@@ -555,7 +555,6 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 		private System.ComponentModel.IContainer components = null;
 		private bool initialized = false;
 		private LoadingPanel loadingPanel = new LoadingPanel();
-		private bool running = false;
 		private volatile int generation = 0;
 		private ProXiConnector _pc = null;
 		private string robotId = null;
@@ -720,10 +719,9 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 		/// </summary>
 		public void CollectData() {
 			int myGeneration = generation;
-			running = true;
-			// The loop runs until StopCollecting clears running or moves the generation on. The
+			// The loop runs until StopCollecting moves the generation on. The
 			// check is made once per pass, so stopping can take up to one five-second sleep to take effect.
-			while(running && myGeneration == generation) {
+			while(myGeneration == generation) {
 				try {
 					perfHash = _pc.GetRobotPerformance(robotId, username, password);
 					UpdateScreenData();			
@@ -739,7 +737,6 @@ namespace MeldeTo.ProX.ProXiViewer.Tools {
 		/// Implemented as part of the ICollector interface.
 		/// </summary>
 		public void StopCollecting() {
-			running = false;
 			generation++;
 			// Clearing initialized makes the next StartCollecting show the loading screen again.
 			initialized = false;

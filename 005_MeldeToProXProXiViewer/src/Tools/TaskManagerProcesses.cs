@@ -20,7 +20,6 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		private bool initialized = false;
 		private LoadingPanel loadingPanel = new LoadingPanel();
 
-		private volatile bool running = false;
 		private volatile int generation = 0;
 
 		private ProXiConnector _pc = null;
@@ -230,14 +229,13 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		}
 
 		/// <summary>
-		/// Fetches every 5000 ms until StopCollecting clears running. A failed fetch is followed by
+		/// Fetches every 5000 ms until StopCollecting moves the generation on. A failed fetch is followed by
 		/// the same 5-second wait before retrying.
 		/// </summary>
 		public void CollectData()
 		{
 			int myGeneration = generation;
-			running = true;
-			while(running && myGeneration == generation)
+			while(myGeneration == generation)
 			{
 				try
 				{
@@ -253,12 +251,11 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		}
 
 		/// <summary>
-		/// The loop notices the flag only after its current fetch and sleep, so it can run up to
+		/// The loop notices the stop only after its current fetch and sleep, so it can run up to
 		/// about 5 seconds longer.
 		/// </summary>
 		public void StopCollecting()
 		{
-			running = false;
 			generation++;
 			initialized = false;
 		}

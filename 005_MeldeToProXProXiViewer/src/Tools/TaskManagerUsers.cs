@@ -34,7 +34,6 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		private bool initialized = false;
 		private LoadingPanel loadingPanel = new LoadingPanel();
 		
-		private bool running = false ;
 		private volatile int generation = 0 ;
 		private ProXiConnector _pc = null ;
 		private string robotId = null ;
@@ -219,8 +218,7 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		public void CollectData()
 		{
 			int myGeneration = this.generation ;
-			this.running = true ;
-			while (this.running && myGeneration == this.generation)
+			while (myGeneration == this.generation)
 			{
 				try
 				{
@@ -245,7 +243,6 @@ namespace MeldeTo.ProX.ProXiViewer.Tools
 		//================================================================
 		public void StopCollecting()
 		{	
-			this.running = false ;
 			this.generation++ ;
 			this.initialized = false ;
 			
