@@ -525,7 +525,7 @@ namespace MeldeTo.ProX.ProXiViewer
 						StringBuilder sb = new StringBuilder();
 						sb.Append(name);
 
-						string version = a.GetAddedApplicationVersion(name).Trim();
+						string version = a.GetRemovedApplicationVersion(name).Trim();
 						if (!version.Equals(string.Empty))
 							sb.Append(" v.").Append(version);
 						
