@@ -459,7 +459,7 @@ namespace MeldeTo.ProX.ProXiViewer
 								ClientConfiguration cc = this.GetClientConfiguration(cn);
 								bool disable = false;
 								// no agent type -- means template applies to all agent types
-								if (agentType != null && cc.AgentType != null && !cc.AgentType.Equals(agentType))
+								if (agentType != null && cc.AgentType != null && !cc.AgentType.Equals(String.Empty) && !cc.AgentType.Equals(agentType))
 								{
 									disable = true;
 								}

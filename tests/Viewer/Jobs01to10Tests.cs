@@ -379,6 +379,11 @@ namespace Tests.Viewer
 		public void Job06TemplatesConfigureDialogsAndMassConfigure()
 		{
 			_f.LoadAgents("C|j6a|D1||Customer=J6|Computer=J6-ONE");
+			// A template with no agent type applies to every agent type.
+			ClientConfiguration anyType = new ClientConfiguration(_f.Pc.GetConfigurationGroup(PutClient.StandardClient));
+			anyType.AgentType = "";
+			anyType.IsBase = false;
+			Assert.True(_f.Pc.AddConfigurationGroup("J6Any", anyType));
 			ArrayList dialogs = _f.Ui(delegate
 			{
 				ViewerFixture.Call(_f.Main, "menuItemMonTemplates_Click");
@@ -432,6 +437,7 @@ namespace Tests.Viewer
 					foreach (Xceed.Grid.DataRow row in grid.DataRows)
 						if ((string)row.Cells[0].Value == "j6a")
 						{
+							Assert.NotEqual(" ", row.Cells["J6Any"].Value);
 							ViewerFixture.Call(dialog, "baseTemplate_DoubleClick", row.Cells["J6Tmpl"], EventArgs.Empty);
 							// Configure Template on the first template column opens that template.
 							grid.SelectedRows.Add(row);
@@ -583,7 +589,8 @@ namespace Tests.Viewer
 		[Fact]
 		public void Job09AlarmHistoryAndShowIssues()
 		{
-			_f.LoadAgents("C|j9a|D1||Customer=J9|Computer=J9-ONE", "A|j9a|D1|T1|0|C|cpu0|u97|||P|TOPCPU|?[J9-bob] excel.exe|62.5||", "A|j9a|D1|T2|0|M|mem||");
+			_f.LoadAgents("C|j9a|D1||Customer=J9|Computer=J9-ONE", "A|j9a|D1|T1|0|C|cpu0|u97|||P|TOPCPU|?[J9-bob] excel.exe|62.5||", "A|j9a|D1|T2|0|M|mem||",
+				"C|j9b|D1||Customer=J9|Computer=J9-TWO", "A|j9b|D1|T3|0|A|J9Editor|r2.1||");
 			Assert.Empty(_f.Ui(delegate
 			{
 				_f.Main.RefreshGrid(true);
@@ -604,6 +611,16 @@ namespace Tests.Viewer
 				ViewerFixture.Get<ListBox>(issues, "issuesListBox").SelectedIndex = 1;
 				Xceed.Chart.Core.Chart causes = ViewerFixture.Get<Xceed.Chart.ChartControl>(issues, "chartControl2").Charts[0];
 				Assert.Equal(" excel.exe", causes.Axis(Xceed.Chart.Core.StandardAxis.PrimaryX).Labels[0]);
+				issues.Close();
+
+				// An application that was removed is named with its removed version.
+				Select("gridControl1", "j9b");
+				ViewerFixture.Call(_f.Main, "menuItem19_Click");
+				issues = Opened<IssuesForm>();
+				ListBox issuesList = ViewerFixture.Get<ListBox>(issues, "issuesListBox");
+				issuesList.SelectedIndex = issuesList.Items.IndexOf("1\tApplication Uninstalled");
+				causes = ViewerFixture.Get<Xceed.Chart.ChartControl>(issues, "chartControl2").Charts[0];
+				Assert.Equal("J9Editor v.2.1", causes.Axis(Xceed.Chart.Core.StandardAxis.PrimaryX).Labels[0]);
 				issues.Close();
 			}));
 		}
