@@ -311,8 +311,10 @@ namespace MeldeTo.ProX.ProXiViewer
 				dr.Cells[reportid].Value = ReportEngine.NO;
 			}
 
+			// A stored type that is no report column any more is left to its schedule.
 			foreach(string reportType in reportTypes)
-				dr.Cells[reportType].Value = ReportEngine.YES;
+				if(Array.IndexOf(_reportIds, reportType) >= 0)
+					dr.Cells[reportType].Value = ReportEngine.YES;
 			dr.Cells["Email"].Value = email;
 			dr.Cells["Subject"].Value = subj;
 		}
@@ -348,9 +350,9 @@ namespace MeldeTo.ProX.ProXiViewer
 
 		/// <summary>
 		/// Every row gets one new schedule per report type set to YES, so a row with two types
-		/// enabled produces two schedules. The old schedules in _scheduledReports are removed only
-		/// after all the new ones are added, and removal stops at the first one RemoveSchedule
-		/// reports as not removed.
+		/// enabled produces two schedules. The old schedules in _scheduledReports of a type with a
+		/// column are removed only after all the new ones are added, and removal stops at the first
+		/// one RemoveSchedule reports as not removed.
 		/// </summary>
 		private void saveForm()
 		{
@@ -389,6 +391,8 @@ namespace MeldeTo.ProX.ProXiViewer
 
 			foreach(ScheduleData data in _scheduledReports)
 			{
+				if(Array.IndexOf(_reportIds, data.Parameters[ReportEngine.REPORTTYPE]) < 0)
+					continue;
 				if(!_pc.RemoveSchedule(data))
 					break;
 			}

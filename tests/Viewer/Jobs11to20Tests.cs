@@ -212,6 +212,24 @@ namespace Tests.Viewer
 			Assert.Equal("ops@j11.example", delivery.Email);
 			foreach (ScheduleData s in _f.Pc.GetSchedules())
 				Assert.NotEqual("J11Task", s.TaskId);
+
+			// A schedule of a type that is no report column any more keeps the customer's row, and
+			// Ok keeps both.
+			Hashtable retired = new Hashtable();
+			retired[ReportEngine.REPORTTYPE] = "J11Retired";
+			Assert.NotNull(_f.Pc.AddCustomerReportSchedule("J11Co", "reports@j11.example", "boss@j11.example", "", "", "Old", "0 1 * * *", retired));
+			_f.Ui(delegate { Menu("schedRepMenuItem_Click"); }, delegate(Form d)
+			{
+				if (d is SchedReportForm)
+					Click(d, "okButton");
+				else
+					d.DialogResult = DialogResult.OK;
+			});
+			types.Clear();
+			foreach (ScheduleData report in _f.Pc.GetCustomerReportSchedulesForCustomer("J11Co"))
+				types.Add(report.Parameters["ReportType"]);
+			types.Sort();
+			Assert.Equal(new object[] { "ComputerInventory", "FailedPatchesByComputer", "J11Retired" }, types.ToArray());
 		}
 
 		[Fact]
