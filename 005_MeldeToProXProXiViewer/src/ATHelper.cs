@@ -378,13 +378,15 @@ namespace MeldeTo.ProX.ProXiViewer
                 "</field> </condition></query></queryxml>";
 
             ATWSResponse response = myservice.query(query);
+            // The load replaces the cache, so a ticket closed since the last load leaves it.
+            Hashtable tickets = new Hashtable();
             if (response.EntityResults.Length > 0)
             {
                 foreach (Entity e in response.EntityResults)
                 {
                     Ticket ticket = (Ticket)e;
-                    // The old entry must be read before _tickets is overwritten below; reversing
-                    // these steps would make every ticket look unchanged.
+                    // The old entry is read from _tickets, which keeps the last load until the
+                    // new one replaces it below.
                     Ticket oldTicket = (Ticket) _tickets[ticket.id];
                     // A ticket absent from the cache counts as new, so on the very first load
                     // every returned ticket lands in TicketModList.
@@ -403,9 +405,10 @@ namespace MeldeTo.ProX.ProXiViewer
                     }
                     // The cache key is the boxed long id, so lookups must pass a long; an int key
                     // would not match.
-                    _tickets[ticket.id] = e;
+                    tickets[ticket.id] = e;
                 }
             }
+            _tickets = tickets;
 
             Console.WriteLine("LoadTicketCache: Loaded " + _tickets.Count + " tickets");
 
@@ -477,7 +480,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
         /// <summary>
         /// Pages through contacts by id: each pass asks for ids greater than lastContactID, which
-        /// is moved past the last id returned. The loop ends only when a pass returns no rows.
+        /// is the last id returned. The loop ends only when a pass returns no rows.
         /// </summary>
         public void LoadContactCache()
         {
@@ -502,7 +505,6 @@ namespace MeldeTo.ProX.ProXiViewer
                         _contacts["" + o.id] = o;
                         lastContactID = o.id;
                     }
-                    lastContactID = lastContactID + 1;
                     done = false;
                 }
                 else
@@ -655,6 +657,7 @@ namespace MeldeTo.ProX.ProXiViewer
 
         public void SetTicketStatus(Ticket ticket, long statusID)
         {
+            object oldStatus = ticket.Status;
             try
             {
                 ATWSResponse response = new ATWSResponse();
@@ -662,7 +665,8 @@ namespace MeldeTo.ProX.ProXiViewer
                 Entity[] updateEntities = new Entity[1];
 
                 // update is the same object as ticket, so the caller's Ticket, and the cached one
-                // when it came from _tickets, takes the new status even if the service call fails.
+                // when it came from _tickets, takes the new status; it gets the old one back when
+                // the service doesn't store it.
                 Ticket update = ticket;
                 ticket.Status = statusID;
 
@@ -670,10 +674,13 @@ namespace MeldeTo.ProX.ProXiViewer
 
                 response = myservice.update(updateEntities);
                 Console.WriteLine("SetTicketStatus: returnCode = " + response.ReturnCode);
+                if (response.ReturnCode != 1)
+                    ticket.Status = oldStatus;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                ticket.Status = oldStatus;
             }
         }
 

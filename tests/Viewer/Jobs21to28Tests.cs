@@ -507,6 +507,21 @@ namespace Tests.Viewer
 			Assert.Equal(5L, helper.GetTicket(9, false).Status);
 			Assert.StartsWith("Toner replaced", helper.GetTicketNotes("9"));
 			Assert.Empty(helper.GetNewTickets());
+
+			// A status the service refuses to store is not kept either.
+			Ticket unknown = new Ticket();
+			unknown.id = 99;
+			unknown.Status = 1L;
+			helper.SetTicketStatus(unknown, 5);
+			Assert.Equal(1L, unknown.Status);
+			// A ticket closed elsewhere leaves the open tickets at the next load.
+			ATHelper other = new ATHelper();
+			other.Connect("tech@p8c.example", "pw");
+			Ticket closed = other.GetTicket(9, false);
+			closed.CompletedDate = DateTime.Now;
+			other.SetTicketStatus(closed, 5);
+			helper.LoadTicketCache();
+			Assert.Empty(helper.GetOpenTickets());
 		}
 	}
 }
