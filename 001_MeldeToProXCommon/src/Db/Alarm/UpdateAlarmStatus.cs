@@ -126,7 +126,7 @@ namespace MeldeTo.ProX.Common.Db.Alarm
 					sql.Append(" WHERE (alarmid=").Append(alarm.AlarmId).Append(") ");
 					sql.Append(" AND (subsystem='").Append(DbUtil.Encode((char) alarmSubsystem.Type)).Append("') ");
 					sql.Append(" AND (subsystemid='").Append(DbUtil.Encode(alarmSubsystem.Name)).Append("')");
-					transaction.DataStorage.ExecuteQuery(sql.ToString(), DataSources.Live);
+					transaction.DataStorage.ExecuteQuery(sql.ToString(), DataSources.Live, transaction);
 				}
 
 				//Update the alarm.
@@ -136,7 +136,7 @@ namespace MeldeTo.ProX.Common.Db.Alarm
 				stmt.Append("updtime='").Append(DbUtil.Encode(now)).Append("', ");
 				stmt.Append("cleared=").Append(DbUtil.Encode(alarm.IsCleared));
 				stmt.Append(" WHERE alarmid=").Append(alarm.AlarmId);
-				transaction.DataStorage.ExecuteQuery(stmt.ToString(), DataSources.Live);
+				transaction.DataStorage.ExecuteQuery(stmt.ToString(), DataSources.Live, transaction);
 
 				correctedAlarms.Tables["alarmid"].Rows.Add(new object[]{alarm.AlarmId, alarm.DepartmentId});
 			}
