@@ -141,8 +141,7 @@ namespace MeldeTo.ProX.ProXiViewer
 				
 				// Tries successive local ports until a relay client is still running after one
 				// second. An exit within that second is taken as a failed bind, and the next port
-				// is tried. There is no upper bound, so a relay that always exits keeps this loop
-				// running.
+				// is tried, up to 5999, the last port with a two-digit VNC display number.
 				do
 				{
 					localReflectorPort++;
@@ -163,7 +162,14 @@ namespace MeldeTo.ProX.ProXiViewer
 					Thread.Sleep(1000);
 					if (!p.HasExited)
 						launched = true;
-				} while (!launched);
+				} while (!launched && localReflectorPort < 5999);
+
+				if (!launched)
+				{
+					this.Invoke(mydel, new object[] { Cursors.Default });
+					MessageBox.Show("The remote control relay exited at once on every local port from 5911 to 5999.");
+					return;
+				}
 
 				Console.WriteLine("Reflector Launched on port: "+localReflectorPort);
 
