@@ -2040,7 +2040,7 @@ namespace MeldeTo.ProX.Common.Data
 
 		public string GetSnmpTimeout(SubsystemType type, string name)
 		{
-			return GetData(type, name, SubsystemField.Snmp);
+			return GetData(type, name, SubsystemField.SnmpTimeout);
 		}
 		public string GetSnmpRetries(SubsystemType type, string name)
 		{

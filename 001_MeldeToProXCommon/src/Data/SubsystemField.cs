@@ -121,6 +121,7 @@ namespace MeldeTo.ProX.Common.Data
 		public const string SnmpPort = "o";
 		public const string SnmpMode = "m";
 		public const string SnmpIp = "i";
+		public const string SnmpTimeout = "e";
 
 		// LANPing, WAN and LAN
 		public const string LANPing = "v";
