@@ -144,8 +144,8 @@ namespace Xceed.Reporting.Paper
 			
 			if( Horizontal )
 			{
-				// A horizontal group keeps only the height limits, since its members stack
-				// vertically and must match in height.
+				// A horizontal group clears the height limits and keeps the width limits, since
+				// its members stack vertically and must match in width.
 				sizeLimits.Mask( MinMax.Components.AllHeight );
 			}
 			else
